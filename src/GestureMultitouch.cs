@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A gesture is a direction array and an output
+/// For example:
+/// a gesture could be  
+///     Double Back And Forth Motion   16464
+///     where the output is a game action and the gesture is an attack button gesture
+/// The numbers specified in the ByteArray indicate the direction
+///     if u look in to the "Resources" folder u will find a file named "Gestures"
+///     this is where they are saved
+/// 
+/// </summary>
+[System.Serializable]
+public class GestureMultitouch
+{
+    public string Output;
+    /// <summary>
+    /// One direction array per entry, unlike Gesture which holds a single array.
+    /// </summary>
+    public List<int[]> byteArray;
+
+    public GestureMultitouch()
+    {
+        this.byteArray = new List<int[]>();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the label of one list item.
+/// </summary>
+public class ListItemAbilities : MonoBehaviour 
+{
+	public UILabel name_lbl;
+}

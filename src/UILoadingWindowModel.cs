@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty: the loading window keeps no state of its own.
+/// </summary>
+public class UILoadingWindowModel : IWWindowModel
+{
+}
