@@ -286,11 +286,11 @@ public enum NextLevel
 }
 
 /// <summary>
-/// NotUsed is 0, so an unset condition means no combining.
+/// NONE is 0, so an unset condition means no combining.
 /// </summary>
 public enum RuleCondition
 {
-    NotUsed = 0,
+    NONE = 0,
     And = 1,
     Or = 2
 }
