@@ -1,4 +1,4 @@
-// Stand-in for the audio toolkit's AudioController facade and AudioObject (that audio toolkit is not on these machines): music state only, no sound.
+// Stand-in for the audio toolkit's AudioController facade and AudioObject (that audio toolkit is not on these machines): music state only, no sound; what plays is logged with Debug.Log.
 using UnityEngine;
 
 public static class AudioController
@@ -9,6 +9,46 @@ public static class AudioController
     /// <summary>The music that is playing (or paused), or null when none.</summary>
     public static AudioObject GetCurrentMusic() { return s_currentMusic; }
     public static bool IsMusicPaused() { return s_musicPaused; }
+
+    /// <summary>Plays a sound once, or looped; sounds keep no state here.</summary>
+    public static void Play(string audioID, bool loop)
+    {
+        Debug.Log("Audio: play sound " + audioID + (loop ? " (looped)" : ""));
+    }
+
+    /// <summary>Stops every playing copy of a sound.</summary>
+    public static void Stop(string audioID)
+    {
+        Debug.Log("Audio: stop sound " + audioID);
+    }
+
+    /// <summary>Replaces the current music, fading over crossfade seconds. The music object lives across scene loads.</summary>
+    public static AudioObject PlayMusic(string audioID, float crossfade)
+    {
+        if (s_currentMusic != null) Object.Destroy(s_currentMusic.gameObject);
+        GameObject music = new GameObject(audioID);
+        Object.DontDestroyOnLoad(music);
+        s_currentMusic = music.AddComponent<AudioObject>();
+        s_musicPaused = false;
+        Debug.Log("Audio: play music " + audioID + " (crossfade " + crossfade + " s)");
+        return s_currentMusic;
+    }
+
+    public static void StopMusic(float fadeOut)
+    {
+        if (s_currentMusic == null) return;
+        Debug.Log("Audio: stop music " + s_currentMusic.name + " (fade " + fadeOut + " s)");
+        Object.Destroy(s_currentMusic.gameObject);
+        s_currentMusic = null;
+        s_musicPaused = false;
+    }
+
+    public static void PauseMusic(float fadeOut)
+    {
+        if (s_currentMusic == null) return;
+        Debug.Log("Audio: pause music " + s_currentMusic.name + " (fade " + fadeOut + " s)");
+        s_musicPaused = true;
+    }
 }
 
 /// <summary>One playing sound or music track.</summary>

@@ -49,15 +49,10 @@ namespace UnityEngine
         public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
-        {
-            Component c = AddComponentUnfilled(type);
-            SerializedFields.Fill(c);
-            return c;
-        }
+        public Component AddComponent(Type type) { return AddComponentUnfilled(type, true); }
 
-        /// <summary>Attaches a component without filling its serialized fields (Instantiate copies them instead).</summary>
-        internal Component AddComponentUnfilled(Type type)
+        /// <summary>Attaches a component; its serialized fields are filled before Awake unless Instantiate copies them instead.</summary>
+        internal Component AddComponentUnfilled(Type type, bool fill = false)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type r in new[] { req.m_Type0, req.m_Type1 })
@@ -65,6 +60,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
+            if (fill) SerializedFields.Fill(c);
             EngineLoop.ComponentAdded(c);
             return c;
         }

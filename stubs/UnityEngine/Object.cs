@@ -138,6 +138,7 @@ namespace UnityEngine
                         for (int i = 0; i < arr.Length; i++) { object e = arr.GetValue(i); na.SetValue(e is Object eo && map.TryGetValue(eo, out Object me) ? me : e, i); }
                         v = na;
                     }
+                    else if (v is UnityEngine.Events.UnityEventBase ev) v = ev.CopyFor(map);
                     else if (v is System.Collections.IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
                         v = CopyList(list, map);
                     f.SetValue(dst, v);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's uGUI (UnityEngine.UI, UnityEngine.EventSystems) and UnityEngine.Events (the
 // Unity engine is not on these machines). Nothing is drawn; Host clicks a Button by invoking its
 // onClick, and setting a Slider, Toggle or InputField value raises onValueChanged as Unity does.
+using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -27,7 +28,23 @@ namespace UnityEngine.Events
             return ev;
         }
         internal abstract void CopyListeners(UnityEventBase from);
+        internal abstract void Retarget(Dictionary<Object, Object> map);
         public abstract void RemoveAllListeners();
+
+        /// <summary>For Instantiate: a copy whose listeners on objects of the copied tree call the copies, as Unity's persistent listeners do.</summary>
+        internal UnityEventBase CopyFor(Dictionary<Object, Object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            copy.CopyListeners(this);
+            copy.Retarget(map);
+            return copy;
+        }
+        internal static void Retarget<D>(List<D> calls, Dictionary<Object, Object> map) where D : Delegate
+        {
+            for (int i = 0; i < calls.Count; i++)
+                if (calls[i].Target is Object o && map.TryGetValue(o, out Object copy))
+                    calls[i] = (D)Delegate.CreateDelegate(typeof(D), copy, calls[i].Method);
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -38,6 +55,7 @@ namespace UnityEngine.Events
         public override void RemoveAllListeners() { m_calls.Clear(); }
         public void Invoke() { foreach (UnityAction call in m_calls.ToArray()) call(); }
         internal override void CopyListeners(UnityEventBase from) { m_calls.AddRange(((UnityEvent)from).m_calls); }
+        internal override void Retarget(Dictionary<Object, Object> map) { Retarget(m_calls, map); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -48,6 +66,7 @@ namespace UnityEngine.Events
         public override void RemoveAllListeners() { m_calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in m_calls.ToArray()) call(arg0); }
         internal override void CopyListeners(UnityEventBase from) { m_calls.AddRange(((UnityEvent<T0>)from).m_calls); }
+        internal override void Retarget(Dictionary<Object, Object> map) { Retarget(m_calls, map); }
     }
 }
 

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The main menu's UI hub: switches the menu panels, keeps the back button (the profile stats
+/// panel's back button and the device back key, KeyCode.Escape) and the small loading indicator.
+/// </summary>
+public class UIController : MonoBehaviour
+{
+    public static UIController runtime;
+
+    [SerializeField]
+    private UIPanelBase[] m_panels;
+    [SerializeField]
+    private GameObject m_profileStatsPanelBackButton;
+    [SerializeField]
+    private GameObject m_smallLoading;
+    [SerializeField]
+    private Transform m_mainMenuHeroPosition;
+
+    /// <summary>
+    /// The last one added answers the next back press.
+    /// </summary>
+    private readonly List<Action> m_backButtonCallbacks = new List<Action>();
+
+    /// <summary>
+    /// Where the player's hero stands in the main menu.
+    /// </summary>
+    public Transform MainMenuHeroPosition
+    {
+        get
+        {
+            return m_mainMenuHeroPosition;
+        }
+    }
+
+    void Awake()
+    {
+        runtime = this;
+    }
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            OnBackButtonClick();
+        }
+    }
+
+    /// <summary>
+    /// The back button's click, and the back key. Works only while the back button is shown, so a
+    /// screen that hides it cannot be left. Takes the last callback added off the list and runs it.
+    /// </summary>
+    public void OnBackButtonClick()
+    {
+        if (!m_profileStatsPanelBackButton.activeSelf || m_backButtonCallbacks.Count == 0)
+        {
+            return;
+        }
+
+        Action callback = m_backButtonCallbacks[m_backButtonCallbacks.Count - 1];
+        m_backButtonCallbacks.RemoveAt(m_backButtonCallbacks.Count - 1);
+        callback();
+    }
+
+    public void AddBackButtonCallback(Action callback)
+    {
+        m_backButtonCallbacks.Add(callback);
+    }
+
+    public void ShowProfileStatsPanelBackButton()
+    {
+        m_profileStatsPanelBackButton.SetActive(true);
+    }
+
+    /// <summary>
+    /// With clearCallbacks false the callbacks stay, for when the button is shown again.
+    /// </summary>
+    public void HideProfileStatsPanelBackButton(bool clearCallbacks)
+    {
+        m_profileStatsPanelBackButton.SetActive(false);
+
+        if (clearCallbacks)
+        {
+            m_backButtonCallbacks.Clear();
+        }
+    }
+
+    public void ShowSmallLoading()
+    {
+        m_smallLoading.SetActive(true);
+    }
+
+    public void HideSmallLoading()
+    {
+        m_smallLoading.SetActive(false);
+    }
+
+    /// <summary>
+    /// Leaves the multiplayer panel for the duels list, where the multiplayer window offers the
+    /// duel and tournament modes.
+    /// </summary>
+    public void FromMultiplayerPanelToDuelsList()
+    {
+        GetPanel(UIPanelType.Multiplayer).Hide();
+        GetPanel(UIPanelType.DuelsList).Show();
+
+        IWUIManager.Instance.ShowWindow("MultiplayerWindow");
+    }
+
+    /// <summary>
+    /// Called once the duel window has closed: its back button goes, and the multiplayer window
+    /// that opened the duel comes back.
+    /// </summary>
+    public void OnExitDuel()
+    {
+        HideProfileStatsPanelBackButton(true);
+
+        IWUIManager.Instance.ShowWindow("MultiplayerWindow");
+    }
+
+    /// <summary>
+    /// Called once a tournament window has closed: the multiplayer window that opened it comes
+    /// back.
+    /// </summary>
+    public void OnExitTOurnament()
+    {
+        IWUIManager.Instance.ShowWindow("MultiplayerWindow");
+    }
+
+    private UIPanelBase GetPanel(UIPanelType type)
+    {
+        return m_panels.First(panel => panel.Type == type);
+    }
+}

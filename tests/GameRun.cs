@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+
+/// <summary>Starts the game as Host does, with its own saved-data folder, and starts it anew in the same folder.</summary>
+public sealed class GameRun
+{
+    public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    public readonly StringWriter Output = new StringWriter();
+    public Host.Shell Shell { get; private set; }
+
+    public GameRun Start(string scene = null)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Shell = Host.Shell.Start(scene, Output);
+        return this;
+    }
+
+    public string Do(params string[] commands)
+    {
+        foreach (string c in commands) Shell.Execute(c);
+        return Output.ToString();
+    }
+}
