@@ -77,4 +77,33 @@ public class SQLiteQuery
         if (m_reader == null) m_reader = m_command.ExecuteReader();
         return m_reader.Read();
     }
+
+    /// <summary>Gives the named parameter (e.g. "@id") its value; null is stored as NULL. Bind before the first Step.</summary>
+    public void Bind(string name, object value)
+    {
+        m_command.Parameters.AddWithValue(name, value ?? DBNull.Value);
+    }
+
+    /// <summary>The column names of the result, available after the first Step.</summary>
+    public string[] ColumnNames
+    {
+        get
+        {
+            string[] names = new string[m_reader.FieldCount];
+            for (int i = 0; i < names.Length; i++) names[i] = m_reader.GetName(i);
+            return names;
+        }
+    }
+
+    public bool IsNULL(string column) { return m_reader.IsDBNull(m_reader.GetOrdinal(column)); }
+    public string GetString(string column) { return Convert.ToString(m_reader.GetValue(m_reader.GetOrdinal(column)), System.Globalization.CultureInfo.InvariantCulture); }
+    public int GetInteger(string column) { return Convert.ToInt32(m_reader.GetValue(m_reader.GetOrdinal(column))); }
+    public double GetDouble(string column) { return Convert.ToDouble(m_reader.GetValue(m_reader.GetOrdinal(column))); }
+
+    /// <summary>Finishes the statement and frees it.</summary>
+    public void Release()
+    {
+        if (m_reader != null) { m_reader.Dispose(); m_reader = null; }
+        m_command.Dispose();
+    }
 }

@@ -1,0 +1,157 @@
+-- The game's config database (DB_config.bytes is built from this text with sqlite3).
+-- Columns are named after the fields of the classes SQLSaver_Knights fills; a field holding a
+-- plain class is spread over "field_subField" columns; lists are "_;_"-separated text; flags are
+-- 0/1. A column left out keeps the field's class default.
+
+CREATE TABLE ConfigInfo (time TEXT, fullVersionItemID TEXT);
+INSERT INTO ConfigInfo VALUES ('2024-06-01 12:00:00', 'full_version');
+
+CREATE TABLE BuildConfig (levels TEXT, isVolume INTEGER, isSoundVolume INTEGER, isMusicVolume INTEGER,
+    curSoundVolume REAL, curMusicVolume REAL, curVolume REAL, rootPointName TEXT, rootPoint2DName TEXT,
+    firstLevelID TEXT, beta INTEGER);
+INSERT INTO BuildConfig VALUES ('Arena_;_Castle', 1, 1, 1, 1.0, 1.0, 1.0, 'MapRoot', 'MapRoot2D', 'lvl_village_1', 0);
+
+CREATE TABLE AudioPlaylist (sortIndex INTEGER, id TEXT, name TEXT);
+INSERT INTO AudioPlaylist VALUES (0, 'pl_menu', 'MainMenu');
+INSERT INTO AudioPlaylist VALUES (1, 'pl_multiplayer', 'Multiplayer');
+INSERT INTO AudioPlaylist VALUES (2, 'pl_fight', 'Fight');
+INSERT INTO AudioPlaylist VALUES (3, 'pl_victory', 'Victory');
+INSERT INTO AudioPlaylist VALUES (4, 'pl_defeat', 'Defeat');
+
+CREATE TABLE AnimationSet (sortIndex INTEGER, setName TEXT, animType INTEGER, modeTag INTEGER,
+    isFromBlock INTEGER, isFromIdle INTEGER, animationNames TEXT, animationCrossfades TEXT,
+    startAnimCrossfade REAL, endAnimCrossfade REAL, animSpeed REAL, startAt REAL, finishAt REAL, multiplyer REAL);
+INSERT INTO AnimationSet VALUES (0, 'Taunt_1H', 5, 1, 0, 1, 'taunt_start_;_taunt_end', '0.2', 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (1, 'Win_1H', 6, 1, 0, 1, 'win_raise_;_win_idle', '0.25', 0.2, 0.3, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (2, 'Taunt_2H', 5, 2, 0, 1, 'taunt2h_start_;_taunt2h_end', '0.2', 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+
+CREATE TABLE BaseEnemy (sortIndex INTEGER, enemyName TEXT, isTwoHanded INTEGER,
+    head_name TEXT, head_bundleName TEXT, helmet_name TEXT, helmet_bundleName TEXT,
+    body_name TEXT, body_bundleName TEXT, sword_name TEXT, sword_bundleName TEXT,
+    shield_name TEXT, shield_bundleName TEXT,
+    initHealth INTEGER, armour INTEGER, attackPower INTEGER, shieldArmor INTEGER, speed REAL, scale REAL,
+    animSet TEXT, setFrequency TEXT, setHave TEXT);
+INSERT INTO BaseEnemy VALUES (0, 'Peasant', 0, 'head_peasant', 'heads', NULL, NULL, 'body_rags', 'bodies',
+    'sword_club', 'swords', 'shield_plank', 'shields', 80, 2, 6, 2, 4.0, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (1, 'Squire', 0, 'head_squire', 'heads', 'helmet_cap', 'helmets', 'body_leather', 'bodies',
+    'sword_short', 'swords', 'shield_wood', 'shields', 100, 4, 8, 4, 4.5, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (2, 'Castle Guard', 0, 'head_guard', 'heads', 'helmet_iron', 'helmets', 'body_mail', 'bodies',
+    'sword_long', 'swords', 'shield_iron', 'shields', 130, 7, 10, 7, 5.0, 1.05, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (3, 'Black Knight', 1, 'head_black', 'heads', 'helmet_black', 'helmets', 'body_plate', 'bodies',
+    'sword_great', 'swords', NULL, NULL, 170, 10, 14, 0, 5.5, 1.1, 'Taunt_2H_;_Win_1H', '50_;_50', '1_;_1');
+
+CREATE TABLE BaseItem (sortIndex INTEGER, id TEXT, itemName TEXT, itemDescription TEXT, spriteName TEXT,
+    type INTEGER, itemType TEXT, price INTEGER, priceValue INTEGER, itemMultiplyer INTEGER, itemSpeed REAL,
+    medalsRequired INTEGER, isHealth INTEGER, isHidden INTEGER, isUnlockFullVersion INTEGER, sortingValue INTEGER,
+    cloth_body_name TEXT, cloth_body_bundleName TEXT, cloth_boots_name TEXT, cloth_boots_bundleName TEXT,
+    cloth_gloves_name TEXT, cloth_gloves_bundleName TEXT,
+    helmet_name TEXT, helmet_bundleName TEXT, sword_name TEXT, sword_bundleName TEXT,
+    shield_name TEXT, shield_bundleName TEXT, unlockedAfterEnemyName TEXT);
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, cloth_body_name, cloth_body_bundleName,
+    cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName)
+    VALUES (0, 'cloth_leather', 'Leather Armour', 'Light armour of boiled leather.', 'icon_cloth_leather',
+    1, 'cloth', 0, 1, 10, 1.0, 0, 0, 'body_leather', 'bodies', 'boots_leather', 'boots', 'gloves_leather', 'gloves');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, cloth_body_name, cloth_body_bundleName,
+    cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName, unlockedAfterEnemyName)
+    VALUES (1, 'cloth_mail', 'Chain Mail', 'Rings of iron over padding.', 'icon_cloth_mail',
+    1, 'cloth', 800, 1, 25, 0.95, 0, 1, 'body_mail', 'bodies', 'boots_iron', 'boots', 'gloves_iron', 'gloves', 'Squire');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, helmet_name, helmet_bundleName)
+    VALUES (2, 'helmet_cap', 'Leather Cap', 'Better than nothing.', 'icon_helmet_cap',
+    2, 'helmet', 0, 1, 5, 1.0, 0, 2, 'helmet_cap', 'helmets');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, helmet_name, helmet_bundleName)
+    VALUES (3, 'helmet_iron', 'Iron Helmet', 'A plain iron helm.', 'icon_helmet_iron',
+    2, 'helmet', 500, 1, 15, 1.0, 0, 3, 'helmet_iron', 'helmets');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, shield_name, shield_bundleName)
+    VALUES (4, 'shield_wood', 'Wooden Shield', 'Oak boards and a leather strap.', 'icon_shield_wood',
+    3, 'shield', 0, 1, 8, 1.0, 0, 4, 'shield_wood', 'shields');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, shield_name, shield_bundleName)
+    VALUES (5, 'shield_iron', 'Iron Shield', 'Heavy, and worth it.', 'icon_shield_iron',
+    3, 'shield', 20, 2, 20, 0.95, 2, 5, 'shield_iron', 'shields');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, sword_name, sword_bundleName)
+    VALUES (6, 'sword_short', 'Short Sword', 'A squire''s blade.', 'icon_sword_short',
+    4, 'sword', 0, 1, 10, 1.0, 0, 6, 'sword_short', 'swords');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, sword_name, sword_bundleName)
+    VALUES (7, 'sword_long', 'Long Sword', 'A knight''s blade.', 'icon_sword_long',
+    4, 'sword', 1200, 1, 22, 0.95, 1, 7, 'sword_long', 'swords');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, isHealth, sortingValue)
+    VALUES (8, 'potion_health', 'Health Potion', 'Restores life in a fight.', 'icon_potion_health',
+    5, 'bottle', 100, 1, 1, 1.0, 0, 1, 8);
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, isHidden, isUnlockFullVersion, sortingValue)
+    VALUES (9, 'full_version', 'Full Version', 'Opens the whole campaign.', 'icon_full_version',
+    0, 'group', 3, 3, 0, 1.0, 0, 1, 1, 9);
+
+-- The campaign: tournaments and levels in one order (sortIndex); parentID names the tournament
+-- a level or tournament belongs to (empty for the map's roots).
+CREATE TABLE Tournament (sortIndex INTEGER, id TEXT, parentID TEXT, name TEXT, description TEXT,
+    isNew INTEGER, locked INTEGER, hideWhenLocked INTEGER, mlPointSameAsParent INTEGER, mlPointName TEXT,
+    unlockRule_tournamentsCondition INTEGER, unlockRule_tournamentsIDs TEXT, unlockRule_tournamentPassed TEXT);
+INSERT INTO Tournament VALUES (0, 'grp_village', '', 'The Village', 'Country brawls for a beginner.',
+    1, 0, 0, 0, 'MapVillage', 0, NULL, NULL);
+INSERT INTO Tournament VALUES (4, 'grp_castle', '', 'The Castle', 'The lord''s guard and his champion.',
+    1, 1, 0, 0, 'MapCastle', 1, 'grp_village', '1');
+
+CREATE TABLE Level (sortIndex INTEGER, id TEXT, parentID TEXT, name TEXT, description TEXT,
+    isNew INTEGER, locked INTEGER, enemyName TEXT, sceneName TEXT, pointName TEXT, fightTime INTEGER,
+    damKoef REAL, isBoss INTEGER, afterFirstWinSetPossibleBackToParent INTEGER,
+    after1stWinLiteVersionFinished INTEGER, after1stWinShowTheEnd INTEGER,
+    unlockRule_levelsCondition INTEGER, unlockRule_levelsIDs TEXT, unlockRule_levelPassed TEXT,
+    unlockRule_fullVersionCondition INTEGER);
+INSERT INTO Level VALUES (1, 'lvl_village_1', 'grp_village', 'Village Fair', 'A peasant with a club.',
+    1, 0, 'Peasant', 'Arena', 'ArenaCenter', 60, 1.0, 0, 0, 0, 0, 0, NULL, NULL, 0);
+INSERT INTO Level VALUES (2, 'lvl_village_2', 'grp_village', 'The Squire', 'A young squire wants a lesson.',
+    1, 1, 'Squire', 'Arena', 'ArenaCenter', 60, 1.0, 0, 0, 0, 0, 1, 'lvl_village_1', '1', 0);
+INSERT INTO Level VALUES (3, 'lvl_village_3', 'grp_village', 'Village Champion', 'The squire again, in earnest.',
+    1, 1, 'Squire', 'Arena', 'ArenaCenter', 90, 1.2, 1, 1, 1, 0, 1, 'lvl_village_2', '1', 0);
+INSERT INTO Level VALUES (5, 'lvl_castle_1', 'grp_castle', 'The Gate', 'The castle guard bars the way.',
+    1, 1, 'Castle Guard', 'Castle', 'CastleYard', 90, 1.0, 0, 0, 0, 0, 0, NULL, NULL, 1);
+INSERT INTO Level VALUES (6, 'lvl_castle_2', 'grp_castle', 'The Black Knight', 'The lord''s champion.',
+    1, 1, 'Black Knight', 'Castle', 'CastleHall', 120, 1.3, 1, 0, 0, 1, 1, 'lvl_castle_1', '1', 0);
+
+-- The prizes of a level's or tournament's lists (listName: winPrizes, secondWinPrizes).
+CREATE TABLE Prize (ownerID TEXT, listName TEXT, sortIndex INTEGER, itemId TEXT, itemType TEXT,
+    count INTEGER, isForMoney INTEGER, isShowBuyMoney INTEGER);
+INSERT INTO Prize VALUES ('lvl_village_1', 'winPrizes', 0, 'helmet_cap', 'helmet', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_1', 'secondWinPrizes', 0, 'potion_health', 'bottle', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_2', 'winPrizes', 0, 'cloth_mail', 'cloth', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_3', 'winPrizes', 0, 'helmet_iron', 'helmet', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_3', 'winPrizes', 1, 'sword_long', 'sword', 1, 1, 1);
+INSERT INTO Prize VALUES ('grp_village', 'winPrizes', 0, 'potion_health', 'bottle', 2, 0, 0);
+INSERT INTO Prize VALUES ('lvl_castle_1', 'winPrizes', 0, 'shield_iron', 'shield', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_castle_2', 'winPrizes', 0, 'sword_long', 'sword', 1, 0, 0);
+
+-- The playlist of each moment of a level's fight (type: 0 in the fight, 1 first win, 2 loss).
+CREATE TABLE AudioPreset (ownerID TEXT, listName TEXT, sortIndex INTEGER, type INTEGER, playListID TEXT);
+INSERT INTO AudioPreset VALUES ('lvl_village_1', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_1', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_1', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_village_2', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_2', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_2', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_village_3', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_3', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_3', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_castle_1', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_castle_1', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_castle_1', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_castle_2', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_castle_2', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_castle_2', 'audioPresets', 2, 2, 'pl_defeat');
+
+-- The profile a new player starts with; its items are named from BaseItem.
+CREATE TABLE DefaultProfile (playerName TEXT, silverCount INTEGER, goldCount INTEGER, medalsCount INTEGER,
+    realCount INTEGER, healthPotions INTEGER, energyPotions INTEGER,
+    itemsBoughtNames TEXT, itemsBoughtTypes TEXT, itemsBoughtMults TEXT,
+    itemsWearedNames TEXT, itemsWearedMults TEXT, wearedTypes TEXT);
+INSERT INTO DefaultProfile VALUES ('Knight', 1000, 10, 0, 0, 3, 3,
+    'Leather Armour_;_Wooden Shield_;_Short Sword', '1_;_3_;_4', '10_;_8_;_10',
+    'Leather Armour_;_Wooden Shield_;_Short Sword', '10_;_8_;_10', 'cloth_;_shield_;_sword');

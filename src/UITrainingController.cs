@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The training list: a row for each campaign level the map has shown, to pick a fight from. The
+/// row switched on last is the selected level, the one the start button fights
+/// (SL_StartButton.SetScene).
+/// </summary>
+public class UITrainingController : MonoBehaviour
+{
+    public static UITrainingController runtime;
+
+    public Transform levelsGrid;
+    /// <summary>The row copied for each level: an ML_LevelItem with a UIToggle.</summary>
+    public Transform levelPrefab;
+
+    private readonly List<ML_LevelItem> m_items = new List<ML_LevelItem>();
+    private ML_LevelItem m_selected;
+
+    /// <summary>The chosen row; null until a row is switched on.</summary>
+    public ML_LevelItem SelectedLevel
+    {
+        get
+        {
+            return m_selected;
+        }
+    }
+
+    /// <summary>Any level of the list, or null while the list is empty.</summary>
+    public Level RandomLevel
+    {
+        get
+        {
+            if (m_items.Count == 0)
+            {
+                return null;
+            }
+            return m_items[Random.Range(0, m_items.Count)].level;
+        }
+    }
+
+    void Awake()
+    {
+        runtime = this;
+    }
+
+    /// <summary>
+    /// Adds the level's row, or refreshes it when the level is listed already, and sets its markers
+    /// from the profile's progress as the map does.
+    /// </summary>
+    public void AddLevelsElement(Level level, ProgressLevel progress)
+    {
+        Transform row = levelsGrid.FindChild(level.id);
+        if (row == null)
+        {
+            row = Instantiate(levelPrefab);
+            row.name = level.id;
+            row.parent = levelsGrid;
+            row.localPosition = Vector3.zero;
+            row.localScale = Vector3.one;
+            EventDelegate.Add(row.GetComponent<UIToggle>().onChange, OnLevelChosen);
+            m_items.Add(row.GetComponent<ML_LevelItem>());
+            ListUtility.Reposition(levelsGrid);
+        }
+
+        ML_LevelItem item = row.GetComponent<ML_LevelItem>();
+        item.level = level;
+        item.levelName.text = level.name;
+        item.enemyName.text = level.enemyName;
+        item.isNew.SetActive(progress.isNew);
+        item.defeated.SetActive(progress.passed);
+        item.locked.SetActive(!progress.unlocked);
+        item.winButton.SetActive(progress.unlocked && !progress.passed);
+        item.last.SetActive(progress.isLast);
+        item.next.SetActive(progress.isNext);
+        item.isBonus.SetActive(level.isBonuslevel);
+    }
+
+    void OnLevelChosen()
+    {
+        if (UIToggle.current.value)
+        {
+            m_selected = UIToggle.current.GetComponent<ML_LevelItem>();
+        }
+    }
+}
