@@ -12,6 +12,14 @@ public class AdsManager : SingletonGameObject<AdsManager>, IRewardedVideoAdListe
     [SerializeField]
     private string m_appodealAppKey;
 
+    /// <summary>
+    /// The money a rewarded video watched to the end gives, in silver or in gold.
+    /// </summary>
+    [SerializeField]
+    private int m_silverRewardForVideo = 200;
+    [SerializeField]
+    private int m_goldRewardForVideo = 1;
+
     private Action m_onRewardedVideoCompleted;
     private Action m_onRewardedVideoFailed;
     private bool m_isRewardedVideoFinished;
@@ -44,6 +52,43 @@ public class AdsManager : SingletonGameObject<AdsManager>, IRewardedVideoAdListe
                 UIModalMessage.Show("RewardedVideoNotAvailableMessage");
             }
         }
+    }
+
+    /// <summary>
+    /// Shows a rewarded video; watched to the end, it gives the selected profile silver or gold
+    /// (priceType), which is saved (also to the cloud for a registered player) and shown in the
+    /// "RewardForFreeMessage" modal. A video that cannot be shown opens the "not available" modal.
+    /// </summary>
+    public void TryShowRewardedVideoForMoneyReward(PriceType priceType)
+    {
+        ShowRewardedVideo(() => GiveMoneyReward(priceType));
+    }
+
+    private void GiveMoneyReward(PriceType priceType)
+    {
+        BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
+        int count;
+        if (priceType == PriceType.Gold)
+        {
+            count = m_goldRewardForVideo;
+            profile.goldCount += count;
+        }
+        else
+        {
+            count = m_silverRewardForVideo;
+            profile.silverCount += count;
+        }
+        GlobalDataKeeper.runtime.SaveSelectedInventory();
+
+        if (profile.IsRegistered)
+        {
+            IWService<UserSessionService, IUserSessionManager>.Instance.Manager.SaveUserProgress(null, error =>
+                Debug.LogError("Failed to save user progress in cloud. Reason: " + error));
+        }
+
+        UIProfileStatsController.runtime.UpdateStats();
+        FreeMoneyReceivedMessage message = (FreeMoneyReceivedMessage)UIModalMessage.Show("RewardForFreeMessage");
+        message.Init(priceType, count);
     }
 
     private void ResetCallbacks()

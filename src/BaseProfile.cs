@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// A player's profile: name and account, money and potions, the items bought and worn, shop
@@ -245,7 +246,238 @@ public class BaseProfile
         return itemsWeared.FirstOrDefault(a => a != null && a.type == type);
     }
 
+    /// <summary>
+    /// The parts the worn items dress the character in: the cloth's parts, and the helmet, shield
+    /// and sword elements; null when nothing of that category is worn.
+    /// </summary>
+    public PlayerCloth cloth
+    {
+        get
+        {
+            BaseItem item = getItemCloth();
+            return item != null ? item.cloth : null;
+        }
+    }
+
+    public CharacterElement helmet
+    {
+        get
+        {
+            BaseItem item = getItemHelmet();
+            return item != null ? item.helmet : null;
+        }
+    }
+
+    public CharacterElement shield
+    {
+        get
+        {
+            BaseItem item = getItemShield();
+            return item != null ? item.shield : null;
+        }
+    }
+
+    public CharacterElement sword
+    {
+        get
+        {
+            BaseItem item = getItemSword();
+            return item != null ? item.sword : null;
+        }
+    }
+
+    /// <summary>
+    /// Whether the head is shown with the worn helmet, as for an enemy (BaseEnemy.isHeadOn): looked
+    /// up by helmet name in GlobalDataKeeper's helmetHeads table, where a helmet seen for the first
+    /// time is entered as showing the head. False when no helmet is worn.
+    /// </summary>
+    public bool isHead
+    {
+        get
+        {
+            if (helmet == null)
+            {
+                return false;
+            }
+            if (!GlobalDataKeeper.runtime.helmetHeads.ContainsKey(helmet.name))
+            {
+                GlobalDataKeeper.runtime.helmetHeads.Add(helmet.name, true);
+            }
+            return GlobalDataKeeper.runtime.helmetHeads[helmet.name];
+        }
+    }
+
+    /// <summary>
+    /// The character's animation speed: the mean itemSpeed of the worn cloth, helmet, shield and
+    /// sword (as a multiplayer bot's speed is the mean of its four items), 1 when none is worn.
+    /// </summary>
+    public float aSpeed
+    {
+        get
+        {
+            BaseItem[] worn = { getItemCloth(), getItemHelmet(), getItemShield(), getItemSword() };
+            float sum = 0f;
+            int count = 0;
+            for (int i = 0; i < worn.Length; i++)
+            {
+                if (worn[i] != null)
+                {
+                    sum += worn[i].itemSpeed;
+                    count++;
+                }
+            }
+            return count > 0 ? sum / count : 1f;
+        }
+    }
+
+    /// <summary>
+    /// Rough strength score on the enemies' scale (BaseEnemy.GetRating), with the fighter's
+    /// values taken from the worn items: armour is the mean of the cloth and helmet multipliers,
+    /// the shield gives the shield armour, the sword the attack power, and aSpeed the speed.
+    /// </summary>
+    public int GetRating()
+    {
+        float armour = (ItemMultiplyer(getItemCloth()) + ItemMultiplyer(getItemHelmet())) / 2f;
+        float shieldArmor = ItemMultiplyer(getItemShield());
+        float attackPower = ItemMultiplyer(getItemSword());
+        return Mathf.RoundToInt((armour * 2 + shieldArmor + attackPower) / 4f * aSpeed / GameplayController.runtime.maxSpeed);
+    }
+
+    static float ItemMultiplyer(BaseItem item)
+    {
+        return item != null ? item.itemMultiplyer : 0f;
+    }
+
+    /// <summary>
+    /// Brings the worn items in line with the bought ones: a worn item whose name is not among
+    /// itemsBought is taken off, one item is kept a category (the first), and the parallel
+    /// arrays itemsWearedNames, itemsWearedMults and wearedTypes are rebuilt from what is left.
+    /// </summary>
+    public void CheckWearedItems()
+    {
+        List<BaseItem> worn = new List<BaseItem>();
+        if (itemsWeared != null)
+        {
+            for (int i = 0; i < itemsWeared.Length; i++)
+            {
+                BaseItem item = itemsWeared[i];
+                if (item != null && itemsBought != null && itemsBought.Any(a => a != null && a.itemName == item.itemName)
+                    && !worn.Any(a => a.type == item.type))
+                {
+                    worn.Add(item);
+                }
+            }
+        }
+        SetWeared(worn);
+    }
+
+    /// <summary>
+    /// Puts on each of the new cloths, helmets, shields and swords that is better (a higher
+    /// itemMultiplyer) than the one worn in its category, or that fills an empty category.
+    /// </summary>
+    public void WearBestItems(List<BaseItem> newItems)
+    {
+        List<BaseItem> worn = new List<BaseItem>();
+        if (itemsWeared != null)
+        {
+            worn.AddRange(itemsWeared.Where(a => a != null));
+        }
+        for (int i = 0; i < newItems.Count; i++)
+        {
+            BaseItem item = newItems[i];
+            if (item == null || item.type < 1 || item.type > 4)
+            {
+                continue;
+            }
+            int index = worn.FindIndex(a => a.type == item.type);
+            if (index < 0)
+            {
+                worn.Add(item);
+            }
+            else if (item.itemMultiplyer > worn[index].itemMultiplyer)
+            {
+                worn[index] = item;
+            }
+        }
+        SetWeared(worn);
+    }
+
+    /// <summary>
+    /// Makes the given items the worn ones, filling the parallel arrays (category names from
+    /// Common.itemType).
+    /// </summary>
+    void SetWeared(List<BaseItem> worn)
+    {
+        itemsWeared = worn.ToArray();
+        itemsWearedNames = new string[worn.Count];
+        itemsWearedMults = new int[worn.Count];
+        wearedTypes = new string[worn.Count];
+        for (int i = 0; i < worn.Count; i++)
+        {
+            itemsWearedNames[i] = worn[i].itemName;
+            itemsWearedMults[i] = worn[i].itemMultiplyer;
+            wearedTypes[i] = Common.itemType[worn[i].type];
+        }
+    }
+
     #endregion
+
+    #region Abilities
+
+    /// <summary>
+    /// The fight's ability buttons (X, Y, Z) and the profile's abilities bound to each, built by
+    /// InitAbilityButtonsConfiguration.
+    /// </summary>
+    [NonSerialized]
+    public Dictionary<AbilityButton, List<Ability>> abilityButtonsConfiguration = new Dictionary<AbilityButton, List<Ability>>();
+
+    /// <summary>
+    /// Rebuilds abilityButtonsConfiguration from the bought ability items: each ability is put
+    /// under every button in its abilityButtons. A1 (an external ability with no button of its
+    /// own) gets no entry.
+    /// </summary>
+    public void InitAbilityButtonsConfiguration()
+    {
+        abilityButtonsConfiguration = new Dictionary<AbilityButton, List<Ability>>();
+        if (itemsBought == null)
+        {
+            return;
+        }
+        for (int i = 0; i < itemsBought.Length; i++)
+        {
+            BaseItem item = itemsBought[i];
+            if (item == null || item.type != 6 || item.ability == null)
+            {
+                continue;
+            }
+            for (int j = 0; j < item.ability.abilityButtons.Count; j++)
+            {
+                AbilityButton button = item.ability.abilityButtons[j];
+                if (button == AbilityButton.A1)
+                {
+                    continue;
+                }
+                if (!abilityButtonsConfiguration.ContainsKey(button))
+                {
+                    abilityButtonsConfiguration.Add(button, new List<Ability>());
+                }
+                if (!abilityButtonsConfiguration[button].Contains(item.ability))
+                {
+                    abilityButtonsConfiguration[button].Add(item.ability);
+                }
+            }
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Writes a line of what the player did to the log, marked with the profile's name.
+    /// </summary>
+    public void AddLog(string message)
+    {
+        Debug.Log("[Profile " + playerName + "] " + message);
+    }
 
     #region Progress
 
@@ -369,6 +601,144 @@ public class BaseProfile
                 IndexProgress(tournament.children[i], tournament);
             }
         }
+    }
+
+    /// <summary>
+    /// Makes the level with that id the last one played: gameProgress.lastLevel, and the isLast
+    /// mark, which moves to its node and the tournaments above it.
+    /// </summary>
+    public void SetLastLevel(string id)
+    {
+        gameProgress.lastLevel = id;
+        foreach (BaseProgressElement element in levelsProgressDict.Values)
+        {
+            element.isLast = false;
+        }
+        BaseProgressElement last = GetProgressElement(id);
+        if (last != null)
+        {
+            last.SetLast(true);
+        }
+    }
+
+    /// <summary>
+    /// Finds the level to play after gameProgress.currentLevel and writes its id to
+    /// gameProgress.nextLevel (empty when there is none); the isNext mark moves to its node and the
+    /// tournaments above it. An unlocked level not yet passed is looked for first: in the current
+    /// level's tournament, then out through the tournaments above it, then from the campaign's
+    /// roots (ProgressTournament's searches, a new level before others). Failing that, the next
+    /// locked level that is shown is taken, looked for in the same order.
+    /// </summary>
+    public void FindNextLevel()
+    {
+        SetNextLevel(FindLevel(false));
+    }
+
+    /// <summary>
+    /// FindNextLevel with every search run backwards; the result also goes to
+    /// gameProgress.nextLevel.
+    /// </summary>
+    public void FindPrevLevel()
+    {
+        SetNextLevel(FindLevel(true));
+    }
+
+    string FindLevel(bool reverse)
+    {
+        BaseProgressElement current = GetCurrentLevelProgress();
+        ProgressTournament parent = current != null ? current.parent : null;
+        // The roots have no parent node; a node holding them lets the tournament searches run on
+        // them too.
+        ProgressTournament root = new ProgressTournament();
+        root.children = levelsProgress;
+
+        string id = string.Empty;
+        if (parent != null)
+        {
+            id = reverse ? parent.GetFirstUnlockedLevelInChildrenReverse(this) : parent.GetFirstUnlockedLevelInChildren(this);
+            if (id == string.Empty)
+            {
+                id = reverse ? parent.GetFirstUnlockedLevelInParentReverse(this) : parent.GetFirstUnlockedLevelInParent(this);
+            }
+        }
+        if (id == string.Empty)
+        {
+            id = reverse ? root.GetFirstUnlockedLevelInChildrenReverse(this) : root.GetFirstUnlockedLevelInChildren(this);
+        }
+
+        if (id == string.Empty && parent != null)
+        {
+            id = FindLockedLevel(parent, reverse);
+            if (id == string.Empty)
+            {
+                id = reverse ? parent.GetFirstLockedLevelInParentReverse(this) : parent.GetFirstLockedLevelInParent(this);
+            }
+        }
+        if (id == string.Empty)
+        {
+            id = FindLockedLevel(root, reverse);
+        }
+        return id;
+    }
+
+    /// <summary>
+    /// The first locked level that is shown among the tournament's own levels (not the current
+    /// one), else in its unlocked subtournaments.
+    /// </summary>
+    string FindLockedLevel(ProgressTournament tournament, bool reverse)
+    {
+        BaseProgressElement current = GetCurrentLevelProgress();
+        int count = tournament.children.Count;
+        for (int i = 0; i < count; i++)
+        {
+            BaseProgressElement child = tournament.children[reverse ? count - 1 - i : i];
+            if (child is ProgressLevel && child != current && !child.unlocked && !child.hiddenWhenLocked)
+            {
+                return child.id;
+            }
+        }
+        return reverse ? tournament.GetFirstLockedLevelInChildrenReverse(this) : tournament.GetFirstLockedLevelInChildren(this);
+    }
+
+    void SetNextLevel(string id)
+    {
+        gameProgress.nextLevel = id;
+        foreach (BaseProgressElement element in levelsProgressDict.Values)
+        {
+            element.isNext = false;
+        }
+        BaseProgressElement next = GetProgressElement(id);
+        if (next != null)
+        {
+            next.SetNext(true);
+        }
+    }
+
+    /// <summary>
+    /// Whether the tournament with that id still has a level to play: an unlocked level not yet
+    /// passed, in it or in one of its unlocked subtournaments.
+    /// </summary>
+    public bool TournamentHasUnlockedLevels(string id)
+    {
+        ProgressTournament tournament = GetProgressElement(id) as ProgressTournament;
+        return tournament != null && HasUnlockedLevels(tournament);
+    }
+
+    static bool HasUnlockedLevels(ProgressTournament tournament)
+    {
+        for (int i = 0; i < tournament.children.Count; i++)
+        {
+            BaseProgressElement child = tournament.children[i];
+            if (child is ProgressLevel && child.unlocked && !child.passed)
+            {
+                return true;
+            }
+            if (child is ProgressTournament && child.unlocked && HasUnlockedLevels((ProgressTournament)child))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     #endregion

@@ -10,9 +10,9 @@ public class CoroutineRunner : SingletonGameObject<CoroutineRunner>
     /// <summary>
     /// Calls action once, after the given seconds of game time.
     /// </summary>
-    public void ExecuteAfterDelay(Action action, float delay)
+    public void ExecuteAfterDelay(Action action, float delaySeconds)
     {
-        StartCoroutine(ExecuteAfterDelayCoroutine(action, delay));
+        StartCoroutine(ExecuteAfterDelayCoroutine(action, delaySeconds));
     }
 
     private IEnumerator ExecuteAfterDelayCoroutine(Action action, float delay)

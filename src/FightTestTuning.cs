@@ -663,7 +663,7 @@ public partial class FightTestTuning: MonoBehaviour
 
 		for (int i = 0; i < profile.itemsBought.Length; i++)
 		{
-			if(profile.itemsBought[i].type==BaseItem.ItemType.Ability)
+			if(profile.itemsBought[i].ItemType==ItemType.Ability)
 			{
 				var animSet=GlobalDataKeeper.runtime.animSet.FirstOrDefault(a=>profile.itemsBought[i].ability.animationSetName.Contains(a.setName));
 

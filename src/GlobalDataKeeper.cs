@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Keeps the game's data for every scene: the config (build settings, campaign, enemies, items,
@@ -30,6 +31,20 @@ public class GlobalDataKeeper : MonoBehaviour
 
     public AudioControllerWrapper audioControllerWrapper;
 
+    /// <summary>
+    /// The developer's log window and the play panel of the developer control panel (DCP). They
+    /// live under the keeper from scene to scene and are shown under the scene's own spot while a
+    /// level runs (see SetLogWindowParent, SetDCPParent).
+    /// </summary>
+    public Transform logWindow;
+    public Transform dcpPlay;
+
+    /// <summary>
+    /// The fight tuning taken from the menu's GameplayController as a level is started, and given
+    /// to the level scene's one (InitGameplay).
+    /// </summary>
+    public GameplayInfo gpInfo = new GameplayInfo();
+
     #region Data
 
     public BuildConfig buildConfig = new BuildConfig();
@@ -47,13 +62,41 @@ public class GlobalDataKeeper : MonoBehaviour
 
     public List<BaseEnemy> enemies = new List<BaseEnemy>();
     public List<AnimationSet> animSet = new List<AnimationSet>();
+    /// <summary>
+    /// The animation events by clip name and by set name, which PlayAnimSet fires as a clip or a
+    /// set plays (the config database holds none).
+    /// </summary>
+    public Dictionary<string, List<AnimationEventsContainer>> eventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
+    public Dictionary<string, List<AnimationEventsContainer>> setEventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
     public EnemySortingType enemySortType;
+    /// <summary>
+    /// The survival mode's enemies and locations (no source fills them yet: empty lists).
+    /// </summary>
+    public SurvivalModeSettings SurvivalModeSettings
+    {
+        get
+        {
+            if (m_survivalModeSettings == null)
+            {
+                m_survivalModeSettings = new SurvivalModeSettings();
+                m_survivalModeSettings.Init();
+            }
+            return m_survivalModeSettings;
+        }
+    }
+    private SurvivalModeSettings m_survivalModeSettings;
     /// <summary>
     /// Whether the head shows under a helmet, by helmet name (filled as helmets are met).
     /// </summary>
     public Dictionary<string, bool> helmetHeads = new Dictionary<string, bool>();
 
     public List<AudioPlaylist> audioPlaylists = new List<AudioPlaylist>();
+
+    /// <summary>
+    /// The camera point names of each scene, for the level location settings (the config database
+    /// holds none, so the list stays empty).
+    /// </summary>
+    public List<ScenePoints> scenePoints = new List<ScenePoints>();
 
     /// <summary>
     /// The profiles, the one playing, and the one a new profile is made from.
@@ -179,6 +222,8 @@ public class GlobalDataKeeper : MonoBehaviour
     /// Reads the profiles from the profile base, finds their items in the catalogue and brings
     /// their progress in line with the campaign. The profile selected before stays selected (by
     /// name), else the first one is. A base with no profile gets one made from defaultProfile.
+    /// The player's own settings (curConfig) are taken from the base once SaveCurConfig has
+    /// written them there; until then they are the build's.
     /// </summary>
     public void LoadProfileData()
     {
@@ -189,15 +234,16 @@ public class GlobalDataKeeper : MonoBehaviour
         SQLSaver_Knights.load(out data);
         players = data.players.ToList();
 
+        BuildConfig savedConfig;
+        if (SQLSaver_Knights.loadCurConfig(out savedConfig))
+        {
+            curConfig = savedConfig;
+        }
+
         bool created = false;
         if (players.Count == 0)
         {
-            BaseProfile profile = new BaseProfile(defaultProfile);
-            if (!string.IsNullOrEmpty(buildConfig.firstLevelID))
-            {
-                profile.gameProgress.currentLevel = buildConfig.firstLevelID;
-            }
-            players.Add(profile);
+            players.Add(CreateDefaultProfile());
             created = true;
         }
 
@@ -218,6 +264,25 @@ public class GlobalDataKeeper : MonoBehaviour
         SQLSaver.CloseDB();
 
         selectedProfile = players.FirstOrDefault(a => a.playerName == selectedName) ?? players[0];
+    }
+
+    /// <summary>
+    /// A new profile made from defaultProfile: at the campaign's first level, with its items found
+    /// in the catalogue and its progress in line with the campaign.
+    /// </summary>
+    BaseProfile CreateDefaultProfile()
+    {
+        BaseProfile profile = new BaseProfile(defaultProfile);
+        if (!string.IsNullOrEmpty(buildConfig.firstLevelID))
+        {
+            profile.gameProgress.currentLevel = buildConfig.firstLevelID;
+        }
+        profile.itemsBought = FindItems(profile.itemsBoughtNames);
+        profile.itemsBoughtNames = profile.itemsBought.Select(a => a.itemName).ToArray();
+        profile.itemsWeared = FindItems(profile.itemsWearedNames);
+        profile.itemsWearedNames = profile.itemsWeared.Select(a => a.itemName).ToArray();
+        profile.CheckGameProgress();
+        return profile;
     }
 
     BaseItem[] FindItems(string[] names)
@@ -249,13 +314,72 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
+    /// Writes every profile to the profile base, opening it for the write.
+    /// </summary>
+    public void SaveDB2()
+    {
+        SQLSaver.OpenDB(SQLSaver.DBPath_player);
+        SavePlayers();
+        SQLSaver.CloseDB();
+    }
+
+    /// <summary>
     /// Writes the selected profile's money, items and shop info (not its progress).
     /// </summary>
     public void SaveSelectedInventory()
     {
+        SaveInventory(selectedProfile);
+    }
+
+    /// <summary>
+    /// Writes the profile's money, items and shop info (not its progress).
+    /// </summary>
+    public void SaveInventory(BaseProfile profile)
+    {
         SQLSaver.OpenDB(SQLSaver.DBPath_player);
-        SQLSaver_Knights.saveProfile(selectedProfile, false);
+        SQLSaver_Knights.saveProfile(profile, false);
         SQLSaver.CloseDB();
+    }
+
+    /// <summary>
+    /// Writes only which items the profile wears; the rest of its stored row is left as it is.
+    /// </summary>
+    public void SaveWeared(BaseProfile profile)
+    {
+        SQLSaver.OpenDB(SQLSaver.DBPath_player);
+        SQLSaver_Knights.saveWeared(profile);
+        SQLSaver.CloseDB();
+    }
+
+    /// <summary>
+    /// Writes the selected profile's run and fight counters, which its progress tree holds.
+    /// </summary>
+    public void SaveProfileStatistic()
+    {
+        SaveDB2Light();
+    }
+
+    /// <summary>
+    /// Writes the player's own settings (curConfig) and the selected profile (which holds the
+    /// full-version flag) to the profile base.
+    /// </summary>
+    public void SaveCurConfig()
+    {
+        SQLSaver.OpenDB(SQLSaver.DBPath_player);
+        SQLSaver_Knights.saveCurConfig(curConfig);
+        if (selectedProfile != null)
+        {
+            SQLSaver_Knights.saveProfile(selectedProfile, false);
+        }
+        SQLSaver.CloseDB();
+    }
+
+    /// <summary>
+    /// Writes the build's settings (buildConfig) to the config base, which the caller has open.
+    /// </summary>
+    public void SaveBuildConfig()
+    {
+        SQLSaver_Knights.save(buildConfig);
     }
 
     /// <summary>
@@ -275,12 +399,256 @@ public class GlobalDataKeeper : MonoBehaviour
     #endregion
 
     /// <summary>
+    /// Sends the profile base to the cloud with the player's account.
+    /// </summary>
+    public void Btn_UploadDBPlayer()
+    {
+        IWService<UserSessionService, IUserSessionManager>.Instance.Manager.SaveUserProgress(
+            () => Debug.Log("Player database uploaded"),
+            error => Debug.LogError("Failed to upload the player database. Reason: " + error));
+    }
+
+    /// <summary>
+    /// Replaces the profile base with the one saved in the cloud (for the stored Facebook id) and
+    /// loads the profiles again, as on start: loadingDBsEnded runs and the loading panel is
+    /// released. When nothing could be downloaded the profiles are loaded from the base as it is.
+    /// The load waits for the next frame, so the caller can add its steps to loadingDBsEnded and
+    /// the loading panel's moments after this call even when the answer comes at once.
+    /// </summary>
+    public void Btn_DownloadDBPlayer()
+    {
+        IWService<UserSessionService, IUserSessionManager>.Instance.Manager.RestoreUserProgressByFacebookId(
+            () => Invoke("LoadDBs", 0f),
+            error =>
+            {
+                Debug.LogError("Failed to download the player database. Reason: " + error);
+                Invoke("LoadDBs", 0f);
+            });
+    }
+
+    #region Profiles
+
+    /// <summary>
+    /// True when no profile has this name (a ListUtility.Compare for new names).
+    /// </summary>
+    public bool Compare(string name)
+    {
+        return players.FirstOrDefault(a => a.playerName == name) == null;
+    }
+
+    /// <summary>
+    /// Adds a profile made from defaultProfile, named after it (with a number when the name is
+    /// taken), selects it and writes it to the profile base.
+    /// </summary>
+    public void AddNewProfile()
+    {
+        BaseProfile profile = CreateDefaultProfile();
+        profile.playerName = ListUtility.GetNewName(Compare, defaultProfile.playerName);
+        players.Add(profile);
+        selectedProfile = profile;
+        SaveDB2Light();
+    }
+
+    /// <summary>
+    /// Starts the selected profile over from defaultProfile, keeping its account (name,
+    /// password, registration, login screen and free coins time), writes it and loads its
+    /// character in the menu again under the loading panel.
+    /// </summary>
+    public void ResetCurrentProfile()
+    {
+        BaseProfile old = selectedProfile;
+        BaseProfile profile = CreateDefaultProfile();
+        profile.playerName = old.playerName;
+        profile.playerPassword = old.playerPassword;
+        profile.IsRegistered = old.IsRegistered;
+        profile.LoginScreenShownAtLeastOnce = old.LoginScreenShownAtLeastOnce;
+        profile.LastFreeCoinsPickupDate = old.LastFreeCoinsPickupDate;
+
+        players[players.IndexOf(old)] = profile;
+        selectedProfile = profile;
+        SaveDB2Light();
+
+        PrepareProfileCharacter().StartLoading_panel(false);
+    }
+
+    /// <summary>
+    /// Loads the menu's character of the selected profile again (after the profiles were
+    /// reloaded); callback runs once the character is loaded.
+    /// </summary>
+    public void ReloadProfileCharacter(Action callback)
+    {
+        CharacterLoader loader = PrepareProfileCharacter();
+        Action<CharacterLoader> onLoaded = null;
+        onLoaded = a =>
+        {
+            loader.EventCharacterLoaded -= onLoaded;
+            callback.SafeInvoke();
+        };
+        loader.EventCharacterLoaded += onLoaded;
+        loader.StartLoading();
+    }
+
+    /// <summary>
+    /// The menu's player character, its load stopped and its model removed, set to the selected
+    /// profile.
+    /// </summary>
+    CharacterLoader PrepareProfileCharacter()
+    {
+        CharacterLoader loader = MenuControllerEditor.runtime.playProfile_CL.GetComponent<CharacterLoader>();
+        loader.StopLoading();
+        loader.DeleteCharacter(true);
+        loader.profile = selectedProfile;
+        return loader;
+    }
+
+    /// <summary>
     /// The campaign levels the selected profile has won for the first time.
     /// </summary>
     public int GetSelectedProfileChallengeWinsCount()
     {
         return selectedProfile.gameProgress.winFirstCount;
     }
+
+    #endregion
+
+    #region User names
+
+    /// <summary>
+    /// A stored user name is the name the player chose followed by a generated suffix ("#" and
+    /// four digits, e.g. "Arthur#0427"), which keeps names unique on the server.
+    /// </summary>
+    static readonly Regex UsernameSuffix = new Regex("#[0-9]{4}$");
+
+    public static bool DoesUsernameContainSuffix(string username)
+    {
+        return UsernameSuffix.IsMatch(username);
+    }
+
+    /// <summary>
+    /// The name without its suffix, for showing; a name without one is returned as it is.
+    /// </summary>
+    public static string GetUsernameWithoutSuffix(string username)
+    {
+        return UsernameSuffix.Replace(username, string.Empty);
+    }
+
+    /// <summary>
+    /// The name with a newly generated suffix, in place of the one it had.
+    /// </summary>
+    public static string GetUsernameWithGeneratedSuffix(string username)
+    {
+        return GetUsernameWithoutSuffix(username) + "#" + UnityEngine.Random.Range(0, 10000).ToString("D4");
+    }
+
+    #endregion
+
+    #region Audio
+
+    /// <summary>
+    /// The volume of all audio; instantly skips the fade.
+    /// </summary>
+    public static void SetAllVolume(float volume, bool instantly)
+    {
+        runtime.audioControllerWrapper.ChangeAllVolumeTo(volume, -1f, instantly);
+    }
+
+    /// <summary>
+    /// Music off brings its volume to nothing (music started later keeps that), on to full.
+    /// </summary>
+    public static void SetMusicEnabled(bool enabled)
+    {
+        runtime.audioControllerWrapper.ChangeOSTVolumeTo(enabled ? 1f : 0f, -1f, false);
+    }
+
+    /// <summary>
+    /// Sound effects on or off. The audio wrapper has no volume of their own (only the volume of
+    /// all audio and of the music), so there is nothing to switch yet.
+    /// </summary>
+    public static void SetSoundEnabled(bool enabled)
+    {
+    }
+
+    #endregion
+
+    #region Level scene
+
+    /// <summary>
+    /// Gives the level scene's GameplayController the fight tuning taken in the menu (gpInfo),
+    /// with the AI switches of its enemy fighter when the scene has fighters.
+    /// </summary>
+    public void InitGameplay()
+    {
+        GameplayController contr = GameplayController.runtime;
+
+        contr.epsilonBlock = gpInfo.epsilonBlock;
+        contr.timeToDetectBlock = gpInfo.timeToDetectBlock;
+
+        contr.easyGesturesEnabled = gpInfo.easyGesturesEnabled;
+        contr.easyGesturesStartingTime = gpInfo.easyGesturesStartingTime;
+        contr.endGestureTouchRadius = gpInfo.endGestureTouchRadius;
+        contr.endGestureTouchTime = gpInfo.endGestureTouchTime;
+
+        contr.blockFollowPercent = gpInfo.blockFollowPercent;
+
+        contr.maxSpeed = gpInfo.maxSpeed;
+        contr.frequencyBaseTime = gpInfo.frequencyBaseTime;
+        contr.isRecoverUsing = gpInfo.isRecoverUsing;
+        contr.timeToRecover = gpInfo.timeToRecover;
+        contr.priceToRecover = gpInfo.priceToRecover;
+        contr.isNeedSilverForRecover = gpInfo.isNeedSilverForRecover;
+        contr.lifePercentToRecover = gpInfo.lifePercentToRecover;
+        contr.healthPotionValue = gpInfo.healthPotionValue;
+        contr.energyPotionValue = gpInfo.energyPotionValue;
+        contr.maxDamageIdle = gpInfo.maxDamageIdle;
+        contr.maxDamageBlock = gpInfo.maxDamageBlock;
+        contr.k_Block = gpInfo.k_Block;
+        contr.k_BlockAttack = gpInfo.k_BlockAttack;
+        contr.isGetPrizes = gpInfo.isGetPrizes;
+        contr.isAFUsing = gpInfo.isAFUsing;
+        contr.isBFUsing = gpInfo.isBFUsing;
+        contr.isComputeAI = gpInfo.isComputeAI;
+        contr.isFightTimed = gpInfo.isFightTimed;
+        contr.fightTimeLimit = gpInfo.fightTime;
+        contr.shouldAnalyzeProfile = gpInfo.shouldAnalyzeProfile;
+        if (contr.fighters != null)
+        {
+            contr.fighters.enemyFighter.ai.isRTAI_active = gpInfo.isAIActive;
+            contr.fighters.enemyFighter.ai.isRTAI_passive = gpInfo.isAIPassive;
+            contr.fighters.enemyFighter.ai.isBFCorrectEnemyTweaks = gpInfo.isBFCorrectEnemyTweaks;
+        }
+        contr.autoRestart = gpInfo.isAutorestarting;
+        contr.showNotifications = gpInfo.showNotifications;
+        contr.gameplaySpeed = gpInfo.gamePlaySpeed;
+        contr.koef_Common = gpInfo.koef_Common;
+    }
+
+    /// <summary>
+    /// Shows the log window under the scene's spot for it; null takes it back under the keeper,
+    /// which outlives the scene.
+    /// </summary>
+    public void SetLogWindowParent(Transform parent)
+    {
+        SetParentOrKeeper(logWindow, parent);
+    }
+
+    /// <summary>
+    /// As SetLogWindowParent, for the DCP's play panel.
+    /// </summary>
+    public void SetDCPParent(Transform parent)
+    {
+        SetParentOrKeeper(dcpPlay, parent);
+    }
+
+    void SetParentOrKeeper(Transform child, Transform parent)
+    {
+        if (child == null)
+        {
+            return;
+        }
+        child.SetParent(parent != null ? parent : transform, false);
+    }
+
+    #endregion
 
     #region Loading panel
 
@@ -334,6 +702,22 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
+    /// Drops the steps waiting for the panel to be shown.
+    /// </summary>
+    public void ClearShown()
+    {
+        loadingPanelShown = null;
+    }
+
+    /// <summary>
+    /// Drops the steps waiting for the panel to hide.
+    /// </summary>
+    public void ClearBeforeHiding()
+    {
+        loadingPanelBeforeHiding = null;
+    }
+
+    /// <summary>
     /// Runs the steps waiting for the panel to hide, once.
     /// </summary>
     public void BeforeHiding()
@@ -350,7 +734,7 @@ public class GlobalDataKeeper : MonoBehaviour
     /// Shows (isLoading) or releases the loading panel. On showing, the callback runs once the
     /// panel is up (at once if it already is); on releasing, once the panel has hidden.
     /// </summary>
-    public void SetLoading(bool isLoading, Action callback, LoadingPanelController.LoadingPanelType panelType, bool frompvp = false)
+    public void SetLoading(bool isLoading, Action callback = null, LoadingPanelController.LoadingPanelType panelType = LoadingPanelController.LoadingPanelType.Global, bool frompvp = false)
     {
         if (isLoading)
         {
@@ -373,6 +757,14 @@ public class GlobalDataKeeper : MonoBehaviour
             }
             loading.SetLoading(false, panelType, frompvp);
         }
+    }
+
+    /// <summary>
+    /// As SetLoading with the global panel, or with the PvP panel when not globalLoadingPanel.
+    /// </summary>
+    public void SetLoading(bool isLoading, Action callback, bool globalLoadingPanel)
+    {
+        SetLoading(isLoading, callback, globalLoadingPanel ? LoadingPanelController.LoadingPanelType.Global : LoadingPanelController.LoadingPanelType.PvP);
     }
 
     #endregion

@@ -21,6 +21,10 @@ public class Level : BaseLevelStructure
     /// Fight length in seconds (10 to 200 in the location settings).
     /// </summary>
     public int fightTime = 60;
+    /// <summary>
+    /// How the fight ends: by health only, or also by fightTime (Default: the fight tuning decides).
+    /// </summary>
+    public FightMode fightMode;
 
     /// <summary>
     /// Multiplyer of the damage in this level's fight, and of the recovery offered after a loss
@@ -105,6 +109,7 @@ public class Level : BaseLevelStructure
         sceneName = level.sceneName;
         pointName = level.pointName;
         fightTime = level.fightTime;
+        fightMode = level.fightMode;
         damKoef = level.damKoef;
         recoverLifeMultiplyer = level.recoverLifeMultiplyer;
         recoverPriceMultiplyer = level.recoverPriceMultiplyer;

@@ -143,8 +143,8 @@ public class MapLevelsPanel : MonoBehaviour {
 			bought.AddRange(tmp.itemsBought);
 			for (int i = 0; i < GlobalDataKeeper.runtime.items.Count; i++) {
 				BaseItem item = GlobalDataKeeper.runtime.items[i];
-				if ((item.type == ItemType.shield || item.type == ItemType.armor || 
-					item.type == ItemType.headGear || item.type == ItemType.weapon || item.type == ItemType.sidekick)
+				if ((item.ItemType == ItemType.Shield || item.ItemType == ItemType.Cloth || 
+					item.ItemType == ItemType.Helmet || item.ItemType == ItemType.Sword)
 					&& item.isHidden) {
 					bool add = true;
 					for (int j = 0; j < bought.Count; j++) {
@@ -381,7 +381,7 @@ public class MapLevelsPanel : MonoBehaviour {
 					ReparentFighters();
 				}
 				if (shouldLoadEnemy) {
-					GlobalDataKeeper.runtime.loadingPanelBeforeHiding += SL_StartButton.SetScene;
+					GlobalDataKeeper.runtime.loadingPanelBeforeHiding += () => SL_StartButton.SetScene();
 				} else {
 					SL_StartButton.SetScene();
 				}

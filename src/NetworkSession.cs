@@ -9,6 +9,11 @@ public class NetworkSession : MonoBehaviour
     public const float ReconnectionRetryTime = 2f;
     public const float MaxPlayerWaitingTime = 3f;
 
+    /// <summary>
+    /// SessionType values of the states that name them through NetworkSession (numbers as in NetworkSessionState).
+    /// </summary>
+    public enum SessionType { Matchmaking = 2, BotBattleReady = 3, BotBattleStart = 4 }
+
     public INetworkManager NetworkManager { get; set; }
     public INetworkSessionState CurrentState { get; set; }
     public INetworkSessionState PreviousState { get; set; }

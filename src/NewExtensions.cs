@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class NewExtensions
@@ -29,5 +30,24 @@ public static class NewExtensions
     public static string GetPath(this GameObject go)
     {
         return go.transform.GetPath();
+    }
+
+    /// <summary>
+    /// Picks a key at random, each with a chance proportional to its weight.
+    /// </summary>
+    public static T GetRandomElementWeighted<T>(this Dictionary<T, int> weightedElements)
+    {
+        int total = 0;
+        foreach (int weight in weightedElements.Values)
+            total += weight;
+
+        int roll = Random.Range(0, total);
+        foreach (KeyValuePair<T, int> element in weightedElements)
+        {
+            if (roll < element.Value)
+                return element.Key;
+            roll -= element.Value;
+        }
+        return default(T);
     }
 }

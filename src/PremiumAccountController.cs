@@ -33,9 +33,10 @@ public class PremiumAccountController : SingletonGameObject<PremiumAccountContro
     }
 
     /// <summary>
-    /// Buys the premium account; onPurchased runs only once the store confirms the payment.
+    /// Buys the premium account; onPurchased runs only once the store confirms the payment,
+    /// onFailed when the store refuses it.
     /// </summary>
-    public void PurchasePremiumAccount(string purchaseReason, Action onPurchased)
+    public void PurchasePremiumAccount(string purchaseReason, Action onPurchased, Action<string> onFailed = null)
     {
         Debug.Log("Purchasing premium account: " + purchaseReason);
         InAppStore.Purchase(PremiumAccountProductId, onPurchased: () =>
@@ -45,6 +46,7 @@ public class PremiumAccountController : SingletonGameObject<PremiumAccountContro
         }, onFailed: (error) =>
         {
             Debug.LogError("Failed to purchase premium account. Reason: " + error);
+            onFailed.SafeInvoke(error);
         });
     }
 }

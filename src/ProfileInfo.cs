@@ -24,6 +24,29 @@ public class ProfileInfo : MonoBehaviour
     }
 
     /// <summary>
+    /// Shows the selected profile's counters.
+    /// </summary>
+    public void Enable()
+    {
+        UpdateValues();
+    }
+
+    /// <summary>
+    /// Shows the selected profile's counters as they are now.
+    /// </summary>
+    public void UpdateValues()
+    {
+        BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
+
+        energyBottles.text = profile.energyPotions.ToString();
+        lifeBottles.text = profile.healthPotions.ToString();
+        medalCount.text = profile.medalsCount.ToString();
+        silverCount.text = profile.silverCount.ToString();
+        goldCount.text = profile.goldCount.ToString();
+        realValue.text = profile.realCount.ToString();
+    }
+
+    /// <summary>
     /// Empties every counter, for when no profile is selected.
     /// </summary>
     public void Clean()

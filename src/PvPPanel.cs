@@ -40,7 +40,7 @@ public class PvPPanel : MonoBehaviour {
 	public void PanelEntered()
 	{
 		// Уничтожить NPC ---------->
-		pve_fighters.fighter1.character.DeleteCharacter(skipAnim:true);
+		pve_fighters.fighter1.character.DeleteCharacter(true);
 		pve_fighters.gameObject.SetActive(false);
 		// <-------------- Уничтожить NPC
 
@@ -114,7 +114,7 @@ public class PvPPanel : MonoBehaviour {
 	#region Loading
 	public void LoadEnemy(BaseProfile profile) {
 		pvp_fighters.fighter2.GetComponent<CharacterLoader>().profile = profile;
-		pvp_fighters.fighter2.GetComponent<CharacterLoader>().StartLoading_panel(globalLoadingPanel:false);
+		pvp_fighters.fighter2.GetComponent<CharacterLoader>().StartLoading_panel(false);
 
 		// The handler is added on every call and never removed here, so a second LoadEnemy runs
 		// EnemyLoaded twice and sends OpponentReady twice.
@@ -209,8 +209,8 @@ public class PvPPanel : MonoBehaviour {
  
 	public void BackFromScene() {
 		// Both PvP characters are removed here, unlike Back, and no menu hero is loaded.
-		pvp_fighters.fighter1.GetComponent<CharacterLoader>().DeleteCharacter(skipAnim:true);
-		pvp_fighters.fighter2.GetComponent<CharacterLoader>().DeleteCharacter(skipAnim:true);
+		pvp_fighters.fighter1.GetComponent<CharacterLoader>().DeleteCharacter(true);
+		pvp_fighters.fighter2.GetComponent<CharacterLoader>().DeleteCharacter(true);
 		pvp_fighters.gameObject.SetActive(false);
 		pve_fighters.gameObject.SetActive(true);
 

@@ -120,6 +120,38 @@ public partial class RewardsController : SingletonGameObject<RewardsController>
         return list;
     }
 
+    /// <summary>
+    /// Credits the rewards to the selected profile: currency amounts are added to its counts, and
+    /// an item reward (the item's id, kept as printed JSON, so in quotes) is added to its
+    /// inventory. An id that matches no item is skipped. Saving is left to the caller.
+    /// </summary>
+    public void ApplyRewards(IList<KeyValuePair<RewardType, object>> rewards)
+    {
+        var profile = GlobalDataKeeper.runtime.selectedProfile;
+
+        foreach (var reward in rewards)
+        {
+            switch (reward.Key)
+            {
+                case RewardType.Silver:
+                    profile.silverCount += (int)reward.Value;
+                    break;
+                case RewardType.Gold:
+                    profile.goldCount += (int)reward.Value;
+                    break;
+                case RewardType.Medals:
+                    profile.medalsCount += (int)reward.Value;
+                    break;
+                case RewardType.Item:
+                    var itemId = ((string)reward.Value).Trim('"');
+                    var item = GlobalDataKeeper.runtime.items.FirstOrDefault(a => a.id == itemId);
+                    if (item != null)
+                        AddItemToInventory(item);
+                    break;
+            }
+        }
+    }
+
     void AddItemToInventory(BaseItem item)
     {
         // A null itemsBought is treated as empty. The four parallel arrays are rebuilt from the
@@ -143,7 +175,7 @@ public partial class RewardsController : SingletonGameObject<RewardsController>
 
         // A container also adds every item it lists, recursively, so nested packs are unpacked
         // too.
-        if (item.ItemType == ItemType.ItemContainer)
+        if (item.ItemType == ItemType.Pack)
         {
             foreach (var itemID in item.itemsInPack)
             {

@@ -16,10 +16,10 @@ public class SL_Preloader : MonoBehaviour
 
     /// <summary>
     /// Statics persist across scene loads, so the setters must run before the preloader scene
-    /// starts.
+    /// starts; at the first start the preloader goes on to the main menu.
     /// </summary>
     static bool s_finishLoadingEventInvoked = false;
-    static string s_sceneToLoadName = string.Empty;
+    static string s_sceneToLoadName = MainMenuLevelName;
     static Level s_levelToLoad = null;
 
     public static SL_Preloader runtime;

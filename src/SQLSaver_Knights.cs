@@ -15,7 +15,8 @@ using System.Reflection;
 /// (prizes, audio presets, shop info, progress nodes) have tables of their own.
 ///
 /// Config base: ConfigInfo, BuildConfig, AudioPlaylist, AnimationSet, BaseEnemy, BaseItem,
-/// Tournament, Level, Prize, AudioPreset, DefaultProfile. Profile base: BaseProfile, ItemInfo, ProgressElement.
+/// Tournament, Level, Prize, AudioPreset, DefaultProfile. Profile base: BaseProfile, ItemInfo, ProgressElement,
+/// BuildConfig (the player's own settings).
 /// </summary>
 public static class SQLSaver_Knights
 {
@@ -52,6 +53,35 @@ public static class SQLSaver_Knights
     {
         List<BuildConfig> rows = ReadTable<BuildConfig>("SELECT * FROM BuildConfig");
         config = rows.Count > 0 ? rows[0] : new BuildConfig();
+    }
+
+    /// <summary>
+    /// Replaces the one row of the BuildConfig table of the base that is open. Only the columns
+    /// the table has are written (the config base's table has no column for some settings).
+    /// </summary>
+    public static void save(BuildConfig config)
+    {
+        SQLiteQuery qr = new SQLiteQuery(SQLSaver.db, "SELECT * FROM BuildConfig LIMIT 0");
+        qr.Step();
+        HashSet<string> columns = new HashSet<string>(qr.ColumnNames);
+        qr.Release();
+
+        List<string> names = new List<string>();
+        List<object> values = new List<object>();
+        WriteObject(config, string.Empty, names, values);
+        for (int i = names.Count - 1; i >= 0; i--)
+        {
+            if (!columns.Contains(names[i]))
+            {
+                names.RemoveAt(i);
+                values.RemoveAt(i);
+            }
+        }
+
+        Execute("BEGIN");
+        Execute("DELETE FROM BuildConfig");
+        InsertRow("BuildConfig", names, values);
+        Execute("COMMIT");
     }
 
     public static void load(out List<AudioPlaylist> playlists)
@@ -153,6 +183,44 @@ public static class SQLSaver_Knights
         CreateTable("BaseProfile", typeof(BaseProfile), "sortIndex INTEGER");
         CreateTable("ItemInfo", typeof(ItemInfo), "playerName TEXT, sortIndex INTEGER");
         CreateTable("ProgressElement", typeof(ProgressTournament), "playerName TEXT, parentID TEXT, sortIndex INTEGER, isTournament INTEGER");
+        CreateTable("BuildConfig", typeof(BuildConfig), string.Empty);
+    }
+
+    /// <summary>
+    /// The player's own settings kept in the profile base; false (and null) when none were saved.
+    /// </summary>
+    public static bool loadCurConfig(out BuildConfig config)
+    {
+        createProfileTables();
+        List<BuildConfig> rows = ReadTable<BuildConfig>("SELECT * FROM BuildConfig");
+        config = rows.Count > 0 ? rows[0] : null;
+        return config != null;
+    }
+
+    /// <summary>
+    /// Writes the player's own settings to the profile base, over the ones saved before.
+    /// </summary>
+    public static void saveCurConfig(BuildConfig config)
+    {
+        createProfileTables();
+        save(config);
+    }
+
+    /// <summary>
+    /// Writes the profile's worn items (itemsWearedNames, itemsWearedMults, wearedTypes) to its
+    /// stored row, found by playerName; its other columns are not touched.
+    /// </summary>
+    public static void saveWeared(BaseProfile profile)
+    {
+        createProfileTables();
+        SQLiteQuery qr = new SQLiteQuery(SQLSaver.db,
+            "UPDATE BaseProfile SET itemsWearedNames = @names, itemsWearedMults = @mults, wearedTypes = @types WHERE playerName = @name");
+        qr.Bind("@names", WriteValue(profile.itemsWearedNames, typeof(string[])));
+        qr.Bind("@mults", WriteValue(profile.itemsWearedMults, typeof(int[])));
+        qr.Bind("@types", WriteValue(profile.wearedTypes, typeof(string[])));
+        qr.Bind("@name", profile.playerName);
+        qr.Step();
+        qr.Release();
     }
 
     /// <summary>
@@ -358,7 +426,14 @@ public static class SQLSaver_Knights
             values.Add(extra[i].Value);
         }
         WriteObject(obj, string.Empty, names, values);
+        InsertRow(table, names, values);
+    }
 
+    /// <summary>
+    /// Writes the values into the named columns as one new row.
+    /// </summary>
+    static void InsertRow(string table, List<string> names, List<object> values)
+    {
         string sql = "INSERT INTO " + table + " (" + string.Join(", ", names.ToArray()) + ") VALUES ("
             + string.Join(", ", names.Select((n, i) => "@p" + i).ToArray()) + ")";
         SQLiteQuery qr = new SQLiteQuery(SQLSaver.db, sql);
@@ -374,7 +449,11 @@ public static class SQLSaver_Knights
     {
         List<string> columns = new List<string>();
         CollectColumns(type, string.Empty, columns);
-        Execute("CREATE TABLE IF NOT EXISTS " + table + " (" + extraColumns + ", " + string.Join(", ", columns.ToArray()) + ")");
+        if (extraColumns.Length > 0)
+        {
+            columns.Insert(0, extraColumns);
+        }
+        Execute("CREATE TABLE IF NOT EXISTS " + table + " (" + string.Join(", ", columns.ToArray()) + ")");
     }
 
     /// <summary>

@@ -150,7 +150,7 @@ public class SelectCharacters : MonoBehaviour
 			{
 				BaseItem item = GlobalDataKeeper.runtime.items[i];
 				bool addItem = true;
-				if(item.type == BaseItem.Type.Sword || item.type == BaseItem.Type.Armor || item.type == BaseItem.Type.Helmet || item.type == BaseItem.Type.Shield || item.type == BaseItem.Type.Glove)
+				if(item.ItemType == ItemType.Sword || item.ItemType == ItemType.Cloth || item.ItemType == ItemType.Helmet || item.ItemType == ItemType.Shield)
 				{
 					if(item.isHidden)
 					{
@@ -329,7 +329,7 @@ public class SelectCharacters : MonoBehaviour
 		{
 			BaseItem item = GlobalDataKeeper.runtime.items[i];
 			bool addItem = true;
-			if(item.type == BaseItem.Type.Sword || item.type == BaseItem.Type.Armor || item.type == BaseItem.Type.Helmet || item.type == BaseItem.Type.Shield || item.type == BaseItem.Type.Glove)
+			if(item.ItemType == ItemType.Sword || item.ItemType == ItemType.Cloth || item.ItemType == ItemType.Helmet || item.ItemType == ItemType.Shield)
 			{
 				if(item.isHidden)
 				{

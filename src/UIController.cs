@@ -111,6 +111,45 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
+    /// Leaves the multiplayer panel for the local-network duel (PvPPanel), where the player hosts
+    /// or joins a game.
+    /// </summary>
+    public void FromMultiplayerPanelToLANLobby()
+    {
+        GetPanel(UIPanelType.Multiplayer).Hide();
+
+        PvPPanel.runtime.gameObject.SetActive(true);
+        PvPPanel.runtime.PanelEntered();
+    }
+
+    /// <summary>
+    /// Called when a multiplayer battle begins: the battle window takes the screen, so the menu
+    /// panels and the back button (with its callbacks) go.
+    /// </summary>
+    public void StartMultiplayerBattle()
+    {
+        foreach (UIPanelBase panel in m_panels)
+        {
+            if (panel.IsShown)
+            {
+                panel.Hide();
+            }
+        }
+
+        HideProfileStatsPanelBackButton(true);
+    }
+
+    /// <summary>
+    /// The handler of the player's character loading in the menu: the loaded hero stands on the
+    /// main menu's hero spot.
+    /// </summary>
+    public void OnProfileCharacterLoaded(CharacterLoader loader)
+    {
+        loader.transform.position = m_mainMenuHeroPosition.position;
+        loader.transform.rotation = m_mainMenuHeroPosition.rotation;
+    }
+
+    /// <summary>
     /// Called once the duel window has closed: its back button goes, and the multiplayer window
     /// that opened the duel comes back.
     /// </summary>

@@ -178,7 +178,7 @@ public class UIDuelWindowController : IWWindowController
 		
 		foreach (var item in items)
 		{
-            if (item.ItemType == ItemType.Armor ||
+            if (item.ItemType == ItemType.Cloth ||
                 item.ItemType == ItemType.Shield ||
                 item.ItemType == ItemType.Sword)
             {
@@ -192,7 +192,7 @@ public class UIDuelWindowController : IWWindowController
     private float GetItemRating(BaseItem item)
     {
         float rating = 0f;
-        if (item.ItemType == ItemType.Armor)
+        if (item.ItemType == ItemType.Cloth)
         {
             // For armor, only Helmet and Cloth items in its pack count. Each match replaces the
             // value rather than adding to it, so the last one found sets the armor's rating.

@@ -11,10 +11,28 @@ public class UIProfileStatsController : MonoBehaviour
 
     [SerializeField]
     private Button[] m_panelButtons;
+    [SerializeField]
+    private Text m_silverLabel;
+    [SerializeField]
+    private Text m_goldLabel;
+    [SerializeField]
+    private Text m_medalsLabel;
 
     void Awake()
     {
         runtime = this;
+    }
+
+    /// <summary>
+    /// Shows the selected profile's silver, gold and medals as they are now.
+    /// </summary>
+    public void UpdateStats()
+    {
+        BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
+
+        m_silverLabel.text = profile.silverCount.ToString();
+        m_goldLabel.text = profile.goldCount.ToString();
+        m_medalsLabel.text = profile.medalsCount.ToString();
     }
 
     /// <summary>

@@ -12,6 +12,8 @@ public class UIPlayAnimation : MonoBehaviour
     public string clipName;
     public Trigger trigger = Trigger.OnClick;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
+    public AnimationOrTween.DisableCondition disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
+    bool mForward;
 
     bool mWaiting;
 
@@ -39,6 +41,7 @@ public class UIPlayAnimation : MonoBehaviour
         AnimationState state = target[clipName];
         state.speed = forward ? Mathf.Abs(state.speed) : -Mathf.Abs(state.speed);
         target.Play(clipName);
+        mForward = forward;
         mWaiting = true;
     }
 
@@ -46,6 +49,8 @@ public class UIPlayAnimation : MonoBehaviour
     {
         if (!mWaiting || (target != null && target.IsPlaying(clipName))) return;
         mWaiting = false;
+        // Disables the target after the direction that the condition names (its sign: 1 forward, -1 reverse).
+        if ((int)disableWhenFinished == (mForward ? 1 : -1) && target != null) target.gameObject.SetActive(false);
         EventDelegate.Execute(onFinished);
     }
 }

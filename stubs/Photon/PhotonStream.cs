@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN's PhotonStream, PhotonMessageInfo and PhotonNetwork (Photon is not on these machines): the serialize-view stream as a real queue, and the network facade's peer figures.
+// Stand-in for Photon PUN's PhotonStream and PhotonMessageInfo (Photon is not on these machines): the serialize-view stream as a real queue.
 using System.Collections.Generic;
 
 /// <summary>Written values queue up in order; a reading stream hands them back in the same order.</summary>
@@ -22,16 +22,4 @@ public class PhotonStream
 
 public struct PhotonMessageInfo
 {
-}
-
-/// <summary>The client's connection to the Photon server; round-trip figures in milliseconds.</summary>
-public class NetworkingPeer
-{
-    public int RoundTripTime { get; internal set; }
-    public int RoundTripTimeVariance { get; internal set; }
-}
-
-public static class PhotonNetwork
-{
-    public static NetworkingPeer networkingPeer = new NetworkingPeer();
 }

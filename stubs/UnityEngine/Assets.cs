@@ -35,31 +35,6 @@ namespace UnityEngine
         public Object asset { get; internal set; }
     }
 
-    public static class WWWAssetMembers
-    {
-        extension(WWW www)
-        {
-            /// <summary>The downloaded bundle, or null when the download failed.</summary>
-            public AssetBundle assetBundle
-            {
-                get { return www.error != null ? null : new AssetBundle { name = System.IO.Path.GetFileName(www.url), m_bytes = www.bytes }; }
-            }
-
-            /// <summary>Keeps the image bytes in the texture; a PNG also gives the texture its size.</summary>
-            public void LoadImageIntoTexture(Texture2D texture)
-            {
-                byte[] b = www.bytes;
-                if (b.Length == 0) return;
-                texture.m_encoded = b;
-                if (b.Length >= 24 && b[0] == 0x89 && b[1] == (byte)'P' && b[2] == (byte)'N' && b[3] == (byte)'G')
-                {
-                    texture.width = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19];
-                    texture.height = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
-                }
-            }
-        }
-    }
-
     /// <summary>There is no Java VM here: every call logs and returns the type's default.</summary>
     public class AndroidJavaObject
     {

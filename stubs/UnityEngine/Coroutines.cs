@@ -70,6 +70,25 @@ namespace UnityEngine
         public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
         public string text { get { return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); } }
         public int bytesDownloaded { get { return bytes.Length; } }
+
+        /// <summary>The downloaded bundle, or null when the download failed.</summary>
+        public AssetBundle assetBundle
+        {
+            get { return error != null ? null : new AssetBundle { name = Path.GetFileName(url), m_bytes = bytes }; }
+        }
+
+        /// <summary>Keeps the image bytes in the texture; a PNG also gives the texture its size.</summary>
+        public void LoadImageIntoTexture(Texture2D texture)
+        {
+            byte[] b = bytes;
+            if (b.Length == 0) return;
+            texture.m_encoded = b;
+            if (b.Length >= 24 && b[0] == 0x89 && b[1] == (byte)'P' && b[2] == (byte)'N' && b[3] == (byte)'G')
+            {
+                texture.width = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19];
+                texture.height = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
+            }
+        }
         public void Dispose() { }
     }
 

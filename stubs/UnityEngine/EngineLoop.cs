@@ -164,8 +164,9 @@ namespace UnityEngine
             {
                 foreach (Component c in go.GetComponentsInChildren(typeof(Behaviour), true))
                     if (c.gameObject.activeInHierarchy) Disable((Behaviour)c);
+                Component[] transforms = go.GetComponentsInChildren(typeof(Transform), true);
                 foreach (Component c in go.GetComponentsInChildren(typeof(Component), true)) DestroyComponent(c);
-                foreach (Transform t in go.GetComponentsInChildren(typeof(Transform), true)) { t.gameObject.m_destroyed = true; s_objects.Remove(t.gameObject); }
+                foreach (Component t in transforms) { t.gameObject.m_destroyed = true; s_objects.Remove(t.gameObject); }
                 go.transform.Detach();
             }
             else if (obj is Component c)

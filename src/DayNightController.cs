@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Runs the level's day: the time goes from 0 to dayCycleLength seconds and starts again, the
+/// object (the sun) turns a full circle in that time, and timeChanged hears every new time.
+/// </summary>
+public class DayNightController : MonoBehaviour
+{
+    public float dayCycleLength = 120f;
+    public Action<float> timeChanged;
+
+    private float m_currentTime;
+
+    void Update()
+    {
+        m_currentTime += Time.deltaTime;
+        if (m_currentTime >= dayCycleLength)
+        {
+            m_currentTime -= dayCycleLength;
+        }
+        transform.localRotation = Quaternion.Euler(m_currentTime / dayCycleLength * 360f, 0f, 0f);
+        if (timeChanged != null)
+        {
+            timeChanged(m_currentTime);
+        }
+    }
+}
