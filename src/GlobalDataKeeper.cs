@@ -396,8 +396,6 @@ public class GlobalDataKeeper : MonoBehaviour
         SQLSaver.CloseDB();
     }
 
-    #endregion
-
     /// <summary>
     /// Sends the profile base to the cloud with the player's account.
     /// </summary>
@@ -425,6 +423,8 @@ public class GlobalDataKeeper : MonoBehaviour
                 Invoke("LoadDBs", 0f);
             });
     }
+
+    #endregion
 
     #region Profiles
 
