@@ -49,8 +49,8 @@ namespace Host
                         Input.FeedKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
                         EngineLoop.Run(FramesAfterCommand * EngineLoop.FrameTime);
                         return true;
-                    case "click": Click(Find(parts[1])); break;
-                    case "set": Set(Find(parts[1]), string.Join(" ", parts.Skip(2))); break;
+                    case "click": Click(Find(string.Join(" ", parts.Skip(1)))); break;
+                    case "set": SetCommand(parts); break;
                     case "swipe": Swipe(parts.Skip(1).Take(4).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray()); return true;
                     default: m_out.WriteLine("unknown command: " + cmd); return true;
                 }
@@ -65,6 +65,21 @@ namespace Host
         }
 
         class HostException : Exception { public HostException(string message) : base(message) { } }
+
+        /// <summary>"set &lt;path&gt; &lt;value&gt;": a path may hold spaces (e.g. "UI Root/..."), so the longest
+        /// leading words that name an active object are the path and the rest is the value.</summary>
+        static void SetCommand(string[] parts)
+        {
+            for (int n = parts.Length - 2; n >= 1; n--)
+            {
+                GameObject go;
+                try { go = Find(string.Join(" ", parts.Skip(1).Take(n))); }
+                catch (HostException) { continue; }
+                Set(go, string.Join(" ", parts.Skip(1 + n)));
+                return;
+            }
+            Set(Find(parts[1]), string.Join(" ", parts.Skip(2)));
+        }
 
         /// <summary>An active object by its path from a scene root, e.g. "UI Root/MainMenu/Play".</summary>
         public static GameObject Find(string path)

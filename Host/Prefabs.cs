@@ -1,0 +1,138 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// The prefabs: those the code loads by path (Resources.Load), and the list rows that scene
+    /// objects reference and copy with Instantiate. A prefab is made once, when first asked for,
+    /// and stays out of the scenes (inactive), as an asset does.
+    /// </summary>
+    public static class Prefabs
+    {
+        /// <summary>Where the rows that scenes reference are kept among the registered prefabs.</summary>
+        const string ScenePrefabs = "Host/ScenePrefabs/";
+
+        /// <summary>
+        /// The modal messages that UIModalMessage.Show loads by name, each with the class its callers
+        /// cast it to, and the special offers that UISpecialOfferBase.Show loads.
+        /// </summary>
+        static readonly (string Name, Type Type)[] s_modalMessages =
+        {
+            ("ConfirmBuyPremiumAccountMessage", typeof(UIConfirmBuyPremiumAccountMessage)),
+            ("CouldNotConnectToServer", typeof(UIModalMessage)),
+            ("DuelsNotAvailableNotInInternetMessage", typeof(UIModalMessage)),
+            ("FacebookLoginFailed", typeof(UIModalMessage)),
+            ("FacebookRegistrationReward", typeof(UIModalMessage)),
+            ("NextSurvivalFightIsNotAvailableMessage", typeof(NextSurvivalFightIsNotAvailableMessage)),
+            ("RewardForFreeMessage", typeof(FreeMoneyReceivedMessage)),
+            ("RewardMessage", typeof(UIRewardMessage)),
+            ("RewardedVideoNotAvailableMessage", typeof(UIModalMessage)),
+            ("StarterKitSpecialOfferMessage", typeof(UIModalMessage)),
+        };
+
+        public static void Register()
+        {
+            foreach (var m in s_modalMessages)
+            {
+                var (name, type) = m;
+                EngineLoop.RegisterPrefab("Prefabs/UI/ModalMessages/" + name, () => Message(name, type));
+            }
+            EngineLoop.RegisterPrefab("Prefabs/UI/SpecialOffers/StarterKitSpecialOfferPopUp", () => Message("StarterKitSpecialOfferPopUp", typeof(UIStarterKitSpecialOffer)));
+        }
+
+        /// <summary>A message window: its text, and a close button that calls OnCloseButtonClick.</summary>
+        static GameObject Message(string name, Type type)
+        {
+            GameObject go = Scenes.Add(name, null, type);
+            Scenes.Add("Text", go.transform, typeof(Text)).GetComponent<Text>().text = name;
+            if (go.GetComponent(type) is UIModalMessage message) Scenes.UButton("CloseButton", go.transform, message.OnCloseButtonClick, "OK");
+            return go;
+        }
+
+        /// <summary>A prefab that a scene object references (e.g. a list's row); made once and kept.</summary>
+        public static Transform Scene(string name, Func<GameObject> build)
+        {
+            string path = ScenePrefabs + name;
+            EngineLoop.RegisterPrefab(path, build);
+            return Resources.Load<GameObject>(path).transform;
+        }
+
+        /// <summary>Each named marker is an object showing a sprite of that name.</summary>
+        static void Markers(Component owner, params string[] fields)
+        {
+            foreach (string field in fields) Scenes.Link(owner, field, Scenes.Sprite(field, owner.transform, field).gameObject);
+        }
+
+        /// <summary>A level row of the campaign map and the training list: chosen through its toggle.</summary>
+        public static Transform LevelRow()
+        {
+            return Scene("LevelItem", () =>
+            {
+                GameObject go = Scenes.Add("LevelItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ML_LevelItem));
+                go.GetComponent<UIToggle>().group = 40;
+                var item = go.GetComponent<ML_LevelItem>();
+                Scenes.Link(item, nameof(ML_LevelItem.levelName), Scenes.Label("levelName", go.transform, ""));
+                Scenes.Link(item, nameof(ML_LevelItem.enemyName), Scenes.Label("enemyName", go.transform, ""));
+                Markers(item, "isNew", "defeated", "locked", "winButton", "last", "next", "isBonus");
+                return go;
+            });
+        }
+
+        /// <summary>A tournament row (a level group) of the campaign map.</summary>
+        public static Transform FolderRow()
+        {
+            return Scene("FolderItem", () =>
+            {
+                GameObject go = Scenes.Add("FolderItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ML_FolderItem));
+                go.GetComponent<UIToggle>().group = 40;
+                var item = go.GetComponent<ML_FolderItem>();
+                Scenes.Link(item, nameof(ML_FolderItem.levelName), Scenes.Label("levelName", go.transform, ""));
+                Scenes.Link(item, nameof(ML_FolderItem.progressSlider), Scenes.Add("progressSlider", go.transform, typeof(UISlider)).GetComponent<UISlider>());
+                Markers(item, "isNew", "defeated", "locked", "winButton", "last", "next", "isBonus");
+                return go;
+            });
+        }
+
+        /// <summary>A row of the map's developer lists (profiles, enemies): a name and a rating.</summary>
+        public static Transform ListRow(string name)
+        {
+            return Scene(name, () =>
+            {
+                GameObject go = Scenes.Add(name, null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ListItem));
+                var item = go.GetComponent<ListItem>();
+                Scenes.Link(item, nameof(ListItem.lbl), Scenes.Label("lbl", go.transform, ""));
+                Scenes.Link(item, nameof(ListItem.value_lbl), Scenes.Label("value_lbl", go.transform, ""));
+                return go;
+            });
+        }
+
+        /// <summary>A row of the unlock panel naming a currency or item: a toggle (need list) or a button (where to get it).</summary>
+        public static Transform UnlockItemRow(string name, bool toggle)
+        {
+            return Scene(name, () =>
+            {
+                GameObject go = Scenes.Add(name, null, toggle ? typeof(UIToggle) : typeof(UIButton), typeof(ItemUnlockedItem));
+                var item = go.GetComponent<ItemUnlockedItem>();
+                Scenes.Link(item, nameof(ItemUnlockedItem.itemName), Scenes.Label("itemName", go.transform, ""));
+                Scenes.Link(item, nameof(ItemUnlockedItem.categoryName), Scenes.Label("categoryName", go.transform, ""));
+                Scenes.Link(item, nameof(ItemUnlockedItem.buyButton), Scenes.Button("buyButton", go.transform, null, null));
+                return go;
+            });
+        }
+
+        /// <summary>A row of the unlock panel naming a level or tournament; a click opens it.</summary>
+        public static Transform UnlockProgressRow(string name)
+        {
+            return Scene(name, () =>
+            {
+                GameObject go = Scenes.Add(name, null, typeof(UIButton), typeof(GameProgressUnlockedItem));
+                var item = go.GetComponent<GameProgressUnlockedItem>();
+                Scenes.Link(item, nameof(GameProgressUnlockedItem.levelType), Scenes.Label("levelType", go.transform, ""));
+                Scenes.Link(item, nameof(GameProgressUnlockedItem.levelName), Scenes.Label("levelName", go.transform, ""));
+                return go;
+            });
+        }
+    }
+}
