@@ -17,6 +17,25 @@ namespace Host
 
         static void BuildMainScene()
         {
+            // ---- the data keeper: it outlives the scene; a reloaded scene's copy removes itself.
+            // It comes first in the script execution order (made first here, so it wakes first):
+            // the other scripts read the data it loads in its Awake. ----
+            GameObject keeper = Add("GlobalDataKeeper", null, typeof(GlobalDataKeeper));
+            var gdk = keeper.GetComponent<GlobalDataKeeper>();
+            var audio = Add("AudioControllerWrapper", keeper.transform, typeof(AudioControllerWrapper)).GetComponent<AudioControllerWrapper>();
+            Link(gdk, nameof(GlobalDataKeeper.audioControllerWrapper), audio);
+
+            // The audio toolkit's controller object: its music playlists (scene data), by the names
+            // the config's playlists have, each with placeholder clips.
+            AudioController.musicPlaylists = new[]
+            {
+                Playlist("MainMenu", "MainMenuTheme", "MainMenuTheme2"),
+                Playlist("Multiplayer", "MultiplayerTheme"),
+                Playlist("Fight", "FightTheme", "FightTheme2"),
+                Playlist("Victory", "VictoryTheme"),
+                Playlist("Defeat", "DefeatTheme"),
+            };
+
             // ---- the NGUI root: camera, windows, loading panel, menu ----
             GameObject root = Add("UI Root", null);
             GameObject camera = Add("Camera", root.transform, typeof(Camera), typeof(UICamera), typeof(CameraEffects));
@@ -41,10 +60,12 @@ namespace Host
             var mce = menu.GetComponent<MenuControllerEditor>();
             var ui = menu.GetComponent<UIController>();
             Transform tabs = Add("Tabs", menu.transform).transform;
-            UIToggle rootTab = Toggle("Root", tabs, ScreensGroup, true);
-            UIToggle playTab = Toggle("Play", tabs, ScreensGroup, false);
+            // The menu starts at the campaign map (the play screen with its levels panel); the map
+            // goes back to the root screen itself when the player's settings ask for it.
+            UIToggle rootTab = Toggle("Root", tabs, ScreensGroup, false);
+            UIToggle playTab = Toggle("Play", tabs, ScreensGroup, true);
             UIToggle fightTab = Toggle("Fight", tabs, ScreensGroup, false);
-            UIToggle levelsTab = Toggle("Levels", tabs, PlayPanelsGroup, false);
+            UIToggle levelsTab = Toggle("Levels", tabs, PlayPanelsGroup, true);
             UIToggle inventoryTab = Toggle("Inventory", tabs, PlayPanelsGroup, false);
             UIToggle shopTab = Toggle("Shop", tabs, PlayPanelsGroup, false);
             Link(mce, nameof(MenuControllerEditor.rootToggle), rootTab);
@@ -76,17 +97,19 @@ namespace Host
             Link(play, nameof(MenuPlayController.shopNew), Sprite("New", shopButton.transform, "new").gameObject);
             var training = playPanel.GetComponent<UITrainingController>();
             Link(training, nameof(UITrainingController.levelsGrid), Grid("Training", "Levels", playPanel.transform));
-            Link(training, nameof(UITrainingController.levelPrefab), Prefabs.LevelRow());
+            Link(training, nameof(UITrainingController.levelPrefab), Prefabs.LevelRow(false));
             play.inventoryNew.SetActive(false);
             play.shopNew.SetActive(false);
             playPanel.SetActive(false);
             Shows(playTab, playPanel);
 
             // The shop keeps the profile's goods in view (MapLevelsPanel shows them through it). It
-            // reads the player's data when shown, so it stays closed until the player opens it.
+            // is saved open in the scene, so it wakes with the scene, and its tab closes it at start.
             GameObject shopPanel = Add("Shop", menu.transform);
-            shopPanel.SetActive(false);
-            Link(shopPanel.AddComponent<ShopEditor>(), "profileInfo", BuildProfileInfo(shopPanel.transform));
+            var shop = shopPanel.AddComponent<ShopEditor>();
+            Link(shop, "profileInfo", BuildProfileInfo(shopPanel.transform));
+            Link(shop, nameof(ShopEditor.grid), Grid("Goods", "Grid", shopPanel.transform));
+            Link(shop, nameof(ShopEditor.itemPrefab), Prefabs.ShopItemRow());
             Shows(shopTab, shopPanel);
 
             // The fight screen, closed in the menu until a fight starts.
@@ -95,14 +118,18 @@ namespace Host
             var fightUI = Add("GamePlayUI", fightPanel.transform, typeof(GamePlayUI)).GetComponent<GamePlayUI>();
             Shows(fightTab, fightPanel);
 
-            // The campaign map; it reads the player's data when it wakes, so it stays closed until
-            // the player opens it (after the data has loaded).
+            // The campaign map: open in the scene, so it wakes with the scene (reading the player's
+            // data).
             GameObject map = BuildMap(menu.transform, fightPanel);
             Shows(levelsTab, map);
+            // Opening the campaign checks what has been unlocked and fills the lists again.
+            levelsTab.onChange.Add(new EventDelegate(map.GetComponent<MapLevelsPanel>(), nameof(MapLevelsPanel.CheckLocks)));
 
             // ---- the 3D menu scene: the fighters and the camera points ----
             GameObject scene = Add("MenuScene", null, typeof(MenuSceneController), typeof(CamerasController), typeof(EffectsController));
             var msc = scene.GetComponent<MenuSceneController>();
+            // The knight's animation clips that CharacterGenerator copies onto each character.
+            Add("AnimWrapper", scene.transform, typeof(AnimWrapper), typeof(Animation));
             GameObject fighters = Add("Fighters", scene.transform, typeof(GamePlayFighters));
             var gpf = fighters.GetComponent<GamePlayFighters>();
             // The player's and the enemy's fighter, each a character loader with its fighter script.
@@ -176,6 +203,7 @@ namespace Host
 
             GameObject stats = Add("ProfileStats", canvas.transform, typeof(UIProfileStatsController));
             var statsController = stats.GetComponent<UIProfileStatsController>();
+            Link(statsController, "m_nameLabel", Add("Name", stats.transform, typeof(Text)).GetComponent<Text>());
             Link(statsController, "m_silverLabel", Add("Silver", stats.transform, typeof(Text)).GetComponent<Text>());
             Link(statsController, "m_goldLabel", Add("Gold", stats.transform, typeof(Text)).GetComponent<Text>());
             Link(statsController, "m_medalsLabel", Add("Medals", stats.transform, typeof(Text)).GetComponent<Text>());
@@ -187,20 +215,53 @@ namespace Host
 
             UIPanelBase multiplayer = Panel("Multiplayer", canvas.transform, typeof(UIPanelBase), UIPanelType.Multiplayer);
             UIPanelBase duels = Panel("DuelsList", canvas.transform, typeof(UIPanelBase), UIPanelType.DuelsList);
-            Panel("Authorization", canvas.transform, typeof(UIAuthorizationWindow), UIPanelType.Authorization);
-            Link(ui, "m_panels", new[] { rootPanel.GetComponent<UIPanelBase>(), multiplayer, duels });
+            UIPanelBase authorization = BuildAuthorization(canvas.transform);
+            Link(ui, "m_panels", new[] { rootPanel.GetComponent<UIPanelBase>(), multiplayer, duels, authorization });
 
             GameObject loadingCanvas = Add("LoadingCanvas", canvas.transform);
             Add("Text", loadingCanvas.transform, typeof(Text)).GetComponent<Text>().text = "Loading...";
             loadingCanvas.SetActive(false);
 
-            // ---- the data keeper: it outlives the scene; a reloaded scene's copy removes itself ----
-            GameObject keeper = Add("GlobalDataKeeper", null, typeof(GlobalDataKeeper));
-            var gdk = keeper.GetComponent<GlobalDataKeeper>();
-            var audio = Add("AudioControllerWrapper", keeper.transform, typeof(AudioControllerWrapper)).GetComponent<AudioControllerWrapper>();
-            Link(gdk, nameof(GlobalDataKeeper.audioControllerWrapper), audio);
+            // ---- the data keeper's references ----
             Link(gdk, nameof(GlobalDataKeeper.loading), loading);
             Link(gdk, nameof(GlobalDataKeeper.loadingCanvas), loadingCanvas);
+        }
+
+        static Playlist Playlist(string name, params string[] clips)
+        {
+            return new Playlist { name = name, playlistItems = clips };
+        }
+
+        /// <summary>
+        /// The sign-in window. It stays active: its animator's Show and Hide states bring its
+        /// content in and out (AnimatorStates). The choice of login type (Facebook or guest), and
+        /// the guest's name with its sign-in button, each a uGUI button calling the window.
+        /// </summary>
+        static UIPanelBase BuildAuthorization(Transform parent)
+        {
+            GameObject go = Add("Authorization", parent, typeof(UIAuthorizationWindow), typeof(Animator), typeof(AnimatorStates));
+            var window = go.GetComponent<UIAuthorizationWindow>();
+            SetField(window, "m_panelType", UIPanelType.Authorization);
+            GameObject content = Add("Window", go.transform);
+            go.GetComponent<AnimatorStates>().Init(go.GetComponent<Animator>(), content);
+            content.SetActive(false);
+            Link(window, "m_animator", go.GetComponent<Animator>());
+
+            GameObject choose = Add("ChooseLoginType", content.transform);
+            UButton("FacebookButton", choose.transform, window.OnFacebookButtonClick, "Log in with Facebook");
+            UButton("PlayAsGuestButton", choose.transform, window.OnPlayAsGuestButtonClick, "Play as guest");
+            Link(window, "m_chooseLoginTypePanelDummy", choose);
+
+            GameObject guest = Add("GuestLogin", content.transform);
+            Link(window, "usernameInput", Add("usernameInput", guest.transform, typeof(InputField)).GetComponent<InputField>());
+            Button signIn = UButton("GuestLoginButton", guest.transform, window.OnGuestRegistrationButtonClick, "Play");
+            Link(window, "m_guestLoginButton", signIn);
+            Link(window, "m_guestLoginButtonBackground", Add("Background", signIn.transform, typeof(Image)).GetComponent<Image>());
+            Link(window, "m_guestLoginPanelDummy", guest);
+            guest.SetActive(false);
+
+            Link(window, "errorLabel", Add("ErrorLabel", content.transform, typeof(Text)).GetComponent<Text>());
+            return window;
         }
 
         /// <summary>
@@ -277,11 +338,10 @@ namespace Host
         static GameObject BuildMap(Transform parent, GameObject fightPanel)
         {
             GameObject map = Add("Map", parent, typeof(UIScrollView), typeof(MapLevelsPanel));
-            map.SetActive(false);
             var mlp = map.GetComponent<MapLevelsPanel>();
             Link(mlp, nameof(MapLevelsPanel.fightPanel), fightPanel);
             Link(mlp, nameof(MapLevelsPanel.levelsGrid), Add("Levels", map.transform, typeof(UIGrid)).transform);
-            Link(mlp, nameof(MapLevelsPanel.levelPrefab), Prefabs.LevelRow());
+            Link(mlp, nameof(MapLevelsPanel.levelPrefab), Prefabs.LevelRow(true));
             Link(mlp, nameof(MapLevelsPanel.tournamentPrefab), Prefabs.FolderRow());
             Link(mlp, nameof(MapLevelsPanel.info), BuildProfileInfo(map.transform));
             Link(mlp, nameof(MapLevelsPanel.progressSlider), Add("Progress", map.transform, typeof(UISlider)).GetComponent<UISlider>());

@@ -65,14 +65,20 @@ namespace Host
             foreach (string field in fields) Scenes.Link(owner, field, Scenes.Sprite(field, owner.transform, field).gameObject);
         }
 
-        /// <summary>A level row of the campaign map and the training list: chosen through its toggle.</summary>
-        public static Transform LevelRow()
+        /// <summary>
+        /// A level row of the campaign map (mapRow: its toggle's onChange calls the row's
+        /// OnToggleChange) or of the training list (the list hooks its own handler): chosen through
+        /// its toggle.
+        /// </summary>
+        public static Transform LevelRow(bool mapRow)
         {
-            return Scene("LevelItem", () =>
+            string name = mapRow ? "LevelItem" : "TrainingLevelItem";
+            return Scene(name, () =>
             {
-                GameObject go = Scenes.Add("LevelItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ML_LevelItem));
+                GameObject go = Scenes.Add(name, null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ML_LevelItem));
                 go.GetComponent<UIToggle>().group = 40;
                 var item = go.GetComponent<ML_LevelItem>();
+                if (mapRow) go.GetComponent<UIToggle>().onChange.Add(new EventDelegate(item, nameof(ML_LevelItem.OnToggleChange)));
                 Scenes.Link(item, nameof(ML_LevelItem.levelName), Scenes.Label("levelName", go.transform, ""));
                 Scenes.Link(item, nameof(ML_LevelItem.enemyName), Scenes.Label("enemyName", go.transform, ""));
                 Markers(item, "isNew", "defeated", "locked", "winButton", "last", "next", "isBonus");
@@ -80,7 +86,7 @@ namespace Host
             });
         }
 
-        /// <summary>A tournament row (a level group) of the campaign map.</summary>
+        /// <summary>A tournament row (a level group) of the campaign map: its toggle's onChange calls the row's OnToggleChange.</summary>
         public static Transform FolderRow()
         {
             return Scene("FolderItem", () =>
@@ -88,11 +94,21 @@ namespace Host
                 GameObject go = Scenes.Add("FolderItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ML_FolderItem));
                 go.GetComponent<UIToggle>().group = 40;
                 var item = go.GetComponent<ML_FolderItem>();
+                go.GetComponent<UIToggle>().onChange.Add(new EventDelegate(item, nameof(ML_FolderItem.OnToggleChange)));
                 Scenes.Link(item, nameof(ML_FolderItem.levelName), Scenes.Label("levelName", go.transform, ""));
                 Scenes.Link(item, nameof(ML_FolderItem.progressSlider), Scenes.Add("progressSlider", go.transform, typeof(UISlider)).GetComponent<UISlider>());
                 Markers(item, "isNew", "defeated", "locked", "winButton", "last", "next", "isBonus");
                 return go;
             });
+        }
+
+        /// <summary>
+        /// A goods row of the shop: its labels, markers and buttons are the prefab's own children
+        /// (the blank objects AddComponent makes for them, named after its fields).
+        /// </summary>
+        public static Transform ShopItemRow()
+        {
+            return Scene("ShopItem", () => Scenes.Add("ShopItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ShopItem)));
         }
 
         /// <summary>A row of the map's developer lists (profiles, enemies): a name and a rating.</summary>

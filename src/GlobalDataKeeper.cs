@@ -146,6 +146,10 @@ public class GlobalDataKeeper : MonoBehaviour
         return Application.persistentDataPath;
     }
 
+    /// <summary>
+    /// The keeper wakes before the scene's other scripts (it is first in the script execution
+    /// order), so the config and the profiles are in before any panel reads them in its Awake.
+    /// </summary>
     void Awake()
     {
         if (runtime != null && runtime != this)
@@ -155,6 +159,7 @@ public class GlobalDataKeeper : MonoBehaviour
         }
         runtime = this;
         DontDestroyOnLoad(gameObject);
+        LoadData();
         if (loading != null)
         {
             InitLoading();
@@ -162,7 +167,8 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// The bases are read once the loading panel is up; it hides when they are in.
+    /// The scene comes in under the loading panel, shown here; the scene's controller releases
+    /// it once its own loading has ended (MenuControllerEditor.EndLoading, LevelControllerNew).
     /// </summary>
     void Start()
     {
@@ -170,10 +176,13 @@ public class GlobalDataKeeper : MonoBehaviour
         {
             return;
         }
-        SetLoading(true, LoadDBs, LoadingPanelController.LoadingPanelType.Global);
+        SetLoading(true, null, LoadingPanelController.LoadingPanelType.Global);
     }
 
-    void LoadDBs()
+    /// <summary>
+    /// Reads the config (once) and the profiles; loadingDBsEnded is called when they are in.
+    /// </summary>
+    void LoadData()
     {
         wasLoadingDBs = true;
         if (!dbConfigLoaded)
@@ -190,6 +199,14 @@ public class GlobalDataKeeper : MonoBehaviour
         {
             ended();
         }
+    }
+
+    /// <summary>
+    /// Reads the bases again and releases the loading panel the caller showed for it.
+    /// </summary>
+    void LoadDBs()
+    {
+        LoadData();
         SetLoading(false, null, LoadingPanelController.LoadingPanelType.Global);
     }
 

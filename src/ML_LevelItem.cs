@@ -19,4 +19,23 @@ public class ML_LevelItem : MonoBehaviour
     public GameObject last;
     public GameObject next;
     public GameObject isBonus;
+
+    /// <summary>
+    /// NGUI's click on the row.
+    /// </summary>
+    void OnClick()
+    {
+        MapLevelsPanel.runtime.ClickLevel(this);
+    }
+
+    /// <summary>
+    /// The row's toggle has changed: switched on, the map shows this level.
+    /// </summary>
+    public void OnToggleChange()
+    {
+        if (GetComponent<UIToggle>().value)
+        {
+            MapLevelsPanel.runtime.ChooseLevel(level);
+        }
+    }
 }

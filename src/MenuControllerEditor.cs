@@ -53,9 +53,32 @@ public class MenuControllerEditor : MonoBehaviour
     /// </summary>
     private bool m_isLoading = true;
 
+    /// <summary>
+    /// One second after the menu starts, the preloader scene it was loaded from is cleared and
+    /// the menu's loading ends, as LevelControllerNew does for a fight scene.
+    /// </summary>
+    private float m_timeToClear = 1f;
+    private float m_curTime = 0f;
+
     void Awake()
     {
         runtime = this;
+    }
+
+    void Update()
+    {
+        if (m_curTime < m_timeToClear)
+        {
+            m_curTime += Time.deltaTime;
+            if (m_curTime >= m_timeToClear)
+            {
+                if (SL_Preloader.runtime != null)
+                {
+                    SL_Preloader.runtime.DestroyScene();
+                }
+                EndLoading();
+            }
+        }
     }
 
     /// <summary>

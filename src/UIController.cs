@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The main menu's UI hub: switches the menu panels, keeps the back button (the profile stats
-/// panel's back button and the device back key, KeyCode.Escape) and the small loading indicator.
+/// panel's back button and the device back key, KeyCode.Escape), the small loading indicator and
+/// the first start's sign-in window.
 /// </summary>
 public class UIController : MonoBehaviour
 {
@@ -39,6 +40,28 @@ public class UIController : MonoBehaviour
     void Awake()
     {
         runtime = this;
+    }
+
+    /// <summary>
+    /// The sign-in window is the first start's gate: it is shown once the data is in, until the
+    /// profile has been through it (LoginScreenShownAtLeastOnce).
+    /// </summary>
+    void Start()
+    {
+        if (!GlobalDataKeeper.runtime.selectedProfile.LoginScreenShownAtLeastOnce)
+        {
+            UIAuthorizationWindow window = (UIAuthorizationWindow)GetPanel(UIPanelType.Authorization);
+            window.EventRegistrationSuccessful += OnRegistrationSuccessful;
+            window.Show();
+        }
+    }
+
+    /// <summary>
+    /// The player has signed in under a name: the stats panel shows it.
+    /// </summary>
+    private void OnRegistrationSuccessful()
+    {
+        UIProfileStatsController.runtime.UpdateStats();
     }
 
     void Update()

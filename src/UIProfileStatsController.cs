@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The profile stats panel at the top of the menus: the player's goods and the buttons that lead
-/// from them (shop, free coins and the like).
+/// The profile stats panel at the top of the menus: the player's name and goods and the buttons
+/// that lead from them (shop, free coins and the like).
 /// </summary>
 public class UIProfileStatsController : MonoBehaviour
 {
@@ -11,6 +11,8 @@ public class UIProfileStatsController : MonoBehaviour
 
     [SerializeField]
     private Button[] m_panelButtons;
+    [SerializeField]
+    private Text m_nameLabel;
     [SerializeField]
     private Text m_silverLabel;
     [SerializeField]
@@ -23,13 +25,20 @@ public class UIProfileStatsController : MonoBehaviour
         runtime = this;
     }
 
+    void OnEnable()
+    {
+        UpdateStats();
+    }
+
     /// <summary>
-    /// Shows the selected profile's silver, gold and medals as they are now.
+    /// Shows the selected profile's name (without its generated suffix), silver, gold and medals
+    /// as they are now.
     /// </summary>
     public void UpdateStats()
     {
         BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
 
+        m_nameLabel.text = GlobalDataKeeper.GetUsernameWithoutSuffix(profile.playerName);
         m_silverLabel.text = profile.silverCount.ToString();
         m_goldLabel.text = profile.goldCount.ToString();
         m_medalsLabel.text = profile.medalsCount.ToString();

@@ -31,14 +31,14 @@ CREATE TABLE BaseEnemy (sortIndex INTEGER, enemyName TEXT, isTwoHanded INTEGER,
     shield_name TEXT, shield_bundleName TEXT,
     initHealth INTEGER, armour INTEGER, attackPower INTEGER, shieldArmor INTEGER, speed REAL, scale REAL,
     animSet TEXT, setFrequency TEXT, setHave TEXT);
-INSERT INTO BaseEnemy VALUES (0, 'Peasant', 0, 'head_peasant', 'heads', NULL, NULL, 'body_rags', 'bodies',
-    'sword_club', 'swords', 'shield_plank', 'shields', 80, 2, 6, 2, 4.0, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
-INSERT INTO BaseEnemy VALUES (1, 'Squire', 0, 'head_squire', 'heads', 'helmet_cap', 'helmets', 'body_leather', 'bodies',
-    'sword_short', 'swords', 'shield_wood', 'shields', 100, 4, 8, 4, 4.5, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
-INSERT INTO BaseEnemy VALUES (2, 'Castle Guard', 0, 'head_guard', 'heads', 'helmet_iron', 'helmets', 'body_mail', 'bodies',
-    'sword_long', 'swords', 'shield_iron', 'shields', 130, 7, 10, 7, 5.0, 1.05, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
-INSERT INTO BaseEnemy VALUES (3, 'Black Knight', 1, 'head_black', 'heads', 'helmet_black', 'helmets', 'body_plate', 'bodies',
-    'sword_great', 'swords', NULL, NULL, 170, 10, 14, 0, 5.5, 1.1, 'Taunt_2H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (0, 'Peasant', 0, 'head_peasant', 'character-head_peasant.unity3d', NULL, NULL, 'body_rags', 'character-body_rags.unity3d',
+    'sword_club', 'character-sword_club.unity3d', 'shield_plank', 'character-shield_plank.unity3d', 80, 2, 6, 2, 4.0, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (1, 'Squire', 0, 'head_squire', 'character-head_squire.unity3d', 'helmet_cap', 'character-helmet_cap.unity3d', 'body_leather', 'character-body_leather.unity3d',
+    'sword_short', 'character-sword_short.unity3d', 'shield_wood', 'character-shield_wood.unity3d', 100, 4, 8, 4, 4.5, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (2, 'Castle Guard', 0, 'head_guard', 'character-head_guard.unity3d', 'helmet_iron', 'character-helmet_iron.unity3d', 'body_mail', 'character-body_mail.unity3d',
+    'sword_long', 'character-sword_long.unity3d', 'shield_iron', 'character-shield_iron.unity3d', 130, 7, 10, 7, 5.0, 1.05, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+INSERT INTO BaseEnemy VALUES (3, 'Black Knight', 1, 'head_black', 'character-head_black.unity3d', 'helmet_black', 'character-helmet_black.unity3d', 'body_plate', 'character-body_plate.unity3d',
+    'sword_great', 'character-sword_great.unity3d', NULL, NULL, 170, 10, 14, 0, 5.5, 1.1, 'Taunt_2H_;_Win_1H', '50_;_50', '1_;_1');
 
 CREATE TABLE BaseItem (sortIndex INTEGER, id TEXT, itemName TEXT, itemDescription TEXT, spriteName TEXT,
     type INTEGER, itemType TEXT, price INTEGER, priceValue INTEGER, itemMultiplyer INTEGER, itemSpeed REAL,
@@ -51,36 +51,36 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, cloth_body_name, cloth_body_bundleName,
     cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName)
     VALUES (0, 'cloth_leather', 'Leather Armour', 'Light armour of boiled leather.', 'icon_cloth_leather',
-    1, 'cloth', 0, 1, 10, 1.0, 0, 0, 'body_leather', 'bodies', 'boots_leather', 'boots', 'gloves_leather', 'gloves');
+    1, 'cloth', 0, 1, 10, 1.0, 0, 0, 'body_leather', 'character-body_leather.unity3d', 'boots_leather', 'character-boot_leather.unity3d', 'gloves_leather', 'character-glove_leather.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, cloth_body_name, cloth_body_bundleName,
     cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName, unlockedAfterEnemyName)
     VALUES (1, 'cloth_mail', 'Chain Mail', 'Rings of iron over padding.', 'icon_cloth_mail',
-    1, 'cloth', 800, 1, 25, 0.95, 0, 1, 'body_mail', 'bodies', 'boots_iron', 'boots', 'gloves_iron', 'gloves', 'Squire');
+    1, 'cloth', 800, 1, 25, 0.95, 0, 1, 'body_mail', 'character-body_mail.unity3d', 'boots_iron', 'character-boot_iron.unity3d', 'gloves_iron', 'character-glove_iron.unity3d', 'Squire');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, helmet_name, helmet_bundleName)
     VALUES (2, 'helmet_cap', 'Leather Cap', 'Better than nothing.', 'icon_helmet_cap',
-    2, 'helmet', 0, 1, 5, 1.0, 0, 2, 'helmet_cap', 'helmets');
+    2, 'helmet', 0, 1, 5, 1.0, 0, 2, 'helmet_cap', 'character-helmet_cap.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, helmet_name, helmet_bundleName)
     VALUES (3, 'helmet_iron', 'Iron Helmet', 'A plain iron helm.', 'icon_helmet_iron',
-    2, 'helmet', 500, 1, 15, 1.0, 0, 3, 'helmet_iron', 'helmets');
+    2, 'helmet', 500, 1, 15, 1.0, 0, 3, 'helmet_iron', 'character-helmet_iron.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, shield_name, shield_bundleName)
     VALUES (4, 'shield_wood', 'Wooden Shield', 'Oak boards and a leather strap.', 'icon_shield_wood',
-    3, 'shield', 0, 1, 8, 1.0, 0, 4, 'shield_wood', 'shields');
+    3, 'shield', 0, 1, 8, 1.0, 0, 4, 'shield_wood', 'character-shield_wood.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, shield_name, shield_bundleName)
     VALUES (5, 'shield_iron', 'Iron Shield', 'Heavy, and worth it.', 'icon_shield_iron',
-    3, 'shield', 20, 2, 20, 0.95, 2, 5, 'shield_iron', 'shields');
+    3, 'shield', 20, 2, 20, 0.95, 2, 5, 'shield_iron', 'character-shield_iron.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, sword_name, sword_bundleName)
     VALUES (6, 'sword_short', 'Short Sword', 'A squire''s blade.', 'icon_sword_short',
-    4, 'sword', 0, 1, 10, 1.0, 0, 6, 'sword_short', 'swords');
+    4, 'sword', 0, 1, 10, 1.0, 0, 6, 'sword_short', 'character-sword_short.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, sword_name, sword_bundleName)
     VALUES (7, 'sword_long', 'Long Sword', 'A knight''s blade.', 'icon_sword_long',
-    4, 'sword', 1200, 1, 22, 0.95, 1, 7, 'sword_long', 'swords');
+    4, 'sword', 1200, 1, 22, 0.95, 1, 7, 'sword_long', 'character-sword_long.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, isHealth, sortingValue)
     VALUES (8, 'potion_health', 'Health Potion', 'Restores life in a fight.', 'icon_potion_health',
@@ -155,3 +155,14 @@ CREATE TABLE DefaultProfile (playerName TEXT, silverCount INTEGER, goldCount INT
 INSERT INTO DefaultProfile VALUES ('Knight', 1000, 10, 0, 0, 3, 3,
     'Leather Armour_;_Wooden Shield_;_Short Sword', '1_;_3_;_4', '10_;_8_;_10',
     'Leather Armour_;_Wooden Shield_;_Short Sword', '10_;_8_;_10', 'cloth_;_shield_;_sword');
+ALTER TABLE BaseEnemy ADD COLUMN boots_name TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN boots_bundleName TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN gloves_name TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN gloves_bundleName TEXT;
+UPDATE BaseEnemy SET boots_name = 'boots_leather', boots_bundleName = 'character-boot_leather.unity3d', gloves_name = 'gloves_leather', gloves_bundleName = 'character-glove_leather.unity3d';
+UPDATE BaseEnemy SET helmet_name = 'helmet_cap', helmet_bundleName = 'character-helmet_cap.unity3d' WHERE helmet_name IS NULL;
+ALTER TABLE BaseEnemy ADD COLUMN chain_name TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN chain_bundleName TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN cloak_name TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN cloak_bundleName TEXT;
+UPDATE BaseEnemy SET chain_name = 'necklace_plain', chain_bundleName = 'character-necklace_plain.unity3d', cloak_name = 'cloak_plain', cloak_bundleName = 'character-cloak_plain.unity3d';

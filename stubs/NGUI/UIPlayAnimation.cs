@@ -17,7 +17,8 @@ public class UIPlayAnimation : MonoBehaviour
 
     bool mWaiting;
 
-    void Start()
+    /// <summary>Listens from Awake, so a toggle whose Start announces its first value is heard.</summary>
+    void Awake()
     {
         if (trigger == Trigger.OnClick) return;
         UIToggle toggle = GetComponent<UIToggle>();
