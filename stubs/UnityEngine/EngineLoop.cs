@@ -68,11 +68,15 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step();
         }
 
-        /// <summary>Forgets every object and scene: a new start of the game in the same process (tests).</summary>
+        /// <summary>Forgets every scene object and scene: a new start of the game in the same process (tests).
+        /// Loaded assets (prefabs, bundle contents) stay, as the statics that cache them do.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in RootObjects()) DestroyNow(go);
-            s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroyQueue.Clear(); s_pendingAwake.Clear();
+            // What an OnDestroy creates (a singleton it reaches for) goes in the next pass.
+            for (int pass = 0; pass < 5 && RootObjects().Any(g => !g.m_isPrefab); pass++)
+                foreach (GameObject go in RootObjects()) if (!go.m_isPrefab) DestroyNow(go);
+            s_objects.RemoveAll(g => g.m_destroyed || !g.transform.root.gameObject.m_isPrefab);
+            s_coroutines.Clear(); s_invokes.Clear(); s_destroyQueue.Clear(); s_pendingAwake.Clear();
             s_batch = 0;
             SceneManager.Reset();
             Time.Reset();
