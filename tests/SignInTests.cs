@@ -1,0 +1,46 @@
+using UnityEngine;
+using Xunit;
+
+public class SignInTests
+{
+    const string Window = "Canvas/Authorization/Window/";
+
+    [Fact]
+    public void AGuestSignsInAtTheFirstStartAndIsTheSamePlayerAfterARestart()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3");
+        Assert.Contains(Window + "ChooseLoginType/PlayAsGuestButton", Host.Shell.Screen());
+
+        run.Do("click " + Window + "ChooseLoginType/PlayAsGuestButton", "set " + Window + "GuestLogin/usernameInput Arthur",
+            "click " + Window + "GuestLogin/GuestLoginButton", "wait 2");
+        Assert.Contains("Canvas/ProfileStats/Name: \"Arthur\"", Host.Shell.Screen());
+
+        run.Start();
+        run.Do("wait 3");
+        string screen = Host.Shell.Screen();
+        Assert.Contains("Canvas/ProfileStats/Name: \"Arthur\"", screen);
+        Assert.DoesNotContain(Window, screen);
+
+        var data = SingletonGameObject<PersistentDataManager>.Instance;
+        Assert.True(data.TryGetValue("localPlayer_Login", out string login));
+        Assert.True(data.TryGetValue("localPlayer_Password", out string password));
+        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        UserProfile signedIn = null; string error = "unset";
+        session.LoginUser(login, password, (profile, e) => { signedIn = profile; error = e; });
+        for (int i = 0; i < 300 && error == "unset"; i++) EngineLoop.Step();
+        Assert.True(string.IsNullOrEmpty(error), error);
+        Assert.StartsWith("Arthur#", login);
+        Assert.False(string.IsNullOrEmpty(Assert.IsType<KnightsUserProfile>(signedIn).Uid));
+    }
+
+    [Fact]
+    public void AFacebookSignInTakesTheFacebookName()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3", "click " + Window + "ChooseLoginType/FacebookButton", "wait 2");
+        string screen = Host.Shell.Screen();
+        Assert.Contains("Canvas/ProfileStats/Name: \"" + Facebook.Unity.FB.LocalUserName + "\"", screen);
+        Assert.DoesNotContain(Window, screen);
+    }
+}
