@@ -130,23 +130,10 @@ namespace Host
             var msc = scene.GetComponent<MenuSceneController>();
             // The knight's animation clips that CharacterGenerator copies onto each character.
             Add("AnimWrapper", scene.transform, typeof(AnimWrapper), typeof(Animation));
-            GameObject fighters = Add("Fighters", scene.transform, typeof(GamePlayFighters));
-            var gpf = fighters.GetComponent<GamePlayFighters>();
-            // The player's and the enemy's fighter, each a character loader with its fighter script.
-            GameObject profileObject = Add("Profile", fighters.transform, typeof(CharacterLoader), typeof(ProfileFighter));
-            GameObject enemyObject = Add("Enemy", fighters.transform, typeof(CharacterLoader), typeof(EnemyFighter));
-            var profileLoader = profileObject.GetComponent<CharacterLoader>();
-            var enemyLoader = enemyObject.GetComponent<CharacterLoader>();
-            enemyLoader.isEnemy = true;
-            foreach (CharacterLoader loader in new[] { profileLoader, enemyLoader }) NoCharacterYet(loader);
-            Link(profileObject.GetComponent<Fighter>(), nameof(Fighter.character), profileLoader);
-            Link(enemyObject.GetComponent<Fighter>(), nameof(Fighter.character), enemyLoader);
-            Link(gpf, nameof(GamePlayFighters.profile), profileLoader);
-            Link(gpf, nameof(GamePlayFighters.enemy), enemyLoader);
-            Link(gpf, nameof(GamePlayFighters.profileFighter), profileObject.GetComponent<ProfileFighter>());
-            Link(gpf, nameof(GamePlayFighters.enemyFighter), enemyObject.GetComponent<EnemyFighter>());
-            Link(gpf, nameof(GamePlayFighters.fighter1), profileObject.GetComponent<Fighter>());
-            Link(gpf, nameof(GamePlayFighters.fighter2), enemyObject.GetComponent<Fighter>());
+            var gpf = BuildFighters(scene.transform);
+            GameObject fighters = gpf.gameObject;
+            var profileLoader = gpf.profile;
+            var enemyLoader = gpf.enemy;
             Link(msc, nameof(MenuSceneController.fightersPrefab), fighters);
             Link(mce, nameof(MenuControllerEditor.playProfile_CL), profileLoader.transform);
             Link(mce, nameof(MenuControllerEditor.playEnemy_CL), enemyLoader.transform);
@@ -265,15 +252,43 @@ namespace Host
         }
 
         /// <summary>
+        /// The fighters' root: the player's and the enemy's fighter, each a character loader with
+        /// its fighter script and its effects (fighter1 the player's, fighter2 the enemy's).
+        /// </summary>
+        static GamePlayFighters BuildFighters(Transform parent)
+        {
+            GameObject fighters = Add("Fighters", parent, typeof(GamePlayFighters), typeof(FightersEffectsContainer));
+            var gpf = fighters.GetComponent<GamePlayFighters>();
+            GameObject profileObject = Add("Profile", fighters.transform, typeof(CharacterLoader), typeof(ProfileFighter), typeof(FighterEffectsContainer));
+            GameObject enemyObject = Add("Enemy", fighters.transform, typeof(CharacterLoader), typeof(EnemyFighter), typeof(FighterEffectsContainer));
+            var profileLoader = profileObject.GetComponent<CharacterLoader>();
+            var enemyLoader = enemyObject.GetComponent<CharacterLoader>();
+            enemyLoader.isEnemy = true;
+            foreach (CharacterLoader loader in new[] { profileLoader, enemyLoader }) NoCharacterYet(loader);
+            Link(profileObject.GetComponent<Fighter>(), nameof(Fighter.character), profileLoader);
+            Link(enemyObject.GetComponent<Fighter>(), nameof(Fighter.character), enemyLoader);
+            Link(gpf, nameof(GamePlayFighters.profile), profileLoader);
+            Link(gpf, nameof(GamePlayFighters.enemy), enemyLoader);
+            Link(gpf, nameof(GamePlayFighters.profileFighter), profileObject.GetComponent<ProfileFighter>());
+            Link(gpf, nameof(GamePlayFighters.enemyFighter), enemyObject.GetComponent<EnemyFighter>());
+            Link(gpf, nameof(GamePlayFighters.fighter1), profileObject.GetComponent<Fighter>());
+            Link(gpf, nameof(GamePlayFighters.fighter2), enemyObject.GetComponent<Fighter>());
+            return gpf;
+        }
+
+        /// <summary>
         /// A character loader as the scene holds it: its character, the character's animation player
-        /// and its generator are made when it loads (the scene's fields are empty).
+        /// and its generator are made when it loads (the scene's fields are empty); the character
+        /// is put under the loader's Model object.
         /// </summary>
         static void NoCharacterYet(CharacterLoader loader)
         {
             Link(loader, nameof(CharacterLoader.character), null);
             Link(loader, nameof(CharacterLoader.playSet), null);
             Link(loader, nameof(CharacterLoader.generator), null);
-            Link(loader, nameof(CharacterLoader.parentGameObject), null);
+            // The model goes under its own object below the loader (PlayAnimSet finds the loader
+            // two levels up from the model).
+            Link(loader, nameof(CharacterLoader.parentGameObject), Add("Model", loader.transform));
         }
 
         /// <summary>A uGUI panel of the given type, closed until shown.</summary>

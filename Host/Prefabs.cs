@@ -76,7 +76,8 @@ namespace Host
             return Scene(name, () =>
             {
                 GameObject go = Scenes.Add(name, null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ML_LevelItem));
-                go.GetComponent<UIToggle>().group = 40;
+                // The map's rows and the training list's each make their own choice.
+                go.GetComponent<UIToggle>().group = mapRow ? 40 : 41;
                 var item = go.GetComponent<ML_LevelItem>();
                 if (mapRow) go.GetComponent<UIToggle>().onChange.Add(new EventDelegate(item, nameof(ML_LevelItem.OnToggleChange)));
                 Scenes.Link(item, nameof(ML_LevelItem.levelName), Scenes.Label("levelName", go.transform, ""));
@@ -109,6 +110,20 @@ namespace Host
         public static Transform ShopItemRow()
         {
             return Scene("ShopItem", () => Scenes.Add("ShopItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ShopItem)));
+        }
+
+        /// <summary>A prize row of the win window: the item's name, its multiplyer and its picture.</summary>
+        public static Transform WinGiveItemRow()
+        {
+            return Scene("WinGiveItem", () =>
+            {
+                GameObject go = Scenes.Add("WinGiveItem", null, typeof(UIToggle), typeof(WinGiveItem));
+                var item = go.GetComponent<WinGiveItem>();
+                Scenes.Link(item, nameof(WinGiveItem.itemName), Scenes.Label("itemName", go.transform, ""));
+                Scenes.Link(item, nameof(WinGiveItem.itemMult), Scenes.Label("itemMult", go.transform, ""));
+                Scenes.Link(item, nameof(WinGiveItem.picture), Scenes.Sprite("picture", go.transform, ""));
+                return go;
+            });
         }
 
         /// <summary>A row of the map's developer lists (profiles, enemies): a name and a rating.</summary>

@@ -72,7 +72,8 @@ public class Fighter : MonoBehaviour
     }
 
     /// <summary>
-    /// Full set-up once the character is loaded: stats, animations, opponent and fighting values.
+    /// Full set-up once the character is loaded: stats, animations, opponent, fighting values and
+    /// an enemy's AI.
     /// Health is not restored here (RefreshFighting does that), so survival fights keep it.
     /// </summary>
     public void Init()
@@ -81,6 +82,12 @@ public class Fighter : MonoBehaviour
         InitAnimatons();
         opponent = GameplayController.runtime.fighters.GetOpponent(this);
         Reinit(false);
+        // An enemy side is taken over by its AI, as GamePlayFighters.Init does when it skips the stats.
+        EnemyFighter enemyFighter = this as EnemyFighter;
+        if (enemyFighter != null && enemyFighter.ai != null)
+        {
+            enemyFighter.ai.Init(enemyFighter);
+        }
     }
 
     /// <summary>

@@ -64,7 +64,7 @@ public class GlobalDataKeeper : MonoBehaviour
     public List<AnimationSet> animSet = new List<AnimationSet>();
     /// <summary>
     /// The animation events by clip name and by set name, which PlayAnimSet fires as a clip or a
-    /// set plays (the config database holds none).
+    /// set plays (the config's AnimationEventsContainer table).
     /// </summary>
     public Dictionary<string, List<AnimationEventsContainer>> eventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
     public Dictionary<string, List<AnimationEventsContainer>> setEventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
@@ -223,6 +223,7 @@ public class GlobalDataKeeper : MonoBehaviour
         SQLSaver_Knights.load(out enemyData);
         animSet = enemyData.animSet.ToList();
         enemies = enemyData.enemies.ToList();
+        SQLSaver_Knights.load(out eventsContainersDict, out setEventsContainersDict);
 
         ItemData itemData;
         SQLSaver_Knights.load(out itemData);

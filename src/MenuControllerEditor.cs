@@ -63,6 +63,8 @@ public class MenuControllerEditor : MonoBehaviour
     void Awake()
     {
         runtime = this;
+        // Fights are now started from the menu, not from a level scene opened on its own.
+        GlobalDataKeeper.runtime.gameStartedFromMenu = true;
     }
 
     void Update()

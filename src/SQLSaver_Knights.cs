@@ -14,9 +14,9 @@ using System.Reflection;
 /// "_;_" helpers. A NULL or missing column leaves the field at its class default. Lists of objects
 /// (prizes, audio presets, shop info, progress nodes) have tables of their own.
 ///
-/// Config base: ConfigInfo, BuildConfig, AudioPlaylist, AnimationSet, BaseEnemy, BaseItem,
-/// Tournament, Level, Prize, AudioPreset, DefaultProfile. Profile base: BaseProfile, ItemInfo, ProgressElement,
-/// BuildConfig (the player's own settings).
+/// Config base: ConfigInfo, BuildConfig, AudioPlaylist, AnimationSet, AnimationEventsContainer,
+/// BaseEnemy, BaseItem, Tournament, Level, Prize, AudioPreset, DefaultProfile. Profile base:
+/// BaseProfile, ItemInfo, ProgressElement, BuildConfig (the player's own settings).
 /// </summary>
 public static class SQLSaver_Knights
 {
@@ -96,6 +96,34 @@ public static class SQLSaver_Knights
     {
         data = new EnemyData(ReadTable<AnimationSet>("SELECT * FROM AnimationSet ORDER BY sortIndex"),
             ReadTable<BaseEnemy>("SELECT * FROM BaseEnemy ORDER BY sortIndex"));
+    }
+
+    /// <summary>
+    /// The animation events in table order: a clip's by clip name (clipEvents), a set's
+    /// (isSetEvent) by set name (setEvents). Their actions are made from the "_;_" list of action
+    /// types in actions_actionType, with the other settings at their defaults.
+    /// </summary>
+    public static void load(out Dictionary<string, List<AnimationEventsContainer>> clipEvents, out Dictionary<string, List<AnimationEventsContainer>> setEvents)
+    {
+        clipEvents = new Dictionary<string, List<AnimationEventsContainer>>();
+        setEvents = new Dictionary<string, List<AnimationEventsContainer>>();
+        SQLiteQuery qr = new SQLiteQuery(SQLSaver.db, "SELECT * FROM AnimationEventsContainer ORDER BY sortIndex");
+        while (qr.Step())
+        {
+            AnimationEventsContainer cont = new AnimationEventsContainer();
+            ReadObject(qr, new HashSet<string>(qr.ColumnNames), cont, string.Empty);
+            int[] types = null;
+            SQLSaver.stringToArray(qr.IsNULL("actions_actionType") ? string.Empty : qr.GetString("actions_actionType"), out types);
+            cont.actions = (types ?? new int[0]).Select(t => new Actions() { actionType = t }).ToArray();
+
+            Dictionary<string, List<AnimationEventsContainer>> dict = cont.isSetEvent ? setEvents : clipEvents;
+            if (!dict.ContainsKey(cont.animationName))
+            {
+                dict[cont.animationName] = new List<AnimationEventsContainer>();
+            }
+            dict[cont.animationName].Add(cont);
+        }
+        qr.Release();
     }
 
     /// <summary>

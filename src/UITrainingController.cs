@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The training list: a row for each campaign level the map has shown, to pick a fight from. The
 /// row switched on last is the selected level, the one the start button fights
-/// (SL_StartButton.SetScene).
+/// (SL_StartButton.SetScene); a level chosen on the map (ML_SavedInfoHelper.level) is listed and
+/// its row switched on.
 /// </summary>
 public class UITrainingController : MonoBehaviour
 {
@@ -44,9 +45,23 @@ public class UITrainingController : MonoBehaviour
         runtime = this;
     }
 
+    void Start()
+    {
+        ML_SavedInfoHelper.runtime.EventLevelChanged += OnMapLevelChanged;
+        OnMapLevelChanged(ML_SavedInfoHelper.runtime.level);
+    }
+
+    void OnDestroy()
+    {
+        if (ML_SavedInfoHelper.runtime != null)
+        {
+            ML_SavedInfoHelper.runtime.EventLevelChanged -= OnMapLevelChanged;
+        }
+    }
+
     /// <summary>
     /// Adds the level's row, or refreshes it when the level is listed already, and sets its markers
-    /// from the profile's progress as the map does.
+    /// from the profile's progress as the map does. The row of the map's chosen level is switched on.
     /// </summary>
     public void AddLevelsElement(Level level, ProgressLevel progress)
     {
@@ -74,6 +89,23 @@ public class UITrainingController : MonoBehaviour
         item.last.SetActive(progress.isLast);
         item.next.SetActive(progress.isNext);
         item.isBonus.SetActive(level.isBonuslevel);
+        if (ML_SavedInfoHelper.runtime != null && ML_SavedInfoHelper.runtime.level == level)
+        {
+            // Chosen from the map's own toggle event, the row's toggle does not announce itself.
+            m_selected = item;
+            row.GetComponent<UIToggle>().value = true;
+        }
+    }
+
+    /// <summary>
+    /// The map chose a level: it is listed (AddLevelsElement) and its row becomes the selected one.
+    /// </summary>
+    void OnMapLevelChanged(Level level)
+    {
+        if (level != null)
+        {
+            AddLevelsElement(level, (ProgressLevel)GlobalDataKeeper.runtime.selectedProfile.GetProgressElement(level.id));
+        }
     }
 
     void OnLevelChosen()

@@ -4,7 +4,7 @@
 -- 0/1. A column left out keeps the field's class default.
 
 CREATE TABLE ConfigInfo (time TEXT, fullVersionItemID TEXT);
-INSERT INTO ConfigInfo VALUES ('2024-06-01 12:00:00', 'full_version');
+INSERT INTO ConfigInfo VALUES ('2024-06-02 12:00:00', 'full_version');
 
 CREATE TABLE BuildConfig (levels TEXT, isVolume INTEGER, isSoundVolume INTEGER, isMusicVolume INTEGER,
     curSoundVolume REAL, curMusicVolume REAL, curVolume REAL, rootPointName TEXT, rootPoint2DName TEXT,
@@ -24,6 +24,26 @@ CREATE TABLE AnimationSet (sortIndex INTEGER, setName TEXT, animType INTEGER, mo
 INSERT INTO AnimationSet VALUES (0, 'Taunt_1H', 5, 1, 0, 1, 'taunt_start_;_taunt_end', '0.2', 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
 INSERT INTO AnimationSet VALUES (1, 'Win_1H', 6, 1, 0, 1, 'win_raise_;_win_idle', '0.25', 0.2, 0.3, 1.0, 0.0, 0.0, 1.0);
 INSERT INTO AnimationSet VALUES (2, 'Taunt_2H', 5, 2, 0, 1, 'taunt2h_start_;_taunt2h_end', '0.2', 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+
+-- The animation events PlayAnimSet fires (AnimationEventsContainer): a set's events
+-- (isSetEvent 1, animationName = setName, times in set time) or a clip's (isSetEvent 0,
+-- animationName = clip name, times in clip time). eventType 0 runs its actions once at eventTime
+-- (actions are EventCommands); eventType 1 runs them at startTime (Start) and finishTime (Finish)
+-- (actions are EventOperatingRange). eventTarget 0: the event works on either side. The actions'
+-- actionType values are the "_;_"-separated list actions_actionType, one an action; their other
+-- settings keep their class defaults.
+-- The attack sets (animType 5 and 6): the attacker is attacking from the start of the set
+-- (Attack range, back to its stance at the Finish) and, at the strike, the damage to the
+-- opponent is calculated (DmgCalc) and done (DmgDo).
+CREATE TABLE AnimationEventsContainer (sortIndex INTEGER, isSetEvent INTEGER, animationName TEXT,
+    eventType INTEGER, eventTime REAL, startTime REAL, finishTime REAL, eventTarget INTEGER, switchTo INTEGER,
+    actions_actionType TEXT);
+INSERT INTO AnimationEventsContainer VALUES (0, 1, 'Taunt_1H', 1, 0.0, 0.0, 1.2, 0, 1, '1');
+INSERT INTO AnimationEventsContainer VALUES (1, 1, 'Taunt_1H', 0, 0.6, 0.0, 0.0, 0, 1, '3_;_4');
+INSERT INTO AnimationEventsContainer VALUES (2, 1, 'Win_1H', 1, 0.0, 0.0, 1.2, 0, 1, '1');
+INSERT INTO AnimationEventsContainer VALUES (3, 1, 'Win_1H', 0, 0.6, 0.0, 0.0, 0, 1, '3_;_4');
+INSERT INTO AnimationEventsContainer VALUES (4, 1, 'Taunt_2H', 1, 0.0, 0.0, 1.2, 0, 1, '1');
+INSERT INTO AnimationEventsContainer VALUES (5, 1, 'Taunt_2H', 0, 0.6, 0.0, 0.0, 0, 1, '3_;_4');
 
 CREATE TABLE BaseEnemy (sortIndex INTEGER, enemyName TEXT, isTwoHanded INTEGER,
     head_name TEXT, head_bundleName TEXT, helmet_name TEXT, helmet_bundleName TEXT,
@@ -89,6 +109,22 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
     itemMultiplyer, itemSpeed, medalsRequired, isHidden, isUnlockFullVersion, sortingValue)
     VALUES (9, 'full_version', 'Full Version', 'Opens the whole campaign.', 'icon_full_version',
     0, 'group', 3, 3, 0, 1.0, 0, 1, 1, 9);
+-- The attack abilities (type 6): a recognised gesture of the ability's gesture group plays one
+-- of its sets (Resources/GesturesMultitouch.txt holds the gestures of groups A1 and A2).
+ALTER TABLE BaseItem ADD COLUMN ability_abilityName TEXT;
+ALTER TABLE BaseItem ADD COLUMN ability_gestureGroupName TEXT;
+ALTER TABLE BaseItem ADD COLUMN ability_animationSetName TEXT;
+ALTER TABLE BaseItem ADD COLUMN ability_spriteName TEXT;
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, ability_abilityName, ability_gestureGroupName,
+    ability_animationSetName, ability_spriteName)
+    VALUES (10, 'ability_slash', 'Slash', 'A quick cut: swipe across.', 'icon_ability_slash',
+    6, 'ability', 0, 1, 1, 1.0, 0, 10, 'Slash', 'A1', 'Taunt_1H', 'icon_ability_slash');
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, ability_abilityName, ability_gestureGroupName,
+    ability_animationSetName, ability_spriteName)
+    VALUES (11, 'ability_heavy_blow', 'Heavy Blow', 'A blow from above: swipe up or down.', 'icon_ability_heavy_blow',
+    6, 'ability', 0, 1, 1, 1.0, 0, 11, 'Heavy Blow', 'A2', 'Win_1H', 'icon_ability_heavy_blow');
 
 -- The campaign: tournaments and levels in one order (sortIndex); parentID names the tournament
 -- a level or tournament belongs to (empty for the map's roots).
@@ -153,7 +189,7 @@ CREATE TABLE DefaultProfile (playerName TEXT, silverCount INTEGER, goldCount INT
     itemsBoughtNames TEXT, itemsBoughtTypes TEXT, itemsBoughtMults TEXT,
     itemsWearedNames TEXT, itemsWearedMults TEXT, wearedTypes TEXT);
 INSERT INTO DefaultProfile VALUES ('Knight', 1000, 10, 0, 0, 3, 3,
-    'Leather Armour_;_Wooden Shield_;_Short Sword', '1_;_3_;_4', '10_;_8_;_10',
+    'Leather Armour_;_Wooden Shield_;_Short Sword_;_Slash_;_Heavy Blow', '1_;_3_;_4_;_6_;_6', '10_;_8_;_10_;_1_;_1',
     'Leather Armour_;_Wooden Shield_;_Short Sword', '10_;_8_;_10', 'cloth_;_shield_;_sword');
 ALTER TABLE BaseEnemy ADD COLUMN boots_name TEXT;
 ALTER TABLE BaseEnemy ADD COLUMN boots_bundleName TEXT;
