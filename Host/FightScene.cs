@@ -123,6 +123,8 @@ namespace Host
             GameObject bfContinue = ForwardButton("Continue", bf.transform, ifTab.gameObject);
             bfContinue.GetComponent<UIButton>().onClick.Add(new EventDelegate(fte, nameof(FightTestEditor.StartGP)));
             Link(fte, nameof(FightTestEditor.bf_continueButton), bfContinue);
+            // Its exit button goes back to the menu without fighting (the game's scene-exit button).
+            Add("Exit", bf.transform, typeof(UIButton), typeof(SL_exit_scene));
             Shows(bfTab, bf);
 
             // In the fight: the gesture input over its touch panel, the block button, the bars.

@@ -253,7 +253,8 @@ namespace Host
 
         /// <summary>
         /// The fighters' root: the player's and the enemy's fighter, each a character loader with
-        /// its fighter script and its effects (fighter1 the player's, fighter2 the enemy's).
+        /// its fighter script and its effects. fighter1 is the enemy's and fighter2 the player's, as the
+        /// game's fight code reads them outside PvP (GamePlayOutputUI's bars, PvPPanel's NPC).
         /// </summary>
         static GamePlayFighters BuildFighters(Transform parent)
         {
@@ -271,8 +272,8 @@ namespace Host
             Link(gpf, nameof(GamePlayFighters.enemy), enemyLoader);
             Link(gpf, nameof(GamePlayFighters.profileFighter), profileObject.GetComponent<ProfileFighter>());
             Link(gpf, nameof(GamePlayFighters.enemyFighter), enemyObject.GetComponent<EnemyFighter>());
-            Link(gpf, nameof(GamePlayFighters.fighter1), profileObject.GetComponent<Fighter>());
-            Link(gpf, nameof(GamePlayFighters.fighter2), enemyObject.GetComponent<Fighter>());
+            Link(gpf, nameof(GamePlayFighters.fighter1), enemyObject.GetComponent<Fighter>());
+            Link(gpf, nameof(GamePlayFighters.fighter2), profileObject.GetComponent<Fighter>());
             return gpf;
         }
 

@@ -4,7 +4,7 @@
 -- 0/1. A column left out keeps the field's class default.
 
 CREATE TABLE ConfigInfo (time TEXT, fullVersionItemID TEXT);
-INSERT INTO ConfigInfo VALUES ('2024-06-02 12:00:00', 'full_version');
+INSERT INTO ConfigInfo VALUES ('2024-06-16 12:00:00', 'full_version');
 
 CREATE TABLE BuildConfig (levels TEXT, isVolume INTEGER, isSoundVolume INTEGER, isMusicVolume INTEGER,
     curSoundVolume REAL, curMusicVolume REAL, curVolume REAL, rootPointName TEXT, rootPoint2DName TEXT,
@@ -24,6 +24,31 @@ CREATE TABLE AnimationSet (sortIndex INTEGER, setName TEXT, animType INTEGER, mo
 INSERT INTO AnimationSet VALUES (0, 'Taunt_1H', 5, 1, 0, 1, 'taunt_start_;_taunt_end', '0.2', 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
 INSERT INTO AnimationSet VALUES (1, 'Win_1H', 6, 1, 0, 1, 'win_raise_;_win_idle', '0.25', 0.2, 0.3, 1.0, 0.0, 0.0, 1.0);
 INSERT INTO AnimationSet VALUES (2, 'Taunt_2H', 5, 2, 0, 1, 'taunt2h_start_;_taunt2h_end', '0.2', 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (3, 'Win_2H', 6, 2, 0, 1, 'win2h_raise_;_win2h_idle', '0.25', 0.2, 0.3, 1.0, 0.0, 0.0, 1.0);
+-- The stance and reaction sets of both weapon modes, one clip each (animationCrossfades NULL: no
+-- clip follows): Idle 0 and Block 1 (the stances CharacterLoader loops), the hit reactions from
+-- idle (2, 3 heavy) and from block (10, 11 heavy), Before 9 (played before the countdown; a fighter
+-- is ready to fight once it has moved on to its stance), AfterWin 4, AfterLoose1 7 and AfterLoose2 8.
+INSERT INTO AnimationSet VALUES (4, 'Idle_1H', 0, 1, 1, 1, '01_idle', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (5, 'Block_1H', 1, 1, 1, 0, '01_block', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (6, 'Damaged1I_1H', 2, 1, 0, 1, '01_hit_idle', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (7, 'Damaged2I_1H', 3, 1, 0, 1, '01_hit_idle_heavy', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (8, 'AfterWin_1H', 4, 1, 1, 1, '01_after_win', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (9, 'AfterLoose1_1H', 7, 1, 1, 1, '01_after_loose_1', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (10, 'AfterLoose2_1H', 8, 1, 1, 1, '01_after_loose_2', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (11, 'Before_1H', 9, 1, 1, 1, '01_before', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (12, 'Damaged1B_1H', 10, 1, 1, 0, '01_hit_block', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (13, 'Damaged2B_1H', 11, 1, 1, 0, '01_hit_block_heavy', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (14, 'Idle_2H', 0, 2, 1, 1, '02_idle', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (15, 'Block_2H', 1, 2, 1, 0, '02_block', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (16, 'Damaged1I_2H', 2, 2, 0, 1, '02_hit_idle', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (17, 'Damaged2I_2H', 3, 2, 0, 1, '02_hit_idle_heavy', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (18, 'AfterWin_2H', 4, 2, 1, 1, '02_after_win', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (19, 'AfterLoose1_2H', 7, 2, 1, 1, '02_after_loose_1', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (20, 'AfterLoose2_2H', 8, 2, 1, 1, '02_after_loose_2', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (21, 'Before_2H', 9, 2, 1, 1, '02_before', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (22, 'Damaged1B_2H', 10, 2, 1, 0, '02_hit_block', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
+INSERT INTO AnimationSet VALUES (23, 'Damaged2B_2H', 11, 2, 1, 0, '02_hit_block_heavy', NULL, 0.2, 0.2, 1.0, 0.0, 0.0, 1.0);
 
 -- The animation events PlayAnimSet fires (AnimationEventsContainer): a set's events
 -- (isSetEvent 1, animationName = setName, times in set time) or a clip's (isSetEvent 0,
@@ -44,6 +69,16 @@ INSERT INTO AnimationEventsContainer VALUES (2, 1, 'Win_1H', 1, 0.0, 0.0, 1.2, 0
 INSERT INTO AnimationEventsContainer VALUES (3, 1, 'Win_1H', 0, 0.6, 0.0, 0.0, 0, 1, '3_;_4');
 INSERT INTO AnimationEventsContainer VALUES (4, 1, 'Taunt_2H', 1, 0.0, 0.0, 1.2, 0, 1, '1');
 INSERT INTO AnimationEventsContainer VALUES (5, 1, 'Taunt_2H', 0, 0.6, 0.0, 0.0, 0, 1, '3_;_4');
+INSERT INTO AnimationEventsContainer VALUES (6, 1, 'Win_2H', 1, 0.0, 0.0, 1.2, 0, 1, '1');
+INSERT INTO AnimationEventsContainer VALUES (7, 1, 'Win_2H', 0, 0.6, 0.0, 0.0, 0, 1, '3_;_4');
+-- The block sets, and the hit reactions played while blocking, hold the Block range (action 0)
+-- over the whole set, so the fighter's state is Block and the damage is counted against a block.
+INSERT INTO AnimationEventsContainer VALUES (8, 1, 'Block_1H', 1, 0.0, 0.0, 1.0, 0, 1, '0');
+INSERT INTO AnimationEventsContainer VALUES (9, 1, 'Damaged1B_1H', 1, 0.0, 0.0, 1.0, 0, 1, '0');
+INSERT INTO AnimationEventsContainer VALUES (10, 1, 'Damaged2B_1H', 1, 0.0, 0.0, 1.0, 0, 1, '0');
+INSERT INTO AnimationEventsContainer VALUES (11, 1, 'Block_2H', 1, 0.0, 0.0, 1.0, 0, 1, '0');
+INSERT INTO AnimationEventsContainer VALUES (12, 1, 'Damaged1B_2H', 1, 0.0, 0.0, 1.0, 0, 1, '0');
+INSERT INTO AnimationEventsContainer VALUES (13, 1, 'Damaged2B_2H', 1, 0.0, 0.0, 1.0, 0, 1, '0');
 
 CREATE TABLE BaseEnemy (sortIndex INTEGER, enemyName TEXT, isTwoHanded INTEGER,
     head_name TEXT, head_bundleName TEXT, helmet_name TEXT, helmet_bundleName TEXT,
@@ -52,31 +87,31 @@ CREATE TABLE BaseEnemy (sortIndex INTEGER, enemyName TEXT, isTwoHanded INTEGER,
     initHealth INTEGER, armour INTEGER, attackPower INTEGER, shieldArmor INTEGER, speed REAL, scale REAL,
     animSet TEXT, setFrequency TEXT, setHave TEXT);
 INSERT INTO BaseEnemy VALUES (0, 'Peasant', 0, 'head_peasant', 'character-head_peasant.unity3d', NULL, NULL, 'body_rags', 'character-body_rags.unity3d',
-    'sword_club', 'character-sword_club.unity3d', 'shield_plank', 'character-shield_plank.unity3d', 80, 2, 6, 2, 4.0, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+    'sword_club', 'character-sword_club.unity3d', 'shield_plank', 'character-shield_plank.unity3d', 80, 2, 6, 2, 0.9, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
 INSERT INTO BaseEnemy VALUES (1, 'Squire', 0, 'head_squire', 'character-head_squire.unity3d', 'helmet_cap', 'character-helmet_cap.unity3d', 'body_leather', 'character-body_leather.unity3d',
-    'sword_short', 'character-sword_short.unity3d', 'shield_wood', 'character-shield_wood.unity3d', 100, 4, 8, 4, 4.5, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+    'sword_short', 'character-sword_short.unity3d', 'shield_wood', 'character-shield_wood.unity3d', 100, 4, 8, 4, 1.0, 1.0, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
 INSERT INTO BaseEnemy VALUES (2, 'Castle Guard', 0, 'head_guard', 'character-head_guard.unity3d', 'helmet_iron', 'character-helmet_iron.unity3d', 'body_mail', 'character-body_mail.unity3d',
-    'sword_long', 'character-sword_long.unity3d', 'shield_iron', 'character-shield_iron.unity3d', 130, 7, 10, 7, 5.0, 1.05, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
+    'sword_long', 'character-sword_long.unity3d', 'shield_iron', 'character-shield_iron.unity3d', 130, 7, 10, 7, 1.1, 1.05, 'Taunt_1H_;_Win_1H', '50_;_50', '1_;_1');
 INSERT INTO BaseEnemy VALUES (3, 'Black Knight', 1, 'head_black', 'character-head_black.unity3d', 'helmet_black', 'character-helmet_black.unity3d', 'body_plate', 'character-body_plate.unity3d',
-    'sword_great', 'character-sword_great.unity3d', NULL, NULL, 170, 10, 14, 0, 5.5, 1.1, 'Taunt_2H_;_Win_1H', '50_;_50', '1_;_1');
+    'sword_great', 'character-sword_great.unity3d', NULL, NULL, 170, 10, 14, 0, 1.2, 1.1, 'Taunt_2H_;_Win_2H', '50_;_50', '1_;_1');
 
 CREATE TABLE BaseItem (sortIndex INTEGER, id TEXT, itemName TEXT, itemDescription TEXT, spriteName TEXT,
     type INTEGER, itemType TEXT, price INTEGER, priceValue INTEGER, itemMultiplyer INTEGER, itemSpeed REAL,
     medalsRequired INTEGER, isHealth INTEGER, isHidden INTEGER, isUnlockFullVersion INTEGER, sortingValue INTEGER,
     cloth_body_name TEXT, cloth_body_bundleName TEXT, cloth_boots_name TEXT, cloth_boots_bundleName TEXT,
-    cloth_gloves_name TEXT, cloth_gloves_bundleName TEXT,
+    cloth_gloves_name TEXT, cloth_gloves_bundleName TEXT, cloth_head_name TEXT, cloth_head_bundleName TEXT,
     helmet_name TEXT, helmet_bundleName TEXT, sword_name TEXT, sword_bundleName TEXT,
     shield_name TEXT, shield_bundleName TEXT, unlockedAfterEnemyName TEXT);
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, cloth_body_name, cloth_body_bundleName,
-    cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName)
+    cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName, cloth_head_name, cloth_head_bundleName)
     VALUES (0, 'cloth_leather', 'Leather Armour', 'Light armour of boiled leather.', 'icon_cloth_leather',
-    1, 'cloth', 0, 1, 10, 1.0, 0, 0, 'body_leather', 'character-body_leather.unity3d', 'boots_leather', 'character-boot_leather.unity3d', 'gloves_leather', 'character-glove_leather.unity3d');
+    1, 'cloth', 0, 1, 10, 1.0, 0, 0, 'body_leather', 'character-body_leather.unity3d', 'boots_leather', 'character-boot_leather.unity3d', 'gloves_leather', 'character-glove_leather.unity3d', 'head_knight', 'character-head_knight.unity3d');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, cloth_body_name, cloth_body_bundleName,
-    cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName, unlockedAfterEnemyName)
+    cloth_boots_name, cloth_boots_bundleName, cloth_gloves_name, cloth_gloves_bundleName, cloth_head_name, cloth_head_bundleName, unlockedAfterEnemyName)
     VALUES (1, 'cloth_mail', 'Chain Mail', 'Rings of iron over padding.', 'icon_cloth_mail',
-    1, 'cloth', 800, 1, 25, 0.95, 0, 1, 'body_mail', 'character-body_mail.unity3d', 'boots_iron', 'character-boot_iron.unity3d', 'gloves_iron', 'character-glove_iron.unity3d', 'Squire');
+    1, 'cloth', 800, 1, 25, 0.95, 0, 1, 'body_mail', 'character-body_mail.unity3d', 'boots_iron', 'character-boot_iron.unity3d', 'gloves_iron', 'character-glove_iron.unity3d', 'head_knight', 'character-head_knight.unity3d', 'Squire');
 INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, helmet_name, helmet_bundleName)
     VALUES (2, 'helmet_cap', 'Leather Cap', 'Better than nothing.', 'icon_helmet_cap',
@@ -202,3 +237,21 @@ ALTER TABLE BaseEnemy ADD COLUMN chain_bundleName TEXT;
 ALTER TABLE BaseEnemy ADD COLUMN cloak_name TEXT;
 ALTER TABLE BaseEnemy ADD COLUMN cloak_bundleName TEXT;
 UPDATE BaseEnemy SET chain_name = 'necklace_plain', chain_bundleName = 'character-necklace_plain.unity3d', cloak_name = 'cloak_plain', cloak_bundleName = 'character-cloak_plain.unity3d';
+-- The AI (GamePlayAI, through EnemyFighter.InitStats): attackFrequency and blockFrequency are
+-- attacks and blocks per GameplayController.frequencyBaseTime (120 s), each let through by its
+-- ratio roll (attackRatio, blockRatio, in percent); a block is held stayOnBlockMin..stayOnBlockMax
+-- seconds; attacks1Ratio : attacks2Ratio weighs A1 against A2. A2 stays 0: the AI's A2 comes from
+-- its ability list, which only a multiplayer bot is given.
+ALTER TABLE BaseEnemy ADD COLUMN attackRatio INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN attackFrequency INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN attacks1Ratio INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN attacks2Ratio INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN blockRatio INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN blockFrequency REAL;
+ALTER TABLE BaseEnemy ADD COLUMN stayOnBlockMin REAL;
+ALTER TABLE BaseEnemy ADD COLUMN stayOnBlockMax REAL;
+UPDATE BaseEnemy SET attacks1Ratio = 100, attacks2Ratio = 0;
+UPDATE BaseEnemy SET attackRatio = 60, attackFrequency = 24, blockRatio = 40, blockFrequency = 12, stayOnBlockMin = 1.0, stayOnBlockMax = 2.0 WHERE enemyName = 'Peasant';
+UPDATE BaseEnemy SET attackRatio = 70, attackFrequency = 30, blockRatio = 50, blockFrequency = 15, stayOnBlockMin = 1.0, stayOnBlockMax = 2.5 WHERE enemyName = 'Squire';
+UPDATE BaseEnemy SET attackRatio = 75, attackFrequency = 36, blockRatio = 60, blockFrequency = 20, stayOnBlockMin = 1.0, stayOnBlockMax = 3.0 WHERE enemyName = 'Castle Guard';
+UPDATE BaseEnemy SET attackRatio = 80, attackFrequency = 40, blockRatio = 60, blockFrequency = 20, stayOnBlockMin = 1.5, stayOnBlockMax = 3.0 WHERE enemyName = 'Black Knight';
