@@ -192,8 +192,13 @@ namespace Host
             Link(gpui, nameof(GamePlayUI.af_askForBuyPanel), null);
             Link(gpui, nameof(GamePlayUI.pausePanel), null);
 
-            // ---- the fight canvas (uGUI): the health bars and the countdown ----
-            GameObject canvas = Add("FightCanvas", null, typeof(UIFightCanvasController));
+            BuildFightCanvas(null);
+        }
+
+        /// <summary>The fight canvas (uGUI): the health bars and the countdown.</summary>
+        static UIFightCanvasController BuildFightCanvas(Transform parent)
+        {
+            GameObject canvas = Add("FightCanvas", parent, typeof(UIFightCanvasController));
             var fcc = canvas.GetComponent<UIFightCanvasController>();
             var bars = Add("HealthBars", canvas.transform, typeof(UIFightHealthBars)).GetComponent<UIFightHealthBars>();
             Link(bars, nameof(UIFightHealthBars.Enemy), HealthBar("Enemy", bars.transform));
@@ -202,6 +207,7 @@ namespace Host
             Text countDown = Add("CountDown", canvas.transform, typeof(Text)).GetComponent<Text>();
             countDown.gameObject.SetActive(false);
             Link(fcc, "m_countDownLabel", countDown);
+            return fcc;
         }
 
         /// <summary>A health bar of the fight canvas: a slider.</summary>

@@ -200,10 +200,11 @@ namespace Host
             Link(ui, "m_profileStatsPanelBackButton", back.gameObject);
             Link(ui, "m_smallLoading", smallLoading);
 
-            UIPanelBase multiplayer = Panel("Multiplayer", canvas.transform, typeof(UIPanelBase), UIPanelType.Multiplayer);
+            UIPanelBase multiplayer = Panel("Multiplayer", canvas.transform, typeof(UIMultiplayerPanel), UIPanelType.Multiplayer);
             UIPanelBase duels = Panel("DuelsList", canvas.transform, typeof(UIPanelBase), UIPanelType.DuelsList);
             UIPanelBase authorization = BuildAuthorization(canvas.transform);
             Link(ui, "m_panels", new[] { rootPanel.GetComponent<UIPanelBase>(), multiplayer, duels, authorization });
+            BuildDuel(root.transform, rootPanel, multiplayer, duels, gpf, scene.transform);
 
             GameObject loadingCanvas = Add("LoadingCanvas", canvas.transform);
             Add("Text", loadingCanvas.transform, typeof(Text)).GetComponent<Text>().text = "Loading...";
@@ -212,6 +213,9 @@ namespace Host
             // ---- the data keeper's references ----
             Link(gdk, nameof(GlobalDataKeeper.loading), loading);
             Link(gdk, nameof(GlobalDataKeeper.loadingCanvas), loadingCanvas);
+
+            WireShop(mce, canvas);
+            BuildDaily(root.transform, canvas.transform);
         }
 
         static Playlist Playlist(string name, params string[] clips)

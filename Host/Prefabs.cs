@@ -104,12 +104,23 @@ namespace Host
         }
 
         /// <summary>
-        /// A goods row of the shop: its labels, markers and buttons are the prefab's own children
-        /// (the blank objects AddComponent makes for them, named after its fields).
+        /// A goods row of the shop: its labels and picture are the prefab's own children (the blank
+        /// objects AddComponent makes for them, named after its fields); each marker shows a sprite
+        /// of its name, and the buy button sends its message (UIButtonMessage).
         /// </summary>
         public static Transform ShopItemRow()
         {
-            return Scene("ShopItem", () => Scenes.Add("ShopItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ShopItem)));
+            return Scene("ShopItem", () =>
+            {
+                GameObject go = Scenes.Add("ShopItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(ShopItem));
+                var item = go.GetComponent<ShopItem>();
+                Markers(item, "isMedalsNeed", "isFree", "isSilver", "isGold", "isReal", "isMoneyNeed", "isMoneyOk",
+                    "isBought", "isWeared", "isPurchased", "newObj");
+                GameObject buy = Scenes.Add("buyButton", go.transform, typeof(UIButton), typeof(UIButtonMessage));
+                Scenes.Label("Label", buy.transform, "Buy");
+                Scenes.Link(item, nameof(ShopItem.buyButton), buy.GetComponent<UIButtonMessage>());
+                return go;
+            });
         }
 
         /// <summary>A prize row of the win window: the item's name, its multiplyer and its picture.</summary>

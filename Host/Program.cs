@@ -18,6 +18,8 @@ namespace Host
             {
                 if (!shell.Execute(line)) break;
             }
+            // Quitting destroys every object, running their OnDisable and OnDestroy as Unity does.
+            EngineLoop.Reset();
             return 0;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -81,17 +82,29 @@ namespace Host
             Set(Find(parts[1]), string.Join(" ", parts.Skip(2)));
         }
 
-        /// <summary>An active object by its path from a scene root, e.g. "UI Root/MainMenu/Play".</summary>
+        /// <summary>An active object by its path from a scene root, e.g. "UI Root/MainMenu/Play". Among active
+        /// siblings of the same name (copied rows), "Name[2]" picks the third; plain "Name" the first.</summary>
         public static GameObject Find(string path)
         {
-            string[] names = path.Trim('/').Split('/');
-            foreach (GameObject root in EngineLoop.RootObjects())
+            Transform found = Find(EngineLoop.RootObjects().Select(g => g.transform), path.Trim('/').Split('/'), 0);
+            if (found == null) throw new HostException("no active object at " + path);
+            return found.gameObject;
+        }
+
+        static Transform Find(IEnumerable<Transform> level, string[] names, int depth)
+        {
+            string name = names[depth]; int index = -1;
+            int bracket = name.LastIndexOf('[');
+            if (bracket > 0 && name.EndsWith("]") && int.TryParse(name.Substring(bracket + 1, name.Length - bracket - 2), out index))
+                name = name.Substring(0, bracket);
+            var candidates = level.Where(t => t.name == name && t.gameObject.activeInHierarchy).ToList();
+            if (index >= 0) candidates = candidates.Skip(index).Take(1).ToList();
+            foreach (Transform t in candidates)
             {
-                if (root.name != names[0] || !root.activeInHierarchy) continue;
-                Transform t = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1)));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                Transform found = depth == names.Length - 1 ? t : Find(t.Cast<Transform>(), names, depth + 1);
+                if (found != null) return found;
             }
-            throw new HostException("no active object at " + path);
+            return null;
         }
 
         /// <summary>A click as the UI kits deliver it: NGUI through UICamera, uGUI through the Button's onClick.</summary>

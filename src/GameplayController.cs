@@ -307,6 +307,12 @@ public class GameplayController : MonoBehaviour
         isEndForced = false;
         IgnoreMultiplayerAnimationEvents = false;
 
+        // A fight in the menu (a bot duel) has no level controller to set up its loaded fighters:
+        // they are set up for each fight.
+        if (LevelControllerNew.runtime == null)
+        {
+            fighters.Init(true);
+        }
         fighters.PrepareFight();
         if (gpInterface != null)
         {

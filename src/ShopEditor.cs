@@ -19,6 +19,11 @@ public class ShopEditor : MonoBehaviour
 
     public ProfileInfo profileInfo;
 
+    /// <summary>
+    /// Shown when the player has the medals for an item but not the money.
+    /// </summary>
+    public UINotEnoughMoneyMessage notEnoughMoneyMessage;
+
     public Transform itemPrefab;
     public Transform grid;
 
@@ -137,7 +142,8 @@ public class ShopEditor : MonoBehaviour
     /// A ShopItem's buy button sends this with itself. The price is paid from the profile's
     /// balance of its kind (priceValue 1 silver, 2 gold, 3 real; 0 is free) once the medals it
     /// requires are reached. Coin packs and bottles add their amount each time they are bought;
-    /// other items are bought once and go to the inventory as new.
+    /// other items are bought once and go to the inventory as new (a pack with the items it holds).
+    /// With the medals but not the money, the not-enough-money message is shown.
     /// </summary>
     public void Buy(GameObject button)
     {
@@ -156,6 +162,9 @@ public class ShopEditor : MonoBehaviour
         {
             if (info != null)
                 info.attemptsToBuy++;
+
+            if (!isOwned && profile.medalsCount >= item.medalsRequired)
+                notEnoughMoneyMessage.Show();
             return;
         }
 
@@ -197,19 +206,31 @@ public class ShopEditor : MonoBehaviour
         {
             // The four bought arrays run in parallel, so all are rebuilt from one list.
             List<BaseItem> bought = new List<BaseItem>(profile.itemsBought);
-            bought.Add(item);
+            List<BaseItem> added = new List<BaseItem> { item };
+
+            // A pack (type 0) also brings the items it holds that are not owned yet, so that
+            // wearing it puts them on.
+            if (item.type == 0)
+            {
+                added.AddRange(item.itemsInPack
+                    .Select(id => GlobalDataKeeper.runtime.items.FirstOrDefault(a => a.id == id))
+                    .Where(a => a != null && !bought.Any(b => b.id == a.id)));
+            }
+
+            bought.AddRange(added);
             profile.itemsBought = bought.ToArray();
             profile.itemsBoughtNames = bought.Select(a => a.itemName).ToArray();
             profile.itemsBoughtTypes = bought.Select(a => a.type).ToArray();
             profile.itemsBoughtMults = bought.Select(a => a.itemMultiplyer).ToArray();
 
-            profile.newInventoryItems.Add(item.itemName);
+            profile.newInventoryItems.AddRange(added.Select(a => a.itemName));
 
             if (item.isUnlockFullVersion || item.id == GlobalDataKeeper.runtime.fullVersionItemID)
                 profile.fullVersionBought = true;
         }
 
         profileInfo.Enable();
+        UIProfileStatsController.runtime.UpdateStats();
         GlobalDataKeeper.runtime.SaveSelectedInventory();
 
         FillGrid();

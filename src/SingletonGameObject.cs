@@ -34,7 +34,9 @@ public abstract class SingletonGameObject<T> : MonoBehaviour where T : Singleton
 
     /// <summary>
     /// A subclass that declares its own Awake replaces this one, as the engine calls only the
-    /// most derived Awake; Instance then registers it on first access instead.
+    /// most derived Awake; Instance then registers it on first access instead. A scene loaded
+    /// again brings a copy of a scene's singleton: the copy removes itself at once, before it
+    /// starts, and the instance kept from before goes on.
     /// </summary>
     private void Awake()
     {
@@ -43,6 +45,10 @@ public abstract class SingletonGameObject<T> : MonoBehaviour where T : Singleton
             s_instance = (T)this;
             DontDestroyOnLoad(gameObject);
             Init();
+        }
+        else if (s_instance != this)
+        {
+            DestroyImmediate(gameObject);
         }
     }
 

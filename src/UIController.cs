@@ -134,6 +134,21 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
+    /// The duels list's entry at index (the Duel tournaments fetched, in their order) is chosen:
+    /// it becomes the active tournament, whose stake and prize the duel window shows and the duel
+    /// charges.
+    /// </summary>
+    public void SelectDuel(int index)
+    {
+        ITournamentsManager tournaments = IWService<TournamentsService, ITournamentsManager>.Instance.Manager;
+        tournaments.GetTournamentsInfo(TournamentType.Duel, duels =>
+        {
+            tournaments.ActiveTournament = duels[index];
+        },
+        error => Debug.LogError(error));
+    }
+
+    /// <summary>
     /// Leaves the multiplayer panel for the local-network duel (PvPPanel), where the player hosts
     /// or joins a game.
     /// </summary>

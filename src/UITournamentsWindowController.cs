@@ -13,14 +13,14 @@ public class UITournamentsWindowController : IWWindowController
 
     public override void UpdateWindow(IWUIWindow window)
     {
-        base.UpdateWindow(window);
-
         // Model is the UITournamentsWindowModel built by CreateModel.
         var infoModel = Model as UITournamentsWindowModel;
 
         // This reads the manager's cached list, so it shows reloaded data only when called from a
         // reload or registration callback.
         infoModel.Tournaments = IWService<TournamentsService, ITournamentsManager>.Instance.Manager.CurrentTournaments;
+
+        base.UpdateWindow(window);
     }
 
     public override void ShowWindow(IWUIWindow window, IWWindowModel windowModel)

@@ -10,6 +10,8 @@ public sealed class GameRun
 
     public GameRun Start(string scene = null)
     {
+        // The game that ran before ends first, saving into its own folder, as a quitting program does.
+        UnityEngine.EngineLoop.Reset();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Shell = Host.Shell.Start(scene, Output);
         return this;

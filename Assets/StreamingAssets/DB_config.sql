@@ -255,3 +255,23 @@ UPDATE BaseEnemy SET attackRatio = 60, attackFrequency = 24, blockRatio = 40, bl
 UPDATE BaseEnemy SET attackRatio = 70, attackFrequency = 30, blockRatio = 50, blockFrequency = 15, stayOnBlockMin = 1.0, stayOnBlockMax = 2.5 WHERE enemyName = 'Squire';
 UPDATE BaseEnemy SET attackRatio = 75, attackFrequency = 36, blockRatio = 60, blockFrequency = 20, stayOnBlockMin = 1.0, stayOnBlockMax = 3.0 WHERE enemyName = 'Castle Guard';
 UPDATE BaseEnemy SET attackRatio = 80, attackFrequency = 40, blockRatio = 60, blockFrequency = 20, stayOnBlockMin = 1.5, stayOnBlockMax = 3.0 WHERE enemyName = 'Black Knight';
+-- The multiplayer bots (BotBattleReadyState): the enemies a bot of a duel is made from, each
+-- with the difficulty (0..100) it is chosen by; the bot wears a pack (type 0) of armour, a
+-- helmet and the attack abilities, with a sword and a shield.
+ALTER TABLE BaseEnemy ADD COLUMN isMultiplayerBot INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN multiplayerBotDifficulty REAL;
+UPDATE BaseEnemy SET isMultiplayerBot = 1, multiplayerBotDifficulty = 25 WHERE enemyName = 'Squire';
+UPDATE BaseEnemy SET isMultiplayerBot = 1, multiplayerBotDifficulty = 65 WHERE enemyName = 'Castle Guard';
+ALTER TABLE BaseItem ADD COLUMN itemsInPack TEXT;
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, itemsInPack)
+    VALUES (12, 'pack_squire', 'Squire''s Kit', 'Leather armour, a cap and both attacks.', 'icon_pack_squire',
+    0, 'pack', 600, 1, 5, 1.0, 0, 12, 'cloth_leather_;_helmet_cap_;_ability_slash_;_ability_heavy_blow');
+-- A cloth's necklace and cloak, worn by the bots dressed in it (a player's cloth shows them only
+-- with isChain and isCloak).
+ALTER TABLE BaseItem ADD COLUMN cloth_chain_name TEXT;
+ALTER TABLE BaseItem ADD COLUMN cloth_chain_bundleName TEXT;
+ALTER TABLE BaseItem ADD COLUMN cloth_cloak_name TEXT;
+ALTER TABLE BaseItem ADD COLUMN cloth_cloak_bundleName TEXT;
+UPDATE BaseItem SET cloth_chain_name = 'necklace_plain', cloth_chain_bundleName = 'character-necklace_plain.unity3d',
+    cloth_cloak_name = 'cloak_plain', cloth_cloak_bundleName = 'character-cloak_plain.unity3d' WHERE type = 1;

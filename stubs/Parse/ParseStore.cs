@@ -1,4 +1,4 @@
-// Stand-in for the Parse server's database (the Parse SDK and its server are not on these machines): every class's objects kept in one JSON file under Application.persistentDataPath, read at first use and written on every change.
+// Stand-in for the Parse server's database (the Parse SDK and its server are not on these machines): every class's objects kept in one JSON file under Application.persistentDataPath, read at first use and written on every change; a new store starts with the server's data from StreamingAssets/parse_seed.json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,8 +14,12 @@ namespace Parse
     internal static class ParseStore
     {
         const string FileName = "parse_store.json";
+        /// <summary>The server's data ({"ClassName": [ {field: value, ...}, ... ]}; a row's "objectId" is its id).</summary>
+        const string SeedFileName = "parse_seed.json";
 
         static string s_path;
+
+        internal static string StorePath { get { return Path.Combine(Application.persistentDataPath, FileName); } }
         static Dictionary<string, Dictionary<string, Dictionary<string, object>>> s_classes;
         static readonly System.Random s_random = new System.Random();
 
@@ -24,7 +28,7 @@ namespace Parse
         {
             get
             {
-                string path = Path.Combine(Application.persistentDataPath, FileName);
+                string path = StorePath;
                 if (s_classes == null || s_path != path)
                 {
                     s_path = path;
@@ -44,9 +48,39 @@ namespace Parse
                             }
                         }
                     }
+                    else
+                    {
+                        LoadSeed();
+                    }
                 }
                 return s_classes;
             }
+        }
+
+        /// <summary>A new store holds the server's data: each seed row becomes an object of its class.</summary>
+        static void LoadSeed()
+        {
+            string seedPath = Path.Combine(Application.streamingAssetsPath, SeedFileName);
+            if (!File.Exists(seedPath))
+            {
+                return;
+            }
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(seedPath)))
+            {
+                foreach (JsonProperty cls in doc.RootElement.EnumerateObject())
+                {
+                    var table = Table(cls.Name);
+                    foreach (JsonElement row in cls.Value.EnumerateArray())
+                    {
+                        var fields = (Dictionary<string, object>)Decode(row);
+                        object objectId;
+                        string id = fields.TryGetValue("objectId", out objectId) ? (string)objectId : NewId(table);
+                        fields.Remove("objectId");
+                        table[id] = fields;
+                    }
+                }
+            }
+            Write();
         }
 
         static Dictionary<string, Dictionary<string, object>> Table(string className)

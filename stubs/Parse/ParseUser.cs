@@ -17,7 +17,15 @@ namespace Parse
         {
         }
 
-        public static ParseUser CurrentUser { get; private set; }
+        static ParseUser s_currentUser;
+        static string s_currentUserStore;
+
+        /// <summary>The signed-in user of this store; another data folder's store has none yet.</summary>
+        public static ParseUser CurrentUser
+        {
+            get { return s_currentUserStore == ParseStore.StorePath ? s_currentUser : null; }
+            private set { s_currentUser = value; s_currentUserStore = ParseStore.StorePath; }
+        }
 
         public string Username
         {
