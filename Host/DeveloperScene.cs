@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -32,6 +33,9 @@ namespace Host
             GameObject menu = Add("Menu", root.transform, typeof(MenuControllerEditor));
             var mce = menu.GetComponent<MenuControllerEditor>();
             mce.isDeveloper = true;
+            // The tuning panels are enabled before the test panel, whose first loading step
+            // (SelectCharacters.OnEnable) must not be dropped by FightTestTuning.OnEnable's ClearShown.
+            BuildFightTuning(menu.transform);
 
             // The gameplay controller wakes before the test panel, which reads it when it is enabled.
             GameObject managers = Add("Managers", null);
@@ -64,6 +68,54 @@ namespace Host
             Link(fte, nameof(FightTestEditor.player_set), null);
             Link(fte, nameof(FightTestEditor.enemy_set), null);
             Link(gameplay, nameof(GameplayController.gpInterface), gpui);
+
+            // The levels panel of the developer menu (FightTestTuning.ChooseEnemy writes the chosen
+            // enemy into its chosen level).
+            var savedInfo = Add("ML_SavedInfoHelper", null, typeof(ML_SavedInfoHelper)).GetComponent<ML_SavedInfoHelper>();
+            Link(savedInfo, nameof(ML_SavedInfoHelper.fighters), gpf.transform);
+            GameObject map = BuildMap(menu.transform, fight);
+            Link(map.GetComponent<MapLevelsPanel>(), nameof(MapLevelsPanel.fte), fte);
+        }
+
+        /// <summary>
+        /// The fight test's tuning panels (FightTestTuning, which FightTestEditor.Enable enables):
+        /// its own enemy and profile lists, a NamedSlider with its value label for every slider,
+        /// the gesture parameters, the correction popup's owner, the profile statistics, the two
+        /// analyzing outputs and the main panel's profile list.
+        /// </summary>
+        static void BuildFightTuning(Transform menu)
+        {
+            GameObject tuning = Add("Tuning", menu, typeof(FightTestTuning));
+            var ftt = tuning.GetComponent<FightTestTuning>();
+            Link(ftt, nameof(FightTestTuning.enemyGrid), Grid("Enemies", "Grid", tuning.transform));
+            Link(ftt, nameof(FightTestTuning.profileGrid), Grid("Profiles", "Grid", tuning.transform));
+            Link(ftt, nameof(FightTestTuning.enemyCombosGrid), Grid("Combos", "Grid", tuning.transform));
+            Link(ftt, nameof(FightTestTuning.enemyPrefab), Prefabs.ListRow("EnemyItem"));
+            Link(ftt, nameof(FightTestTuning.profilePrefab), Prefabs.ListRow("ProfileItem"));
+            Link(ftt, nameof(FightTestTuning.enemyComboPrefab), Prefabs.ListRow("ComboItem"));
+            Link(ftt, nameof(FightTestTuning.select), null);
+            Link(ftt, nameof(FightTestTuning.curEnemy), null);
+            Link(ftt, nameof(FightTestTuning.curProfile), null);
+            Link(ftt, nameof(FightTestTuning.tunCor), Add("TuningCorrection", tuning.transform, typeof(TuningCorrection)).GetComponent<TuningCorrection>());
+            Link(ftt, nameof(FightTestTuning.paramsTuning), Add("GestureParams", tuning.transform, typeof(GestureParamsTuning)).GetComponent<GestureParamsTuning>());
+            Link(ftt, nameof(FightTestTuning.profileStatsPanel), Add("ProfileStatistic", tuning.transform, typeof(ProfileStatisticPanel)).GetComponent<ProfileStatisticPanel>());
+            Link(ftt, nameof(FightTestTuning.profileAnalyze), Add("ProfileAnalyze", tuning.transform, typeof(AnalyzingOutput)).GetComponent<AnalyzingOutput>());
+            Link(ftt, nameof(FightTestTuning.enemyAnalyze), Add("EnemyAnalyze", tuning.transform, typeof(AnalyzingOutput)).GetComponent<AnalyzingOutput>());
+            NameSliders(ftt);
+            NameSliders(ftt.paramsTuning);
+
+            GameObject main = Add("MainPanel", menu, typeof(MainPanelProfilesList));
+            var mppl = main.GetComponent<MainPanelProfilesList>();
+            Link(mppl, nameof(MainPanelProfilesList.profilesGrid), Grid("Profiles", "Grid", main.transform));
+            Link(mppl, nameof(MainPanelProfilesList.profilePrefab), Prefabs.ListRow("ProfileItem"));
+        }
+
+        /// <summary>Each slider of the panel is a NamedSlider, with its value label (value_lbl) beside it.</summary>
+        static void NameSliders(MonoBehaviour panel)
+        {
+            foreach (FieldInfo f in panel.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.FieldType == typeof(UISlider) && f.GetValue(panel) is UISlider slider && slider.GetComponent<NamedSlider>() == null)
+                    slider.gameObject.AddComponent<NamedSlider>();
         }
     }
 }

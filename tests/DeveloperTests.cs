@@ -4,10 +4,10 @@ using Xunit;
 public class DeveloperTests
 {
     [Fact]
-    public void TheDeveloperSceneListsTheConfigsEnemiesAndProfiles()
+    public void TheDeveloperSceneListsTheConfigsFightersAndTunesTheChosenEnemy()
     {
         var run = new GameRun().Start("Developer");
-        run.Do("wait 3");
+        run.Do("wait 5");
         string screen = Host.Shell.Screen();
         Assert.Contains("UI Root/LoadingPanel: toggle off", screen);
         Assert.NotEmpty(GlobalDataKeeper.runtime.enemies);
@@ -15,5 +15,12 @@ public class DeveloperTests
             Assert.Matches("UI Root/Menu/Fight/Enemies/Grid/\\d+/lbl: \"" + name + "\"", screen);
         foreach (string name in GlobalDataKeeper.runtime.players.Select(p => p.playerName))
             Assert.Matches("UI Root/Menu/Fight/Profiles/Grid/\\d+/lbl: \"" + name + "\"", screen);
+        Assert.Contains("UI Root/Menu/Tuning/enemyName: \"" + GlobalDataKeeper.runtime.enemies[0].enemyName + "\"", screen);
+
+        BaseEnemy last = GlobalDataKeeper.runtime.enemies[GlobalDataKeeper.runtime.enemies.Count - 1];
+        run.Do("click UI Root/Menu/Tuning/Enemies/Grid/" + (GlobalDataKeeper.runtime.enemies.Count - 1), "wait 5");
+        screen = Host.Shell.Screen();
+        Assert.Contains("UI Root/Menu/Tuning/enemyName: \"" + last.enemyName + "\"", screen);
+        Assert.Contains("UI Root/Menu/Tuning/armour/value_lbl: \"" + last.armour.ToString("0.##") + "\"", screen);
     }
 }
