@@ -75,6 +75,8 @@ namespace Host
             Link(savedInfo, nameof(ML_SavedInfoHelper.fighters), gpf.transform);
             GameObject map = BuildMap(menu.transform, fight);
             Link(map.GetComponent<MapLevelsPanel>(), nameof(MapLevelsPanel.fte), fte);
+            BuildEnemiesEditor(menu.transform, mce, scene.transform);
+            BuildOptionsEditor(menu.transform);
         }
 
         /// <summary>

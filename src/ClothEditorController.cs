@@ -41,7 +41,7 @@ public class ClothEditorController : MonoBehaviour
                     row.parent = elementsGrid;
                     row.localScale = Vector3.one;
                     row.localPosition = Vector3.zero;
-                    row.name = Categories[i] + "/" + element.name;
+                    row.name = Categories[i] + "." + element.name;
                     row.GetComponent<ListItem>().lbl.text = element.name;
                     row.GetComponent<ListItem>().value_lbl.text = Categories[i];
                     UIToggle toggle = row.GetComponent<UIToggle>();

@@ -23,4 +23,20 @@ public class DeveloperTests
         Assert.Contains("UI Root/Menu/Tuning/enemyName: \"" + last.enemyName + "\"", screen);
         Assert.Contains("UI Root/Menu/Tuning/armour/value_lbl: \"" + last.armour.ToString("0.##") + "\"", screen);
     }
+
+    [Fact]
+    public void TheEnemiesEditorListsTheConfigsEnemiesAndShowsTheChosenOnesClothCombosAndTweaks()
+    {
+        var run = new GameRun().Start("Developer");
+        run.Do("wait 5", "click UI Root/Menu/EnemiesTab", "wait 5", "click UI Root/Menu/Enemies/List/Grid/2", "wait 5");
+        string screen = Host.Shell.Screen();
+        var enemies = GlobalDataKeeper.runtime.enemies;
+        for (int i = 0; i < enemies.Count; i++)
+            Assert.Contains("UI Root/Menu/Enemies/List/Grid/" + i + "/enemy_name: \"" + enemies[i].enemyName + "\"", screen);
+        BaseEnemy chosen = enemies[2];
+        Assert.Contains("UI Root/Menu/Enemies/Name: input \"" + chosen.enemyName + "\"", screen);
+        Assert.Contains("UI Root/Menu/Enemies/Cloth/List/Grid/head." + chosen.head.name + ": toggle on", screen);
+        Assert.Contains("UI Root/Menu/Enemies/Combos/List/Grid/0/lbl: \"" + chosen.animSet[0] + "\"", screen);
+        Assert.Contains("UI Root/Menu/Enemies/Tweaks/List/Grid/armour/Value: input \"" + System.Convert.ToString(chosen.armour, System.Globalization.CultureInfo.InvariantCulture) + "\"", screen);
+    }
 }

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// The developer menu's options panel (OptionsEditor), a section of the menu opened by its tab:
+    /// the volume slider and the audio, sound and music toggles, each calling the editor's handler.
+    /// </summary>
+    public static partial class Scenes
+    {
+        static void BuildOptionsEditor(Transform menu)
+        {
+            UIToggle tab = Toggle("OptionsTab", menu, DeveloperSectionsGroup, false);
+            GameObject panel = Add("Options", menu);
+            panel.SetActive(false);
+            Shows(tab, panel);
+
+            var oe = panel.AddComponent<OptionsEditor>();
+            UISlider volume = Add("Volume", panel.transform, typeof(UISlider)).GetComponent<UISlider>();
+            EventDelegate.Add(volume.onChange, oe.SetVolume);
+            Link(oe, nameof(OptionsEditor.sliderAudio), volume);
+            Link(oe, nameof(OptionsEditor.toggleAudio), OptionToggle("Audio", panel.transform, oe.ChangeVolume));
+            Link(oe, nameof(OptionsEditor.toggleSound), OptionToggle("Sound", panel.transform, oe.ChangeSoundVolume));
+            Link(oe, nameof(OptionsEditor.toggleMusic), OptionToggle("Music", panel.transform, oe.ChangeMusicVolume));
+            Button("Save", panel.transform, oe, nameof(OptionsEditor.SaveOptions));
+        }
+
+        static UIToggle OptionToggle(string name, Transform parent, EventDelegate.Callback onChange)
+        {
+            UIToggle toggle = Toggle(name, parent, 0, false);
+            EventDelegate.Add(toggle.onChange, onChange);
+            return toggle;
+        }
+    }
+}
