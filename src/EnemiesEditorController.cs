@@ -389,6 +389,9 @@ public class EnemiesEditorController : MonoBehaviour {
     
     public void SaveEnemies() {
         GlobalDataKeeper.runtime.enemies = enemies;
+        SQLSaver.OpenDB(SQLSaver.DBPath_config);
+        GlobalDataKeeper.runtime.SaveEnemies();
+        SQLSaver.CloseDB();
     }
     
     /// <summary>

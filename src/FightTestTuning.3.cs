@@ -6,6 +6,7 @@ public partial class FightTestTuning : MonoBehaviour
     /// Copies the current fight's enemy settings back into the stored profile. It then puts that
     /// profile into the shared enemy list and the selection screen. Every value comes from the live
     /// fighter's enemyStats, so changes made during the fight are what get saved.
+    /// The list is then written to the config base.
     /// </summary>
     public void SaveCurrentEnemy()
     {
@@ -521,5 +522,9 @@ public partial class FightTestTuning : MonoBehaviour
         // The selection screen reads back from the list after it is written, so it shows exactly
         // what the list now stores.
         select.enemy.enemy = GlobalDataKeeper.runtime.enemies[curEnemyNum];
+        // The list is then written to the config base, so the enemy is kept after a restart.
+        SQLSaver.OpenDB(SQLSaver.DBPath_config);
+        GlobalDataKeeper.runtime.SaveEnemies();
+        SQLSaver.CloseDB();
     }
 }

@@ -401,6 +401,14 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
+    /// Writes the animation sets and the enemies to the config base, which the caller has open.
+    /// </summary>
+    public void SaveEnemies()
+    {
+        SQLSaver_Knights.save(new EnemyData(animSet, enemies));
+    }
+
+    /// <summary>
     /// Writes the selected profile with its progress; the other profiles are not touched.
     /// </summary>
     public void SaveDB2Light()

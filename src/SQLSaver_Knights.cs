@@ -99,6 +99,29 @@ public static class SQLSaver_Knights
     }
 
     /// <summary>
+    /// Replaces the animation sets and the enemies of the config base that is open, in their order.
+    /// The tables are made again with a column for every stored member, so that every tuning value
+    /// of an enemy is kept, not only those the shipped table has.
+    /// </summary>
+    public static void save(EnemyData data)
+    {
+        Execute("BEGIN");
+        ReplaceTable("AnimationSet", typeof(AnimationSet), data.animSet);
+        ReplaceTable("BaseEnemy", typeof(BaseEnemy), data.enemies);
+        Execute("COMMIT");
+    }
+
+    static void ReplaceTable(string table, Type type, object[] rows)
+    {
+        Execute("DROP TABLE IF EXISTS " + table);
+        CreateTable(table, type, "sortIndex INTEGER");
+        for (int i = 0; i < rows.Length; i++)
+        {
+            Insert(table, rows[i], new KeyValuePair<string, object>("sortIndex", i));
+        }
+    }
+
+    /// <summary>
     /// The animation events in table order: a clip's by clip name (clipEvents), a set's
     /// (isSetEvent) by set name (setEvents). Their actions are made from the "_;_" list of action
     /// types in actions_actionType, with the other settings at their defaults.
