@@ -4,7 +4,9 @@ namespace Host
 {
     /// <summary>
     /// The developer menu's options panel (OptionsEditor), a section of the menu opened by its tab:
-    /// the volume slider and the audio, sound and music toggles, each calling the editor's handler.
+    /// the volume slider and the audio, sound and music toggles, each calling the editor's handler,
+    /// and the buttons that save the options, upload and download the profile base and reset the
+    /// profile.
     /// </summary>
     public static partial class Scenes
     {
@@ -23,6 +25,9 @@ namespace Host
             Link(oe, nameof(OptionsEditor.toggleSound), OptionToggle("Sound", panel.transform, oe.ChangeSoundVolume));
             Link(oe, nameof(OptionsEditor.toggleMusic), OptionToggle("Music", panel.transform, oe.ChangeMusicVolume));
             Button("Save", panel.transform, oe, nameof(OptionsEditor.SaveOptions));
+            Button("Upload", panel.transform, oe, nameof(OptionsEditor.UploadDB2));
+            Button("Download", panel.transform, oe, nameof(OptionsEditor.DownloadDB2));
+            Button("Reset", panel.transform, oe, nameof(OptionsEditor.ResetCurrentProfile));
         }
 
         static UIToggle OptionToggle(string name, Transform parent, EventDelegate.Callback onChange)

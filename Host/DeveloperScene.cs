@@ -49,10 +49,8 @@ namespace Host
             Link(sc, nameof(SelectCharacters.ft), fte);
             Link(sc, nameof(SelectCharacters.enemyGrid), Grid("Enemies", "Grid", fight.transform));
             Link(sc, nameof(SelectCharacters.profileGrid), Grid("Profiles", "Grid", fight.transform));
-            Link(sc, nameof(SelectCharacters.levelsGrid), null);
             Link(sc, nameof(SelectCharacters.enemyPrefab), Prefabs.ListRow("EnemyItem"));
             Link(sc, nameof(SelectCharacters.profilePrefab), Prefabs.ListRow("ProfileItem"));
-            Link(sc, nameof(SelectCharacters.levelPrefab), null);
             // The fighters of the test fight, driven by the gameplay controller. They wake after the
             // test panel, which chooses their profile and enemy when it is enabled.
             GameObject scene = Add("Scene", null, typeof(CamerasController), typeof(EffectsController));
@@ -77,6 +75,8 @@ namespace Host
             Link(map.GetComponent<MapLevelsPanel>(), nameof(MapLevelsPanel.fte), fte);
             BuildEnemiesEditor(menu.transform, mce, scene.transform);
             BuildOptionsEditor(menu.transform);
+            BuildTestFight(menu.transform, sc, fte, menu.transform.Find("Tuning").GetComponent<FightTestTuning>());
+            BuildDeveloperServices(menu.transform, managers.transform, mce);
         }
 
         /// <summary>
@@ -105,6 +105,7 @@ namespace Host
             Link(ftt, nameof(FightTestTuning.enemyAnalyze), Add("EnemyAnalyze", tuning.transform, typeof(AnalyzingOutput)).GetComponent<AnalyzingOutput>());
             NameSliders(ftt);
             NameSliders(ftt.paramsTuning);
+            BuildTuningTools(ftt);
 
             GameObject main = Add("MainPanel", menu, typeof(MainPanelProfilesList));
             var mppl = main.GetComponent<MainPanelProfilesList>();

@@ -48,6 +48,16 @@ public partial class FightTestTuning : MonoBehaviour
         ShowSlider(maxDamageBlock, gc.maxDamageBlock / 100f, gc.maxDamageBlock.ToString("F2"));
         ShowSlider(koeffBlock, gc.k_Block, gc.k_Block.ToString("F2"));
         ShowSlider(koeffBlockAttack, gc.k_BlockAttack, gc.k_BlockAttack.ToString("F2"));
+        // The recovery time runs to a minute and the frequencies' base time to 240 seconds; the
+        // speed limit and the damage factors to twice the normal. The health sliders are the ones
+        // OnChangeEnemyHealthEnded / OnChangeProfileHealthEnded read back.
+        ShowSlider(recoverTime, gc.timeToRecover / 60f, gc.timeToRecover.ToString());
+        ShowSlider(maxSpeed, gc.maxSpeed / 2f, gc.maxSpeed.ToString("F2"));
+        ShowSlider(frequencyBaseTime, gc.frequencyBaseTime / 240f, gc.frequencyBaseTime.ToString());
+        ShowSlider(koef_Common, gc.koef_Common / 2f, gc.koef_Common.ToString("F2"));
+        ShowSlider(koef_Level, gc.koef_curLevel / 2f, gc.koef_curLevel.ToString("F2"));
+        ShowSlider(enemyHealth, gc.fighters.fighter1.curHealth / 100f, gc.fighters.fighter1.curHealth.ToString("F0"));
+        ShowSlider(profileHealth, gc.fighters.fighter2.curHealth / 100f, gc.fighters.fighter2.curHealth.ToString("F0"));
 
         UpdateProfileInfo();
         UpdateEnemyInfo();
@@ -216,8 +226,20 @@ public partial class FightTestTuning : MonoBehaviour
         // rule factors are kept as raw slider values like its rules_k.
         ShowSlider(maxPercentToCorrect, stats.maxPercentForCorrection / 100f, stats.maxPercentForCorrection.ToString("F2"));
         ShowSlider(offsetSlider, (stats.sourceOffset + 100f) / 200f, stats.sourceOffset.ToString("F2"));
+        // Health runs to 200 points and the scale to twice the normal size; the AI's timings (in
+        // seconds) run to 10 s.
+        ShowSlider(initHealth, stats.initHealth / 200f, stats.initHealth.ToString());
+        ShowSlider(scale, stats.scale / 2f, stats.scale.ToString("F2"));
+        ShowSlider(corrTimestep, stats.correctTimestep / 10f, stats.correctTimestep.ToString("F2"));
+        ShowSlider(corrStartDelay, stats.correctStartDelay / 10f, stats.correctStartDelay.ToString("F2"));
+        ShowSlider(analyzeStartDelay, stats.analyzeStartDelay / 10f, stats.analyzeStartDelay.ToString("F2"));
+        ShowSlider(timeForMoveActualToLimit, stats.timeForMoveActualToLimit / 10f, stats.timeForMoveActualToLimit.ToString("F2"));
+        ShowSlider(timeStepForMovingActual, stats.timeStepForMovingActual / 10f, stats.timeStepForMovingActual.ToString("F2"));
 
         ShowSlider(ruleBF1_k, stats.ruleBF1_k, stats.ruleBF1_k.ToString("F2"));
+        // The BF2 rule's time runs to 1000 seconds and its losses to 10.
+        ShowSlider(ruleBF2_overallTime, stats.ruleBF2_overallTime / 1000f, stats.ruleBF2_overallTime.ToString("F0"));
+        ShowSlider(ruleBF2_looses, stats.ruleBF2_looses / 10f, stats.ruleBF2_looses.ToString());
         ruleBF2_useCorrectSource.value = stats.ruleBF2_useCorrectSource;
         ShowSlider(ruleBF2_correctSourcePercent, stats.ruleBF2_correctSourcePercent / 100f, stats.ruleBF2_correctSourcePercent.ToString("F2"));
         ruleBF2_abs.value = stats.ruleBF2_abs;
@@ -237,6 +259,7 @@ public partial class FightTestTuning : MonoBehaviour
         ShowSlider(rule7_healthLimit, stats.rule7_healthLimit / 100f, stats.rule7_healthLimit.ToString("F2"));
         ShowSlider(rule7_maxPercentCorrectForSource, stats.rule7_maxPercentCorrectForSource / 100f, stats.rule7_maxPercentCorrectForSource.ToString("F2"));
         ShowSlider(rule7_k, stats.rule7_k, stats.rule7_k.ToString("F2"));
+        ShowSlider(rule7_timeForMoveCurrentToLimit, stats.rule7_timeForMoveActualToLimit / 10f, stats.rule7_timeForMoveActualToLimit.ToString("F2"));
 
         UpdateRatings();
         UpdateActual();
@@ -380,11 +403,15 @@ public partial class FightTestTuning : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the slider and, when it is a NamedSlider, the value label beside it.
+    /// Sets the slider and, when it is a NamedSlider, the value label beside it. Showing a value
+    /// does not run the slider's handlers (the cloth and helmet sliders write to the items).
     /// </summary>
     void ShowSlider(UISlider slider, float sliderValue, string text)
     {
+        UIProgressBar before = UIProgressBar.current;
+        UIProgressBar.current = slider;
         slider.value = sliderValue;
+        UIProgressBar.current = before;
 
         NamedSlider named = slider.GetComponent<NamedSlider>();
         if (named != null)

@@ -423,13 +423,24 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends the profile base to the cloud with the player's account.
+    /// Sends the profile base to the cloud with the player's account. When no account is signed in
+    /// yet in this run (a scene with no sign-in window), the account the player registered is
+    /// signed in first with its stored login, as the duels do.
     /// </summary>
     public void Btn_UploadDBPlayer()
     {
-        IWService<UserSessionService, IUserSessionManager>.Instance.Manager.SaveUserProgress(
+        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        Action upload = () => session.SaveUserProgress(
             () => Debug.Log("Player database uploaded"),
             error => Debug.LogError("Failed to upload the player database. Reason: " + error));
+        PersistentDataManager data = SingletonGameObject<PersistentDataManager>.Instance;
+        string login, password;
+        if (session.CurrentUserProfile == null && data.TryGetValue("localPlayer_Login", out login) && data.TryGetValue("localPlayer_Password", out password))
+        {
+            session.LoginUser(login, password, (profile, error) => upload());
+            return;
+        }
+        upload();
     }
 
     /// <summary>

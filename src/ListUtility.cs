@@ -42,10 +42,26 @@ public static class ListUtility
 
         if (resetScroll)
         {
-            UIScrollView scrollView = grid.GetComponentInParent<UIScrollView>();
+            UIScrollView scrollView = ScrollViewOf(grid);
             Vector3 offset = scrollView.transform.localPosition;
             scrollView.transform.localPosition = new Vector3(offset.x, scrollOffset, offset.z);
         }
+    }
+
+    /// <summary>
+    /// The scroll view holding the list, also while the list's panel is hidden.
+    /// </summary>
+    static UIScrollView ScrollViewOf(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            UIScrollView scrollView = t.GetComponent<UIScrollView>();
+            if (scrollView != null)
+            {
+                return scrollView;
+            }
+        }
+        return null;
     }
 
     /// <summary>
@@ -53,7 +69,7 @@ public static class ListUtility
     /// </summary>
     public static void ScrollToItem(Transform item)
     {
-        UIScrollView scrollView = item.GetComponentInParent<UIScrollView>();
+        UIScrollView scrollView = ScrollViewOf(item);
 
         // The item's place inside the scrolled content, summed up to the scroll view.
         Vector3 inContent = Vector3.zero;

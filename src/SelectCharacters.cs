@@ -416,7 +416,7 @@ public class SelectCharacters : MonoBehaviour
 
 				trans.GetComponent<FT_LevelItem>().level = (Level)GlobalDataKeeper.runtime.levelsDict[elem.id];
 				trans.GetComponent<FT_LevelItem>().levelName.text = trans.GetComponent<FT_LevelItem>().level.name;
-				trans.GetComponent<FT_LevelItem>().tournamentName.text = trans.GetComponent<FT_LevelItem>().level.parent != null ? trans.GetComponent<FT_LevelItem>().level.name : string.Empty;
+				trans.GetComponent<FT_LevelItem>().tournamentName.text = trans.GetComponent<FT_LevelItem>().level.parent != null ? trans.GetComponent<FT_LevelItem>().level.parent.name : string.Empty;
 				EventDelegate.Add(trans.GetComponent<UIToggle>().onChange, OnLevelChosen);
 
 				if (!isShown)
