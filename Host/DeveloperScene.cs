@@ -20,6 +20,7 @@ namespace Host
             var gdk = keeper.GetComponent<GlobalDataKeeper>();
             var audio = Add("AudioControllerWrapper", keeper.transform, typeof(AudioControllerWrapper)).GetComponent<AudioControllerWrapper>();
             Link(gdk, nameof(GlobalDataKeeper.audioControllerWrapper), audio);
+            BuildKeeperDCP(gdk);
 
             GameObject root = Add("UI Root", null);
             Add("Camera", root.transform, typeof(Camera), typeof(UICamera));

@@ -25,8 +25,8 @@ namespace Host
 
         static void RegisterFightScenes()
         {
-            EngineLoop.RegisterScene(Arena, 2, () => BuildFightScene("ArenaCenter"));
-            EngineLoop.RegisterScene(Castle, 3, () => BuildFightScene("CastleYard", "CastleHall"));
+            EngineLoop.RegisterScene(Arena, 2, () => BuildFightScene(ArenaPoints));
+            EngineLoop.RegisterScene(Castle, 3, () => BuildFightScene(CastlePoints));
         }
 
         static void BuildFightScene(params string[] pointNames)
@@ -60,6 +60,7 @@ namespace Host
             Link(lcn, nameof(LevelControllerNew.cameraUI), camera.GetComponent<UICamera>());
             Link(lcn, nameof(LevelControllerNew.loading), BuildLoadingPanel(root.transform));
             Link(lcn, nameof(LevelControllerNew.root2D), root);
+            BuildFightDCP(lcn, root.transform);
 
             // The fight screen: SelectCharacters, the fight's editor, the screen's links and the way
             // back to the menu sit on one object.

@@ -24,6 +24,7 @@ namespace Host
             var gdk = keeper.GetComponent<GlobalDataKeeper>();
             var audio = Add("AudioControllerWrapper", keeper.transform, typeof(AudioControllerWrapper)).GetComponent<AudioControllerWrapper>();
             Link(gdk, nameof(GlobalDataKeeper.audioControllerWrapper), audio);
+            BuildKeeperDCP(gdk);
 
             // The audio toolkit's controller object: its music playlists (scene data), by the names
             // the config's playlists have, each with placeholder clips.
@@ -143,7 +144,7 @@ namespace Host
             // The camera points of the map, by the names the config gives (BuildConfig, Tournament.mlPointName).
             Transform points = Add("Points", scene.transform).transform;
             var cameras = scene.GetComponent<CamerasController>();
-            foreach (string point in new[] { "MapRoot", "MapVillage", "MapCastle" })
+            foreach (string point in MapPoints)
             {
                 SpawnPoint sp = Add(point, points, typeof(SpawnPoint)).GetComponent<SpawnPoint>();
                 GameObject cam = Add("Camera", sp.transform, typeof(Camera));
@@ -426,6 +427,7 @@ namespace Host
             Link(dcp, nameof(MapLevelsDCP.enemyGrid), Grid("Enemies", "Grid", dcp.transform));
             Link(dcp, nameof(MapLevelsDCP.profilePrefab), Prefabs.ListRow("ProfileItem"));
             Link(dcp, nameof(MapLevelsDCP.enemyPrefab), Prefabs.ListRow("EnemyItem"));
+            BuildMapDCPToggle(map.transform, dcp);
             return map;
         }
 

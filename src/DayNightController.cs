@@ -12,6 +12,15 @@ public class DayNightController : MonoBehaviour
 
     private float m_currentTime;
 
+    /// <summary>
+    /// A slider's handler (UIProgressBar.current): the time of day is set to that part of the
+    /// cycle, 0 to 1.
+    /// </summary>
+    public void SetTime()
+    {
+        m_currentTime = UIProgressBar.current.value * dayCycleLength;
+    }
+
     void Update()
     {
         m_currentTime += Time.deltaTime;

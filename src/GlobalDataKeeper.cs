@@ -93,8 +93,8 @@ public class GlobalDataKeeper : MonoBehaviour
     public List<AudioPlaylist> audioPlaylists = new List<AudioPlaylist>();
 
     /// <summary>
-    /// The camera point names of each scene, for the level location settings (the config database
-    /// holds none, so the list stays empty).
+    /// The camera point names of each scene, for the level location settings (scene data: the menu's
+    /// map points as "Main" and each fight scene's points).
     /// </summary>
     public List<ScenePoints> scenePoints = new List<ScenePoints>();
 

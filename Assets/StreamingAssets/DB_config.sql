@@ -275,3 +275,11 @@ ALTER TABLE BaseItem ADD COLUMN cloth_cloak_name TEXT;
 ALTER TABLE BaseItem ADD COLUMN cloth_cloak_bundleName TEXT;
 UPDATE BaseItem SET cloth_chain_name = 'necklace_plain', cloth_chain_bundleName = 'character-necklace_plain.unity3d',
     cloth_cloak_name = 'cloak_plain', cloth_cloak_bundleName = 'character-cloak_plain.unity3d' WHERE type = 1;
+-- A profile wears an item of each kind (the developer lists rate a profile by its four worn
+-- items): the hidden helmet is the bare head, worn by a new player until a helmet is won or bought.
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, isHidden, sortingValue)
+    VALUES (13, 'helmet_none', 'No Helmet', 'The bare head.', 'icon_helmet_none', 2, 'helmet', 0, 1, 0, 1.0, 0, 1, 13);
+UPDATE DefaultProfile SET itemsBoughtNames = itemsBoughtNames || '_;_No Helmet', itemsBoughtTypes = itemsBoughtTypes || '_;_2',
+    itemsBoughtMults = itemsBoughtMults || '_;_0', itemsWearedNames = itemsWearedNames || '_;_No Helmet',
+    itemsWearedMults = itemsWearedMults || '_;_0', wearedTypes = wearedTypes || '_;_helmet';
