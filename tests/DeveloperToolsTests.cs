@@ -1,0 +1,91 @@
+using System.Linq;
+using Xunit;
+
+public class DeveloperToolsTests
+{
+    const string Tuning = "UI Root/Menu/Tuning/";
+    const string SpeedPopup = Tuning + "X_Speed/Settings/PanelTweakSettings/Panel/X_Speed/";
+
+    [Fact]
+    public void ATuningValueEditedInItsPopupIsKeptAfterARestart()
+    {
+        var run = new GameRun().Start("Developer");
+        run.Do("wait 5", "click " + Tuning + "X_Speed/Settings", "set " + SpeedPopup + "localOffset 0.75", "click " + Tuning + "Save", "wait 1");
+        string tuned = GlobalDataKeeper.runtime.enemies[0].enemyName;
+
+        run.Start("Developer");
+        run.Do("wait 5", "click " + Tuning + "X_Speed/Settings");
+        Assert.Contains(SpeedPopup + "localOffset: slider 0.75", Host.Shell.Screen());
+        Assert.Equal(50, GlobalDataKeeper.runtime.enemies.Single(e => e.enemyName == tuned).speed_localOffset);
+    }
+
+    [Fact]
+    public void AnEnemyEditedInTheEnemiesEditorIsKeptAfterARestart()
+    {
+        const string Editor = "UI Root/Menu/Enemies/";
+        var run = new GameRun().Start("Developer");
+        run.Do("wait 5", "click UI Root/Menu/EnemiesTab", "wait 5", "click " + Editor + "List/Grid/2", "wait 5",
+            "set " + Editor + "Tweaks/List/Grid/armour/Value 42", "click " + Editor + "Cloth/List/Grid/helmet.helmet_iron", "wait 5",
+            "click " + Editor + "Save");
+        string edited = EnemiesEditorController.runtime.curEnemy.enemyName;
+
+        run.Start("Developer");
+        run.Do("wait 5");
+        BaseEnemy kept = GlobalDataKeeper.runtime.enemies.Single(e => e.enemyName == edited);
+        Assert.Equal(42, kept.armour);
+        Assert.Equal("helmet_iron", kept.helmet.name);
+    }
+
+    [Fact]
+    public void ATestFightStartsFromTheDeveloperSceneAgainstTheChosenLevelsEnemy()
+    {
+        var run = new GameRun().Start("Developer");
+        run.Do("wait 5", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5", "click UI Root/Menu/Fight/Start", "wait 1");
+        Assert.Contains("FightCanvas/CountDown: \"", Host.Shell.Screen());
+        run.Do("wait 5");
+        Assert.True(GameplayController.runtime.isFighting);
+        Assert.Equal("Castle Guard", GameplayController.runtime.fighters.enemy.enemy.enemyName);
+
+        // Opening the tuning again marks the fought enemy in its list.
+        run.Do("click UI Root/Menu/TuningTab", "click UI Root/Menu/TuningTab", "wait 1");
+        string row = System.Text.RegularExpressions.Regex.Match(Host.Shell.Screen(), Tuning + "Enemies/Grid/(\\d+)/lbl: \"Castle Guard\"").Groups[1].Value;
+        Assert.Contains(Tuning + "Enemies/Grid/" + row + ": toggle on", Host.Shell.Screen());
+    }
+
+    [Fact]
+    public void AProfileUploadedFromTheDeveloperOptionsComesBackWithADownload()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3", "click Canvas/Authorization/Window/ChooseLoginType/FacebookButton", "wait 3");
+
+        run.Start("Developer");
+        run.Do("wait 5");
+        // The profile as it is uploaded, then as it is after spending its silver.
+        SetSilver(777);
+        run.Do("click UI Root/Menu/OptionsTab", "click UI Root/Menu/Options/Upload", "wait 2");
+        SetSilver(5);
+
+        run.Do("click UI Root/Menu/Options/Download", "wait 8");
+        Assert.Equal(777, GlobalDataKeeper.runtime.selectedProfile.silverCount);
+        Assert.Contains("UI Root/LoadingPanel: toggle off", Host.Shell.Screen());
+    }
+
+    static void SetSilver(int silver)
+    {
+        GlobalDataKeeper.runtime.selectedProfile.silverCount = silver;
+        GlobalDataKeeper.runtime.SaveDB2();
+    }
+
+    [Fact]
+    public void TheDCPsEnemyListChoosesTheMapFightsEnemyAndTheLevelsSettingsChangeInTheFight()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3", "click UI Root/Menu/Map/Levels/lvl_village_1", "click UI Root/Menu/Map/DCPToggle", "wait 2",
+            "click UI Root/Menu/Map/DCP/Enemies/Grid/2", "wait 3", "click UI Root/Menu/Map/Info/Level/Fight", "wait 6");
+        Assert.Equal("Castle Guard", GameplayController.runtime.fighters.enemy.enemy.enemyName);
+
+        run.Do("click UI Root/DCP/LocationToggle", "click UI Root/DCP/Location/fightMode", "click UI Root/DCP/Location/fightMode/list/Time");
+        Assert.Equal(FightMode.Time, ML_SavedInfoHelper.runtime.level.fightMode);
+        Assert.Contains("UI Root/DCP/Play/DCP", Host.Shell.Screen());
+    }
+}
