@@ -87,5 +87,7 @@ public class DeveloperToolsTests
         run.Do("click UI Root/DCP/LocationToggle", "click UI Root/DCP/Location/fightMode", "click UI Root/DCP/Location/fightMode/list/Time");
         Assert.Equal(FightMode.Time, ML_SavedInfoHelper.runtime.level.fightMode);
         Assert.Contains("UI Root/DCP/Play/DCP", Host.Shell.Screen());
+        // Back to the menu, so that the preloader's next scene is the menu again.
+        run.Do("click UI Root/Fight/Screen/BeforeFight/Exit", "wait 3");
     }
 }
