@@ -26,9 +26,9 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        /// <summary>The local user that signing in gives.</summary>
+        /// <summary>The local user that signing in gives: a fixed name of its own, not the machine's account.</summary>
         public static string LocalUserId = "100000000000001";
-        public static string LocalUserName = Environment.UserName;
+        public static string LocalUserName = "Local Knight";
 
         static bool s_isInitialized;
         static bool s_isLoggedIn;
