@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -33,9 +34,23 @@ public class UserSessionManager : IWManager<UserSessionManager>, IUserSessionMan
     /// </summary>
     public UserProfile CurrentUserProfile { get; set; }
 
+    /// <summary>
+    /// The storage's signed-in user (kept from the last run) is taken up once the storage has its
+    /// manager, so that a restarted game saves to the same player.
+    /// </summary>
     public void Init(IUserProfileFactory userProfileFactory)
     {
         m_userProfileFactory = userProfileFactory;
+        StartCoroutine(TakeUpSignedInUser());
+    }
+
+    private IEnumerator TakeUpSignedInUser()
+    {
+        yield return null;
+        if (CurrentUserProfile == null && DataStorage != null && DataStorage.SessionId != null)
+        {
+            LoadProfile(DataStorage.SessionId, null);
+        }
     }
 
     public void LoginUser(string username, string password, Action<UserProfile, string> onLoginComplete)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,25 @@ public class SignInTests
         Assert.True(string.IsNullOrEmpty(error), error);
         Assert.StartsWith("Arthur#", login);
         Assert.False(string.IsNullOrEmpty(Assert.IsType<KnightsUserProfile>(signedIn).Uid));
+    }
+
+    [Fact]
+    public void TheSignedInPlayerIsTakenUpAfterARestartAndTheDailyPrizeSavesToThem()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3", "click " + Window + "ChooseLoginType/PlayAsGuestButton", "set " + Window + "GuestLogin/usernameInput Arthur",
+            "click " + Window + "GuestLogin/GuestLoginButton", "wait 2");
+        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        string uid = session.CurrentUserProfile.Uid;
+
+        run.Start();
+        run.Do("wait 3", "click Canvas/DailyPrizeButton", "click DailyPrizeMessage(Clone)/CloseButton", "wait 1");
+        Assert.DoesNotContain("Failed to save user progress", run.Output.ToString());
+        Assert.Equal(uid, IWService<UserSessionService, IUserSessionManager>.Instance.Manager.CurrentUserProfile.Uid);
+        IDictionary<string, object> saved = null;
+        IWService<DataStorageService, IDataStorageManager>.Instance.Manager.GetObject("_User", uid, (user, e) => saved = user);
+        for (int i = 0; i < 60 && saved == null; i++) EngineLoop.Step();
+        Assert.True(saved.ContainsKey("progress"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
-// Stand-in for the Parse SDK's ParseUser: accounts kept as "_User" objects in the in-process store (ParseStore), the password as a hidden hash; the signed-in user is kept for the run.
+// Stand-in for the Parse SDK's ParseUser: accounts kept as "_User" objects in the in-process store (ParseStore), the password as a hidden hash; the signed-in user is kept in the store, as the SDK keeps it on the device.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -17,14 +18,26 @@ namespace Parse
         {
         }
 
-        static ParseUser s_currentUser;
-        static string s_currentUserStore;
+        /// <summary>Where the store keeps the signed-in user's id.</summary>
+        const string CurrentUserClass = "_CurrentUser";
+        const string CurrentUserKey = "current";
 
-        /// <summary>The signed-in user of this store; another data folder's store has none yet.</summary>
+        /// <summary>The signed-in user of this store, also after a restart; another data folder's store has none yet.</summary>
         public static ParseUser CurrentUser
         {
-            get { return s_currentUserStore == ParseStore.StorePath ? s_currentUser : null; }
-            private set { s_currentUser = value; s_currentUserStore = ParseStore.StorePath; }
+            get
+            {
+                var current = ParseStore.Get(CurrentUserClass, CurrentUserKey);
+                var fields = current != null ? ParseStore.Get("_User", (string)current["userId"]) : null;
+                if (fields == null)
+                {
+                    return null;
+                }
+                var user = new ParseUser();
+                user.Fill((string)current["userId"], fields);
+                return user;
+            }
+            private set { ParseStore.Save(CurrentUserClass, CurrentUserKey, new Dictionary<string, object> { { "userId", value.ObjectId } }); }
         }
 
         public string Username
