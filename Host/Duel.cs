@@ -98,6 +98,8 @@ namespace Host
             Shows(gpui.af_loose_PvP, Label("Loose", afterDuel.transform, "Defeat").gameObject);
             GameObject back = ForwardButton("Back", afterDuel.transform, uiRoot.GetComponentInChildren<MenuControllerEditor>(true).playToggle.gameObject);
             back.GetComponent<UIButton>().onClick.Add(new EventDelegate(pvp, nameof(PvPPanel.Back)));
+            // The result window the battle window opened closes with it.
+            back.GetComponent<UIButton>().onClick.Add(new EventDelegate(windows.Find("ResultWindow").GetComponent<IWUIWindow>(), nameof(IWUIWindow.Close)));
             foreach (Transform child in afterDuel.transform)
             {
                 child.gameObject.SetActive(false);

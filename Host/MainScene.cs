@@ -41,11 +41,12 @@ namespace Host
             GameObject camera = Add("Camera", root.transform, typeof(Camera), typeof(UICamera), typeof(CameraEffects));
 
             // The windows IWUIManager opens by name (SceneInitilizer names them), each closed until
-            // it is shown. BattleWindow has no classes of its own, so it is not in the scene.
+            // it is shown.
             GameObject windows = Add("Windows", root.transform, typeof(IWUIManager));
             Add("TournamentsWindow", windows.transform, typeof(IWUIWindow), typeof(UITournamentsWindowController), typeof(UITournamentsWindowView)).SetActive(false);
             Add("MultiplayerWindow", windows.transform, typeof(IWUIWindow), typeof(UIMultiplayerWindowController), typeof(UIMultiplayerWindowView)).SetActive(false);
             Add("DuelWindow", windows.transform, typeof(IWUIWindow), typeof(UIDuelWindowController), typeof(UIDuelWindowView)).SetActive(false);
+            Add("BattleWindow", windows.transform, typeof(IWUIWindow), typeof(UIBattleWindowController), typeof(UIBattleWindowView)).SetActive(false);
             Add("ResultWindow", windows.transform, typeof(IWUIWindow), typeof(UIResultWindowController), typeof(UIResultWindowView)).SetActive(false);
             Add("TournamentWindow", windows.transform, typeof(IWUIWindow), typeof(UITournamentWindowController), typeof(UITournamentWindowView)).SetActive(false);
             Add("ReconnectionWindow", windows.transform, typeof(IWUIWindow), typeof(UIReconnectionWindowController), typeof(UIReconnectionWindowView)).SetActive(false);

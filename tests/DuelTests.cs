@@ -3,17 +3,33 @@ using Xunit;
 public class DuelTests
 {
     const string Duel = "UI Root/Windows/DuelWindow/";
+    const string Result = "UI Root/Windows/ResultWindow/resultInfoLabel: ";
 
-    [Fact]
-    public void AnOnlineDuelFromTheMenuFindsNoPlayerAndIsFoughtAgainstABotFromAPlayersRecord()
+    /// <summary>A guest signed in, at the duels list with the multiplayer window open.</summary>
+    static GameRun AtTheDuelsList()
     {
         var run = new GameRun().Start();
         run.Do("wait 3", "click Canvas/Authorization/Window/ChooseLoginType/PlayAsGuestButton",
             "set Canvas/Authorization/Window/GuestLogin/usernameInput Arthur",
             "click Canvas/Authorization/Window/GuestLogin/GuestLoginButton", "wait 2",
             "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
-            "click Canvas/Multiplayer/List/Content/PUNDuelsButton", "wait 5",
-            "click Canvas/DuelsList/Duel1", "click UI Root/Windows/MultiplayerWindow/Duel", "wait 1");
+            "click Canvas/Multiplayer/List/Content/PUNDuelsButton", "wait 5");
+        return run;
+    }
+
+    /// <summary>Slashes at the bot until the battle's end shows the result.</summary>
+    static string FightToTheResult(GameRun run)
+    {
+        for (int i = 0; i < 150 && !Host.Shell.Screen().Contains(Result); i++)
+            run.Do("swipe 300 300 900 300", "wait 1");
+        return Host.Shell.Screen();
+    }
+
+    [Fact]
+    public void AnOnlineDuelFromTheMenuIsFoughtAgainstABotFromAPlayersRecordAndItsWinPaysTheAward()
+    {
+        var run = AtTheDuelsList();
+        run.Do("click Canvas/DuelsList/Duel1", "click UI Root/Windows/MultiplayerWindow/Duel", "wait 1");
         Assert.Contains(Duel + "statusLabel: \"Searching for an opponent...\"", Host.Shell.Screen());
 
         run.Do("wait 4");
@@ -29,5 +45,16 @@ public class DuelTests
         Assert.DoesNotContain(Duel, battle);
         Assert.Contains("UI Root/Fight/FightCanvas/HealthBars/Enemy/Slider", battle);
         Assert.Contains("Canvas/ProfileStats/Silver: \"900\"", battle);
+
+        // The 100-stake Village duel won pays its 180; the session ends and the camera is the player's again.
+        string end = FightToTheResult(run);
+        Assert.Contains(Result + "\"You win!\"", end);
+        Assert.Contains("Canvas/ProfileStats/Silver: \"1080\"", end);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<NetworkSession>());
+        Assert.True(CameraController.runtime.IsEnabled);
+
+        run.Do("click UI Root/Fight/AfterFightPvP/Back", "wait 3");
+        Assert.DoesNotContain(Result, Host.Shell.Screen());
+        Assert.Equal(1080, GlobalDataKeeper.runtime.selectedProfile.silverCount);
     }
 }
