@@ -77,6 +77,8 @@ public class UITournamentsWindowController : IWWindowController
         // Only fast tournaments open a screen here; other types do nothing.
         if (tournamentView.CurrentTournament.TournamentInfo.Type == TournamentType.Fast)
         {
+            // Its steps are fought as duels of this tournament (stake and awards).
+            IWService<TournamentsService, ITournamentsManager>.Instance.Manager.ActiveTournament = tournamentView.CurrentTournament.TournamentInfo;
             IWUIManager.Instance.CloseWindow(Window);
             IWUIManager.Instance.ShowWindow("TournamentWindow");
         }

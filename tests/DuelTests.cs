@@ -57,4 +57,24 @@ public class DuelTests
         Assert.DoesNotContain(Result, Host.Shell.Screen());
         Assert.Equal(1080, GlobalDataKeeper.runtime.selectedProfile.silverCount);
     }
+
+    [Fact]
+    public void ATournamentsStepIsFoughtAsItsDuelAndAWinMovesTheStepOn()
+    {
+        const string Play = "click UI Root/Windows/TournamentsWindow/Tournaments/TournamentRow(Clone)[1]/Play";
+        const string Steps = "UI Root/Windows/TournamentWindow/Steps/";
+        var run = AtTheDuelsList();
+        run.Do("click UI Root/Windows/MultiplayerWindow/Tournaments", "wait 1", Play, "wait 1");
+        Assert.Contains(Steps + "Step1/Fight: button", Host.Shell.Screen());
+
+        run.Do("click " + Steps + "Step1/Fight", "wait 20");
+        Assert.Contains(Result + "\"You win!\"", FightToTheResult(run));
+        Assert.Equal(1, LocalTournamentManager.Instance.CurrentStep);
+
+        run.Do("click UI Root/Fight/AfterFightPvP/Back", "wait 3", "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
+            "click Canvas/Multiplayer/List/Content/PUNDuelsButton", "wait 5", "click UI Root/Windows/MultiplayerWindow/Tournaments", "wait 1", Play, "wait 1");
+        string steps = Host.Shell.Screen();
+        Assert.DoesNotContain(Steps + "Step1/Fight: button", steps);
+        Assert.Contains(Steps + "Step2/Fight: button", steps);
+    }
 }
