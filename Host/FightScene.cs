@@ -132,6 +132,7 @@ namespace Host
             inFight.SetActive(false);
             Shows(ifTab, inFight);
             Link(gpui, nameof(GamePlayUI.inFightPanel), inFight.transform);
+            BuildSurvivalInFightScene(inFight.transform);
             GameObject input = Add("Input", inFight.transform, typeof(GamePlayInputIUI), typeof(GestureSystemMultitouch), typeof(InGameEDITGestureSystem), typeof(GestureInterface));
             var gpii = input.GetComponent<GamePlayInputIUI>();
             Link(gpii, nameof(GamePlayInputIUI.touchPanel), Add("TouchPanel", input.transform));

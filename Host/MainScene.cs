@@ -217,6 +217,7 @@ namespace Host
 
             WireShop(mce, canvas);
             BuildDaily(root.transform, canvas.transform);
+            BuildSurvival(rootPanel, canvas.transform);
         }
 
         static Playlist Playlist(string name, params string[] clips)

@@ -25,7 +25,6 @@ namespace Host
             ("DuelsNotAvailableNotInInternetMessage", typeof(UIModalMessage)),
             ("FacebookLoginFailed", typeof(UIModalMessage)),
             ("FacebookRegistrationReward", typeof(UIModalMessage)),
-            ("NextSurvivalFightIsNotAvailableMessage", typeof(NextSurvivalFightIsNotAvailableMessage)),
             ("RewardForFreeMessage", typeof(FreeMoneyReceivedMessage)),
             ("RewardMessage", typeof(UIRewardMessage)),
             ("RewardedVideoNotAvailableMessage", typeof(UIModalMessage)),

@@ -655,7 +655,10 @@ public class GameplayController : MonoBehaviour
         }
 
         fighters.Init(true);
-        PrepareToFight();
+        // The next fight begins as one from the before-fight panel: its Continue opens the
+        // in-fight panel and prepares the fight.
+        gpInterface.bf_panelToggle.value = true;
+        FightTestEditor.runtime.ClickContinue();
     }
 
     /// <summary>

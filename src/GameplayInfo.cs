@@ -54,6 +54,10 @@ public class GameplayInfo  {
 	public float endGestureTouchRadius = 0.2f  ;
 	public float endGestureTouchTime = 0.1f;
 	public float blockFollowPercent=0.5f;
+	/// <summary>
+	/// A survival run is started in the menu and fought in the level scene.
+	/// </summary>
+	public bool isSurvivalMode;
     public GameplayInfo()
     {
 
@@ -117,6 +121,7 @@ public class GameplayInfo  {
 		showNotifications = contr.showNotifications;		
 		gamePlaySpeed=contr.gameplaySpeed;
 		koef_Common=contr.koef_Common;
+		isSurvivalMode = contr.IsSurvivalMode;
     }
 
     /// <summary>

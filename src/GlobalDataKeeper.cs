@@ -70,7 +70,7 @@ public class GlobalDataKeeper : MonoBehaviour
     public Dictionary<string, List<AnimationEventsContainer>> setEventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
     public EnemySortingType enemySortType;
     /// <summary>
-    /// The survival mode's enemies and locations (no source fills them yet: empty lists).
+    /// The survival mode's enemies and locations, from the config (empty lists until it is read).
     /// </summary>
     public SurvivalModeSettings SurvivalModeSettings
     {
@@ -232,6 +232,7 @@ public class GlobalDataKeeper : MonoBehaviour
 
         SQLSaver_Knights.load(out levelsRoot, out levelsDict);
         SQLSaver_Knights.loadDefaultProfile(out defaultProfile);
+        SQLSaver_Knights.load(out m_survivalModeSettings);
 
         SQLSaver.CloseDB();
     }
@@ -591,8 +592,8 @@ public class GlobalDataKeeper : MonoBehaviour
     #region Level scene
 
     /// <summary>
-    /// Gives the level scene's GameplayController the fight tuning taken in the menu (gpInfo),
-    /// with the AI switches of its enemy fighter when the scene has fighters.
+    /// Gives the level scene's GameplayController the fight tuning and the survival run taken in
+    /// the menu (gpInfo), with the AI switches of its enemy fighter when the scene has fighters.
     /// </summary>
     public void InitGameplay()
     {
@@ -638,6 +639,7 @@ public class GlobalDataKeeper : MonoBehaviour
         contr.showNotifications = gpInfo.showNotifications;
         contr.gameplaySpeed = gpInfo.gamePlaySpeed;
         contr.koef_Common = gpInfo.koef_Common;
+        contr.IsSurvivalMode = gpInfo.isSurvivalMode;
     }
 
     /// <summary>
@@ -728,23 +730,36 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops the steps waiting for the panel to hide.
+    /// Drops the steps waiting for the panel to hide, also those of a run under way that have not
+    /// run yet (a step that leaves for a level drops the menu's steps after it).
     /// </summary>
     public void ClearBeforeHiding()
     {
         loadingPanelBeforeHiding = null;
+        beforeHidingCleared = true;
     }
 
+    bool beforeHidingCleared;
+
     /// <summary>
-    /// Runs the steps waiting for the panel to hide, once.
+    /// Runs the steps waiting for the panel to hide, once, in order, until one clears them.
     /// </summary>
     public void BeforeHiding()
     {
         Action before = loadingPanelBeforeHiding;
         loadingPanelBeforeHiding = null;
-        if (before != null)
+        if (before == null)
         {
-            before();
+            return;
+        }
+        beforeHidingCleared = false;
+        foreach (Action step in before.GetInvocationList())
+        {
+            if (beforeHidingCleared)
+            {
+                break;
+            }
+            step();
         }
     }
 

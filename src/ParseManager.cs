@@ -245,7 +245,8 @@ public class ParseManager : IWManager<ParseManager>, IDataStorageManager
 
     private void WhenDone(Task task, Action onSuccess, Action<string> onFail)
     {
-        StartCoroutine(WaitForTask(task, onSuccess, onFail));
+        // The runner outlives the scene: a level scene's calls reach the menu's manager.
+        CoroutineRunner.Instance.StartCoroutine(WaitForTask(task, onSuccess, onFail));
     }
 
     private IEnumerator WaitForTask(Task task, Action onSuccess, Action<string> onFail)

@@ -15,8 +15,8 @@ using System.Reflection;
 /// (prizes, audio presets, shop info, progress nodes) have tables of their own.
 ///
 /// Config base: ConfigInfo, BuildConfig, AudioPlaylist, AnimationSet, AnimationEventsContainer,
-/// BaseEnemy, BaseItem, Tournament, Level, Prize, AudioPreset, DefaultProfile. Profile base:
-/// BaseProfile, ItemInfo, ProgressElement, BuildConfig (the player's own settings).
+/// BaseEnemy, BaseItem, Tournament, Level, Prize, AudioPreset, DefaultProfile, SurvivalModeSettings.
+/// Profile base: BaseProfile, ItemInfo, ProgressElement, BuildConfig (the player's own settings).
 /// </summary>
 public static class SQLSaver_Knights
 {
@@ -197,6 +197,20 @@ public static class SQLSaver_Knights
     {
         List<BaseProfile> rows = ReadTable<BaseProfile>("SELECT * FROM DefaultProfile");
         profile = rows.Count > 0 ? rows[0] : new BaseProfile();
+    }
+
+    /// <summary>
+    /// The survival mode's enemies and locations (the one row of SurvivalModeSettings).
+    /// </summary>
+    public static void load(out SurvivalModeSettings settings)
+    {
+        settings = new SurvivalModeSettings();
+        settings.Init();
+        List<SurvivalModeSettings> rows = ReadTable<SurvivalModeSettings>("SELECT * FROM SurvivalModeSettings");
+        if (rows.Count > 0)
+        {
+            settings = rows[0];
+        }
     }
 
     #endregion

@@ -275,3 +275,7 @@ ALTER TABLE BaseItem ADD COLUMN cloth_cloak_name TEXT;
 ALTER TABLE BaseItem ADD COLUMN cloth_cloak_bundleName TEXT;
 UPDATE BaseItem SET cloth_chain_name = 'necklace_plain', cloth_chain_bundleName = 'character-necklace_plain.unity3d',
     cloth_cloak_name = 'cloak_plain', cloth_cloak_bundleName = 'character-cloak_plain.unity3d' WHERE type = 1;
+-- The survival mode (UISurvivalModePanel, GameplayController): the enemies a run fights first, in
+-- order, those it then fights round after them, and the fight scenes (Level.sceneName) it is fought in.
+CREATE TABLE SurvivalModeSettings (StartingEnemies TEXT, LoopingEnemies TEXT, Locations TEXT);
+INSERT INTO SurvivalModeSettings VALUES ('Squire_;_Castle Guard', 'Black Knight_;_Peasant', 'Arena_;_Castle');
