@@ -11,7 +11,7 @@ namespace Host
 {
     /// <summary>
     /// Unity's part for the game: loads a scene, runs frames, and carries out the commands
-    /// click, set, key, swipe, wait, screen and quit. No game rule lives here.
+    /// click, set, press, key, swipe, wait, screen and quit. No game rule lives here.
     /// </summary>
     public class Shell
     {
@@ -52,6 +52,7 @@ namespace Host
                         return true;
                     case "click": Click(Find(string.Join(" ", parts.Skip(1)))); break;
                     case "set": SetCommand(parts); break;
+                    case "press": Press(parts); break;
                     case "swipe": Swipe(parts.Skip(1).Take(4).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray()); return true;
                     default: m_out.WriteLine("unknown command: " + cmd); return true;
                 }
@@ -127,6 +128,17 @@ namespace Host
             else if (go.GetComponent<UnityEngine.UI.Toggle>() is UnityEngine.UI.Toggle t) t.isOn = bool.Parse(value);
             else if (go.GetComponent<UnityEngine.UI.Slider>() is UnityEngine.UI.Slider s) s.value = float.Parse(value, CultureInfo.InvariantCulture);
             else throw new HostException("no input, slider or toggle at " + go.name);
+        }
+
+        /// <summary>"press &lt;path&gt; &lt;seconds&gt;": a touch held down on the object (OnPress(true)) for
+        /// the seconds, then lifted (OnPress(false)); a path may hold spaces.</summary>
+        static void Press(string[] parts)
+        {
+            float seconds = float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture);
+            GameObject go = Find(string.Join(" ", parts.Skip(1).Take(parts.Length - 2)));
+            UICamera.Press(go, true);
+            EngineLoop.Run(seconds);
+            UICamera.Press(go, false);
         }
 
         /// <summary>A touch moved from (x1, y1) to (x2, y2) over a few frames.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UICamera (the NGUI widget kit is not on these machines): the event source. Headless,
 // Host delivers a click with UICamera.Click(go), which sends "OnClick" to the object as NGUI does, with
-// currentTouch describing the touch meanwhile; UICamera.Drag(bar, value) moves a slider the same way.
+// currentTouch describing the touch meanwhile; UICamera.Press(go, isPressed) sends "OnPress" the same
+// way, and UICamera.Drag(bar, value) moves a slider.
 using System.Reflection;
 using UnityEngine;
 
@@ -26,6 +27,18 @@ public class UICamera : MonoBehaviour
         MouseOrTouch before = currentTouch;
         currentTouch = new MouseOrTouch { current = go, pressed = go };
         try { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        finally { currentTouch = before; }
+    }
+
+    /// <summary>A touch goes down on the object (isPressed) or is lifted: its scripts get OnPress, as
+    /// NGUI sends it, with currentTouch describing the touch meanwhile.</summary>
+    public static void Press(GameObject go, bool isPressed)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        MouseOrTouch before = currentTouch;
+        currentTouch = new MouseOrTouch { current = go, pressed = go };
+        try { go.SendMessage("OnPress", isPressed, SendMessageOptions.DontRequireReceiver); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         finally { currentTouch = before; }
     }
