@@ -14,7 +14,12 @@ namespace Host
             GameObject panel = Add("Options", menu);
             panel.SetActive(false);
             Shows(tab, panel);
+            OptionsControls(panel);
+        }
 
+        /// <summary>The options editor on the panel, with its controls.</summary>
+        static OptionsEditor OptionsControls(GameObject panel)
+        {
             var oe = panel.AddComponent<OptionsEditor>();
             UISlider volume = Add("Volume", panel.transform, typeof(UISlider)).GetComponent<UISlider>();
             EventDelegate.Add(volume.onChange, oe.SetVolume);
@@ -23,6 +28,7 @@ namespace Host
             Link(oe, nameof(OptionsEditor.toggleSound), OptionToggle("Sound", panel.transform, oe.ChangeSoundVolume));
             Link(oe, nameof(OptionsEditor.toggleMusic), OptionToggle("Music", panel.transform, oe.ChangeMusicVolume));
             Button("Save", panel.transform, oe, nameof(OptionsEditor.SaveOptions));
+            return oe;
         }
 
         static UIToggle OptionToggle(string name, Transform parent, EventDelegate.Callback onChange)

@@ -6,10 +6,11 @@ namespace Host
 {
     /// <summary>
     /// The fight scenes (the levels' sceneName: Arena, Castle): the level controller with the
-    /// level's fighter points, the gameplay controller, the cameras and effects, the fight screen
+    /// level's fighter points, the cameras and effects, the fight screen
     /// (before the fight, in the fight with the gesture input, the end of the fight with the
     /// recovery, after the fight with the win and loss windows) and the fight canvas's health bars.
-    /// The fighters come from the menu (ML_SavedInfoHelper); the scene's own copy is for a scene
+    /// The gameplay controller comes from the menu, which it outlives; so do the fighters
+    /// (ML_SavedInfoHelper); the scene's own copy is for a scene
     /// opened without the menu.
     /// </summary>
     public static partial class Scenes
@@ -40,7 +41,7 @@ namespace Host
             foreach (string point in pointNames)
             {
                 SpawnPoint sp = Add(point, pointsParent, typeof(SpawnPoint)).GetComponent<SpawnPoint>();
-                GameObject cam = Add("Camera", sp.transform, typeof(Camera));
+                GameObject cam = Add("Camera", sp.transform, typeof(Camera), typeof(CameraShake));
                 cam.SetActive(false);
                 Link(sp, nameof(SpawnPoint.cam), cam);
                 lcn.creationPoints.Add(sp.gameObject);
@@ -48,11 +49,7 @@ namespace Host
             Link(lcn, nameof(LevelControllerNew.dayNight), Add("DayNight", null, typeof(DayNightController)).GetComponent<DayNightController>());
             Link(lcn, nameof(LevelControllerNew.unlockHelper), Add("UnlockProgressHelper", lcn.transform, typeof(UnlockProgressHelper)).GetComponent<UnlockProgressHelper>());
 
-            GameObject managers = Add("Managers", null);
-            var gameplay = Add("GameplayController", managers.transform, typeof(GameplayController)).GetComponent<GameplayController>();
-            Link(gameplay, nameof(GameplayController.fighters), null);
-            Link(gameplay, nameof(GameplayController.gpInterface), null);
-            Add("Scene", null, typeof(CamerasController), typeof(EffectsController));
+            FightEffects(Add("Scene", null, typeof(CamerasController), typeof(EffectsController)).GetComponent<EffectsController>());
 
             // ---- the NGUI root: camera, loading panel, fight screen ----
             GameObject root = Add("UI Root", null);
@@ -111,7 +108,6 @@ namespace Host
             Link(gpui, nameof(GamePlayUI.af_win_PvP), afWinPvP);
             Link(gpui, nameof(GamePlayUI.af_loose_PvP), afLoosePvP);
             Link(gpui, nameof(GamePlayUI.recomToggle), recomTab.gameObject);
-            Link(gpui, nameof(GamePlayUI.optionsEditor), null);
 
             // The screen of the fight, open while ft_fight is on.
             GameObject screen = Add("Screen", fight.transform);
@@ -135,8 +131,11 @@ namespace Host
             GameObject input = Add("Input", inFight.transform, typeof(GamePlayInputIUI), typeof(GestureSystemMultitouch), typeof(InGameEDITGestureSystem), typeof(GestureInterface));
             var gpii = input.GetComponent<GamePlayInputIUI>();
             Link(gpii, nameof(GamePlayInputIUI.touchPanel), Add("TouchPanel", input.transform));
-            Link(gpii, nameof(GamePlayInputIUI.blockButton), Add("Block", input.transform, typeof(UIButton), typeof(GestureButton)));
-            Link(gpii, nameof(GamePlayInputIUI.exitPauseButton), Button("Pause", inFight.transform, fte, nameof(FightTestEditor.PauseGP)).gameObject);
+            GameObject block = Add("Block", input.transform, typeof(UIButton), typeof(GestureButton), typeof(NGUI_Image_Button_New));
+            Link(block.GetComponent<GestureButton>(), nameof(GestureButton.activeBtn), block.GetComponent<NGUI_Image_Button_New>());
+            Link(gpii, nameof(GamePlayInputIUI.blockButton), block);
+            Link(gpii, nameof(GamePlayInputIUI.exitPauseButton), BuildPause(inFight.transform, tabs, fte, gpui));
+            BuildBottles(inFight.transform, fight.transform, fte);
             Link(input.GetComponent<GestureInterface>(), nameof(GestureInterface.groupName), null);
             Link(input.GetComponent<GestureInterface>(), nameof(GestureInterface.actionBtn), null);
             Link(gpui, nameof(GamePlayUI.gpii), gpii);
@@ -190,7 +189,6 @@ namespace Host
             Link(gpui, nameof(GamePlayUI.af_winPanel), win.gameObject);
             Link(gpui, nameof(GamePlayUI.af_loosePanel), loose.gameObject);
             Link(gpui, nameof(GamePlayUI.af_askForBuyPanel), null);
-            Link(gpui, nameof(GamePlayUI.pausePanel), null);
 
             BuildFightCanvas(null);
         }

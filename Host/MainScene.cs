@@ -131,6 +131,7 @@ namespace Host
             // The knight's animation clips that CharacterGenerator copies onto each character.
             Add("AnimWrapper", scene.transform, typeof(AnimWrapper), typeof(Animation));
             var gpf = BuildFighters(scene.transform);
+            MenuFightersContainer(scene, gpf);
             GameObject fighters = gpf.gameObject;
             var profileLoader = gpf.profile;
             var enemyLoader = gpf.enemy;
@@ -165,12 +166,13 @@ namespace Host
             var savedInfo = Add("ML_SavedInfoHelper", null, typeof(ML_SavedInfoHelper)).GetComponent<ML_SavedInfoHelper>();
             Link(savedInfo, nameof(ML_SavedInfoHelper.fighters), fighters.transform);
 
-            // ---- managers: gameplay, music, network and services ----
+            // ---- managers: gameplay (it outlives the scene, with the music that follows its
+            // fights), network and services ----
             GameObject managers = Add("Managers", null);
-            var gameplay = Add("GameplayController", managers.transform, typeof(GameplayController)).GetComponent<GameplayController>();
+            var gameplay = Add("GameplayController", null, typeof(GameplayController)).GetComponent<GameplayController>();
             Link(gameplay, nameof(GameplayController.fighters), gpf);
             Link(gameplay, nameof(GameplayController.gpInterface), fightUI);
-            var ost = Add("OSTManager", managers.transform, typeof(OSTManager)).GetComponent<OSTManager>();
+            var ost = Add("OSTManager", gameplay.transform, typeof(OSTManager)).GetComponent<OSTManager>();
             ost.MainMenuPlaylistName = "MainMenu";
             ost.MultiplayerMenuPlaylistName = "Multiplayer";
             Add("PUNNetworkManager", managers.transform, typeof(PUNNetworkManager));
@@ -270,6 +272,8 @@ namespace Host
             var enemyLoader = enemyObject.GetComponent<CharacterLoader>();
             enemyLoader.isEnemy = true;
             foreach (CharacterLoader loader in new[] { profileLoader, enemyLoader }) NoCharacterYet(loader);
+            Bleeds(profileObject);
+            Bleeds(enemyObject);
             Link(profileObject.GetComponent<Fighter>(), nameof(Fighter.character), profileLoader);
             Link(enemyObject.GetComponent<Fighter>(), nameof(Fighter.character), enemyLoader);
             Link(gpf, nameof(GamePlayFighters.profile), profileLoader);

@@ -210,6 +210,10 @@ public class FightTestEditor : MonoBehaviour
 		{
 			EnemyFightInfo.runtime.Enable();
 		}
+		if (ProfileInfo.runtime != null)
+		{
+			ProfileInfo.runtime.UpdateValues();
+		}
 	}
 
 	public void ClickContinue()
@@ -974,6 +978,11 @@ public class FightTestEditor : MonoBehaviour
 		{
 			ShopEditor.runtime.profileInfo.Enable();
 		}
+		// The fight screen's own counts (a fight scene has no shop).
+		if (ProfileInfo.runtime != null)
+		{
+			ProfileInfo.runtime.UpdateValues();
+		}
 	}
 
 	// PvP
@@ -1033,6 +1042,11 @@ public class FightTestEditor : MonoBehaviour
 		if (ShopEditor.runtime != null)
 		{
 			ShopEditor.runtime.profileInfo.Enable();
+		}
+		// The fight screen's own counts (a fight scene has no shop).
+		if (ProfileInfo.runtime != null)
+		{
+			ProfileInfo.runtime.UpdateValues();
 		}
 	}
 

@@ -56,6 +56,9 @@ public class Fighter : MonoBehaviour
 
     private CharState m_state = CharState.Idle;
 
+    /// <summary>The controls that the fighter's running sets restrict (the RestrictControl events).</summary>
+    private readonly HashSet<RestrictTypes> m_restricted = new HashSet<RestrictTypes>();
+
     public CharState State
     {
         get { return m_state; }
@@ -170,16 +173,34 @@ public class Fighter : MonoBehaviour
     }
 
     /// <summary>
-    /// ignoreRestrict is passed on by the AI for its restriction-ignoring attacks; the animation
-    /// player's own check (CharacterLoader.CanPlaySet) still applies.
+    /// A restricted set is refused unless ignoreRestrict (the AI's restriction-ignoring attacks, the
+    /// hit reactions); the animation player's own check (CharacterLoader.CanPlaySet) still applies.
     /// </summary>
     public bool PlaySet(AnimationSet set, bool ignoreRestrict)
     {
-        if (set == null || anim == null)
+        if (set == null || anim == null || (!ignoreRestrict && IsRestricted(set)))
             return false;
 
         anim.CurrentSet = set;
         return anim.CurrentSet == set;
+    }
+
+    public void SetRestrict(RestrictTypes type, bool isRestricted)
+    {
+        if (isRestricted)
+            m_restricted.Add(type);
+        else
+            m_restricted.Remove(type);
+    }
+
+    /// <summary>
+    /// All restricts every set, A the attacks (A1, A2) and B the block.
+    /// </summary>
+    private bool IsRestricted(AnimationSet set)
+    {
+        bool isAttack = set.animType == (int)AnimTypes.A1 || set.animType == (int)AnimTypes.A2;
+        return m_restricted.Contains(RestrictTypes.All) || (isAttack && m_restricted.Contains(RestrictTypes.A))
+            || (set.animType == (int)AnimTypes.Block && m_restricted.Contains(RestrictTypes.B));
     }
 
     /// <summary>
@@ -230,6 +251,7 @@ public class Fighter : MonoBehaviour
     {
         curDamage = 0;
         isAIForced = false;
+        m_restricted.Clear();
         SetState(character.isBlock ? CharState.Block : CharState.Idle);
         PlaySet(AnimTypes.Before, true);
     }

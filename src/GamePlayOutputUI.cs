@@ -49,6 +49,11 @@ public class GamePlayOutputUI : MonoBehaviour
             return;
         }
 
+        // The screen's own health sliders show the same sides as the canvas bars.
+        bool isPvP = GameplayController.runtime.IsPvPAndNotBotSession;
+        enemyHealth.value = (isPvP ? GameplayController.runtime.fighters.fighter2 : GameplayController.runtime.fighters.fighter1).curHealth_perc;
+        profileHealth.value = (isPvP ? GameplayController.runtime.fighters.fighter1 : GameplayController.runtime.fighters.fighter2).curHealth_perc;
+
         // Outside PvP the enemy bar shows fighter1 and the player bar shows fighter2. In PvP the
         // mapping is reversed.
         if (!GameplayController.runtime.IsPvPAndNotBotSession)

@@ -220,9 +220,21 @@ public class GameplayController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// One controller outlives the scene changes (the menu sets the level on it before the level's
+    /// scene loads; the scenes re-point its fighters and fight screen); a reloaded scene's copy
+    /// removes itself at once, and the kept controller starts that scene with no fight.
+    /// </summary>
     void Awake()
     {
+        if (runtime != null && runtime != this)
+        {
+            runtime.StopFight();
+            DestroyImmediate(gameObject);
+            return;
+        }
         runtime = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     /// <summary>
@@ -244,6 +256,21 @@ public class GameplayController : MonoBehaviour
         events.updateLifebar = LifebarUpdate;
         events.aiForce = OnAIForce;
         events.slowMotion = OnSlowMotion;
+        events.shake3DCameraCommand = CameraShake.ShakeOnce;
+        events.startBloodEffect = OnBloodEffect;
+        events.startHitEffect = OnHitEffect;
+        events.sfxSwordAttack = obj => PlaySfx(FighterOf(obj), e => e.swordAttackSFX, p => ItemSfx(p.getItemSword(), false));
+        events.sfxWhoosh = obj => PlaySfx(FighterOf(obj), e => e.swordWhooshSFX, p => ItemSfx(p.getItemSword(), true));
+        events.sfxAttack = obj => PlayHitSfx(OpponentOf(obj));
+        events.sfxDamage = obj => PlayHitSfx(FighterOf(obj));
+        events.sfxOther = (obj, sound) => GlobalDataKeeper.runtime.audioControllerWrapper.PlaySound(sound);
+        events.setRestrict = OnSetRestrict;
+        events.opponentDamaged = (obj, cont, actionNum) => WithOpponentAI(obj, ai => ai.AddDamaged());
+        events.startAttackReaction = (obj, cont, actionNum) => WithOpponentAI(obj, ai => ai.StartReaction(cont, actionNum));
+        events.doMHAction = obj => WithOpponentAI(obj, ai => ai.DoMHAction());
+        events.doMHAttack = obj => WithOpponentAI(obj, ai => ai.DoMHAttack());
+        events.doMHBlock = obj => WithOpponentAI(obj, ai => ai.DoMHBlock());
+        events.doMHReaction = obj => WithOpponentAI(obj, ai => ai.DoMHReaction());
     }
 
     /// <summary>
@@ -442,6 +469,12 @@ public class GameplayController : MonoBehaviour
         {
             timeChanged();
         }
+        // The fight screen's time label counts a timed fight's seconds down.
+        if (gpInterface != null && gpInterface.gpoi != null && gpInterface.gpoi.timeLabel != null)
+        {
+            float limit = TimeLimit();
+            gpInterface.gpoi.timeLabel.text = limit > 0f ? Mathf.CeilToInt(Mathf.Max(0f, limit - currentFightTime)).ToString() : string.Empty;
+        }
 
         Fighter player = PlayerFighter;
         Fighter opponent = OpponentFighter;
@@ -464,17 +497,27 @@ public class GameplayController : MonoBehaviour
     }
 
     /// <summary>
-    /// A timed fight is over. The level's fight mode decides whether the fight is timed (by its
-    /// fightTime); with Default, and outside campaign levels, isFightTimed and fightTimeLimit do.
+    /// A timed fight is over.
     /// </summary>
     private bool IsTimeOver()
+    {
+        float limit = TimeLimit();
+        return limit > 0f && currentFightTime >= limit;
+    }
+
+    /// <summary>
+    /// How long a timed fight lasts, 0 for a fight that is not timed. The level's fight mode
+    /// decides whether the fight is timed (by its fightTime); with Default, and outside campaign
+    /// levels, isFightTimed and fightTimeLimit do.
+    /// </summary>
+    private float TimeLimit()
     {
         Level level = ML_SavedInfoHelper.runtime != null && !isPvP ? ML_SavedInfoHelper.runtime.level : null;
         if (level != null && level.fightMode != FightMode.Default)
         {
-            return level.fightMode == FightMode.Time && currentFightTime >= level.fightTime;
+            return level.fightMode == FightMode.Time ? level.fightTime : 0f;
         }
-        return isFightTimed && currentFightTime >= fightTimeLimit;
+        return isFightTimed ? fightTimeLimit : 0f;
     }
 
     /// <summary>
@@ -941,6 +984,85 @@ public class GameplayController : MonoBehaviour
             {
                 fighter.anim.SlowMoModifyer = modifyer;
             }
+        }
+    }
+
+    private static Fighter OpponentOf(GameObject obj)
+    {
+        Fighter fighter = FighterOf(obj);
+        return fighter != null ? fighter.opponent : null;
+    }
+
+    /// <summary>Blood on the fighter of the event (self) or on its opponent, by that fighter's BloodEffect.</summary>
+    private void OnBloodEffect(GameObject obj, bool self)
+    {
+        Fighter target = self ? FighterOf(obj) : OpponentOf(obj);
+        BloodEffect blood = target != null ? target.GetComponent<BloodEffect>() : null;
+        if (blood != null)
+        {
+            blood.CreateBlood();
+        }
+    }
+
+    /// <summary>The hit effect of the event fighter's sword (CharacterLoader.CurrentHitEffect), on itself (self) or its opponent.</summary>
+    private void OnHitEffect(GameObject obj, bool self)
+    {
+        Fighter fighter = FighterOf(obj);
+        Fighter target = self ? fighter : OpponentOf(obj);
+        BloodEffect blood = target != null ? target.GetComponent<BloodEffect>() : null;
+        if (blood != null && fighter.character != null)
+        {
+            blood.CreateHitEffect(target.transform.position, target.transform, target.transform.position - fighter.transform.position, fighter.character.CurrentHitEffect);
+        }
+    }
+
+    /// <summary>Plays a fighter's sound: an enemy's from its BaseEnemy, a player's from the items it wears.</summary>
+    private static void PlaySfx(Fighter fighter, Func<BaseEnemy, string> enemySound, Func<BaseProfile, string> profileSound)
+    {
+        if (fighter == null || fighter.character == null)
+        {
+            return;
+        }
+        CharacterLoader character = fighter.character;
+        string sound = character.isEnemy && character.enemy != null ? enemySound(character.enemy)
+            : character.profile != null ? profileSound(character.profile) : null;
+        if (!string.IsNullOrEmpty(sound))
+        {
+            GlobalDataKeeper.runtime.audioControllerWrapper.PlaySound(sound);
+        }
+    }
+
+    /// <summary>The sound of a blow landing on the fighter: on its shield while it blocks, else on its armour.</summary>
+    private static void PlayHitSfx(Fighter fighter)
+    {
+        bool isBlock = fighter != null && (fighter.State == CharState.Block || fighter.State == CharState.AttackBlock);
+        PlaySfx(fighter, e => isBlock ? e.shieldSFX : e.clothSFX, p => ItemSfx(isBlock ? p.getItemShield() : p.getItemCloth(), false));
+    }
+
+    private static string ItemSfx(BaseItem item, bool whoosh)
+    {
+        return item == null ? null : whoosh ? item.whooshSFX : item.sfx;
+    }
+
+    private void OnSetRestrict(GameObject obj, RestrictTypes type, bool isRestricted)
+    {
+        Fighter fighter = FighterOf(obj);
+        if (fighter != null)
+        {
+            fighter.SetRestrict(type, isRestricted);
+        }
+    }
+
+    /// <summary>
+    /// An event of a fighter's set that the AI of its opponent hears (a hit taken, an attack to
+    /// react to, the actions its missed hits asked for); a player's side has no AI.
+    /// </summary>
+    private void WithOpponentAI(GameObject obj, Action<GamePlayAI> action)
+    {
+        EnemyFighter opponent = OpponentOf(obj) as EnemyFighter;
+        if (!IsPvPAndNotBotSession && opponent != null && opponent.ai != null && opponent.ai.fighter == opponent)
+        {
+            action(opponent.ai);
         }
     }
 

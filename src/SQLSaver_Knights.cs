@@ -101,7 +101,8 @@ public static class SQLSaver_Knights
     /// <summary>
     /// The animation events in table order: a clip's by clip name (clipEvents), a set's
     /// (isSetEvent) by set name (setEvents). Their actions are made from the "_;_" list of action
-    /// types in actions_actionType, with the other settings at their defaults.
+    /// types in actions_actionType; another setting of theirs comes from its own "actions_" column
+    /// where the table has one, else keeps its default.
     /// </summary>
     public static void load(out Dictionary<string, List<AnimationEventsContainer>> clipEvents, out Dictionary<string, List<AnimationEventsContainer>> setEvents)
     {
@@ -115,6 +116,19 @@ public static class SQLSaver_Knights
             int[] types = null;
             SQLSaver.stringToArray(qr.IsNULL("actions_actionType") ? string.Empty : qr.GetString("actions_actionType"), out types);
             cont.actions = (types ?? new int[0]).Select(t => new Actions() { actionType = t }).ToArray();
+            // An action's other settings: a "_;_" list in the column "actions_" + the field's name.
+            foreach (FieldInfo f in typeof(Actions).GetFields())
+            {
+                string column = "actions_" + f.Name;
+                if (f.Name != "actionType" && qr.ColumnNames.Contains(column) && !qr.IsNULL(column))
+                {
+                    Array values = (Array)ReadValue(qr, column, f.FieldType.MakeArrayType());
+                    for (int i = 0; values != null && i < values.Length && i < cont.actions.Length; i++)
+                    {
+                        f.SetValue(cont.actions[i], values.GetValue(i));
+                    }
+                }
+            }
 
             Dictionary<string, List<AnimationEventsContainer>> dict = cont.isSetEvent ? setEvents : clipEvents;
             if (!dict.ContainsKey(cont.animationName))

@@ -12,6 +12,8 @@ public sealed class GameRun
     {
         // The game that ran before ends first, saving into its own folder, as a quitting program does.
         UnityEngine.EngineLoop.Reset();
+        // A new program's preloader goes to the main scene (a run left in a fight chose its level).
+        SL_Preloader.SetMainScene();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Shell = Host.Shell.Start(scene, Output);
         return this;

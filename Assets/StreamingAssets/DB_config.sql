@@ -275,3 +275,56 @@ ALTER TABLE BaseItem ADD COLUMN cloth_cloak_name TEXT;
 ALTER TABLE BaseItem ADD COLUMN cloth_cloak_bundleName TEXT;
 UPDATE BaseItem SET cloth_chain_name = 'necklace_plain', cloth_chain_bundleName = 'character-necklace_plain.unity3d',
     cloth_cloak_name = 'cloak_plain', cloth_cloak_bundleName = 'character-cloak_plain.unity3d' WHERE type = 1;
+-- The fight's effects in the attack sets (animType 5 and 6), as set events on either side: early
+-- in the set the opponent's AI may react to the attack (StartAttackReaction 10, with the block and
+-- both attacks allowed), the sword whooshes (SFX_SwordWhoosh 16); at the strike, with the damage,
+-- the opponent's AI counts the hit (OpDamaged 7), the camera shakes (Camera3DShake 23: amplitude,
+-- frequency, length in floatParam1-3), the opponent bleeds (BloodEffect 25) and shows the sword's
+-- hit effect (HitEffect 29) (self 0: on the opponent), the sword and the blow on the opponent's
+-- shield or armour sound (SFX_SwordAttack 15, SFX_Attack 14); at the end the opponent's AI does
+-- what its missed hits asked for (DoMHAction 19). An action's other settings are "_;_" lists in
+-- "actions_" columns named after the fields of Actions.
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_floatParam1 TEXT;
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_floatParam2 TEXT;
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_floatParam3 TEXT;
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_self TEXT;
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_useBlock TEXT;
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_useA1 TEXT;
+ALTER TABLE AnimationEventsContainer ADD COLUMN actions_useA2 TEXT;
+INSERT INTO AnimationEventsContainer (sortIndex, isSetEvent, animationName, eventType, eventTime, eventTarget, switchTo,
+    actions_actionType, actions_useBlock, actions_useA1, actions_useA2)
+    SELECT 100 + sortIndex, 1, setName, 0, 0.1, 0, 1, '10', '1', '1', '1' FROM AnimationSet WHERE animType IN (5, 6);
+INSERT INTO AnimationEventsContainer (sortIndex, isSetEvent, animationName, eventType, eventTime, eventTarget, switchTo, actions_actionType)
+    SELECT 200 + sortIndex, 1, setName, 0, 0.3, 0, 1, '16' FROM AnimationSet WHERE animType IN (5, 6);
+INSERT INTO AnimationEventsContainer (sortIndex, isSetEvent, animationName, eventType, eventTime, eventTarget, switchTo,
+    actions_actionType, actions_floatParam1, actions_floatParam2, actions_floatParam3, actions_self)
+    SELECT 300 + sortIndex, 1, setName, 0, 0.6, 0, 1, '7_;_23_;_25_;_29_;_15_;_14', '0_;_2_;_0_;_0_;_0_;_0',
+        '0_;_0.3_;_0_;_0_;_0_;_0', '0_;_0.5_;_0_;_0_;_0_;_0', '1_;_1_;_0_;_0_;_1_;_1' FROM AnimationSet WHERE animType IN (5, 6);
+INSERT INTO AnimationEventsContainer (sortIndex, isSetEvent, animationName, eventType, eventTime, eventTarget, switchTo, actions_actionType)
+    SELECT 400 + sortIndex, 1, setName, 0, 1.0, 0, 1, '19' FROM AnimationSet WHERE animType IN (5, 6);
+-- The fight's sounds: an enemy's sword, whoosh, shield and armour (BaseEnemy), a player's from the
+-- worn sword (sfx, whooshSFX), shield and armour (sfx); the sword's hit effect (hitEffect, a
+-- prefab of EffectsController.hitEffects).
+ALTER TABLE BaseEnemy ADD COLUMN clothSFX TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN shieldSFX TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN swordAttackSFX TEXT;
+ALTER TABLE BaseEnemy ADD COLUMN swordWhooshSFX TEXT;
+UPDATE BaseEnemy SET clothSFX = 'HitArmour', shieldSFX = 'HitShield', swordAttackSFX = 'SwordHit', swordWhooshSFX = 'SwordWhoosh';
+UPDATE BaseEnemy SET clothSFX = 'HitCloth', swordAttackSFX = 'ClubHit', swordWhooshSFX = 'ClubWhoosh' WHERE enemyName = 'Peasant';
+ALTER TABLE BaseItem ADD COLUMN sfx TEXT;
+ALTER TABLE BaseItem ADD COLUMN whooshSFX TEXT;
+ALTER TABLE BaseItem ADD COLUMN hitEffect TEXT;
+UPDATE BaseItem SET sfx = 'SwordHit', whooshSFX = 'SwordWhoosh', hitEffect = 'HitSparks' WHERE type = 4;
+UPDATE BaseItem SET sfx = 'HitShield' WHERE type = 3;
+UPDATE BaseItem SET sfx = 'HitArmour' WHERE type = 1;
+-- The AI's missed hits (GamePlayAI.AddDamaged): after maxMissedHits hits taken it blocks, attacks
+-- or reacts, weighed by mhBlockRatio : mhAttackRatio : mhReactionRatio (31 hits: never).
+ALTER TABLE BaseEnemy ADD COLUMN maxMissedHits INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN mhBlockRatio INTEGER;
+ALTER TABLE BaseEnemy ADD COLUMN mhAttackRatio INTEGER;
+UPDATE BaseEnemy SET maxMissedHits = 3, mhBlockRatio = 1, mhAttackRatio = 2;
+UPDATE BaseEnemy SET maxMissedHits = 2, mhBlockRatio = 1, mhAttackRatio = 0 WHERE enemyName = 'Peasant';
+-- A level's fight mode (Level.fightMode: 0 Default, 1 Health, 2 Time): the campaign's fights end
+-- when the level's fightTime runs out, the healthier side winning.
+ALTER TABLE Level ADD COLUMN fightMode INTEGER;
+UPDATE Level SET fightMode = 2;
