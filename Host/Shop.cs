@@ -43,7 +43,7 @@ namespace Host
             var editor = Add("PlayerEditor", menu, typeof(PlayerEditor)).GetComponent<PlayerEditor>();
             Link(editor, nameof(PlayerEditor.characterPrefab), mce.playProfile_CL.GetComponent<CharacterLoader>());
             Link(editor, nameof(PlayerEditor.shop), shop);
-            Link(editor, nameof(PlayerEditor.inventory), null);
+            Link(editor, nameof(PlayerEditor.inventory), BuildInventoryEditor(menu));
             // The developer's profile list (its name input) is not shown in the player's menu.
             editor.nameLabel.gameObject.SetActive(false);
 

@@ -212,6 +212,6 @@ public partial class RewardsController : SingletonGameObject<RewardsController>
         }
 
         var modal = (UIRewardMessage)UIModalMessage.Show("RewardMessage");
-        modal.Init(message, silver, gold, medals, null);
+        modal.Init(message, silver, gold, medals, UIProfileStatsController.runtime.UpdateStats);
     }
 }
