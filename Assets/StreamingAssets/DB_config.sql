@@ -275,3 +275,8 @@ ALTER TABLE BaseItem ADD COLUMN cloth_cloak_name TEXT;
 ALTER TABLE BaseItem ADD COLUMN cloth_cloak_bundleName TEXT;
 UPDATE BaseItem SET cloth_chain_name = 'necklace_plain', cloth_chain_bundleName = 'character-necklace_plain.unity3d',
     cloth_cloak_name = 'cloak_plain', cloth_cloak_bundleName = 'character-cloak_plain.unity3d' WHERE type = 1;
+-- A knight's set (type 0): wearing it puts on the chain mail and the iron helmet it holds.
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, itemsInPack)
+    VALUES (13, 'pack_knight', 'Knight''s Kit', 'Chain mail and an iron helmet.', 'icon_pack_knight',
+    0, 'pack', 900, 1, 30, 0.95, 0, 13, 'cloth_mail_;_helmet_iron');
