@@ -46,6 +46,12 @@ public class AudioControllerWrapper : MonoBehaviour
     /// </summary>
     public void PlaySound(string soundName, bool loop = false, bool stopPrevious = false)
     {
+        // Sound effects switched off (no volume) play nothing.
+        if (m_options.sfxVolume <= 0f)
+        {
+            return;
+        }
+
         if (stopPrevious)
         {
             AudioController.Stop(soundName);
@@ -220,6 +226,14 @@ public class AudioControllerWrapper : MonoBehaviour
         {
             m_ostVolumeFade = StartCoroutine(FadeVolume(m_options.ostVolume, volume, GetVolumeCrossfade(crossfade), SetOSTVolume));
         }
+    }
+
+    /// <summary>
+    /// The volume of the sound effects that PlaySound plays; 0 switches them off.
+    /// </summary>
+    public void ChangeSFXVolumeTo(float volume)
+    {
+        m_options.sfxVolume = volume;
     }
 
     private void SetOSTVolume(float volume)

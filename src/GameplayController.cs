@@ -509,8 +509,8 @@ public class GameplayController : MonoBehaviour
 
     /// <summary>
     /// The fight is over with isWin as its result: the fighters stop, the time goes to the level's
-    /// statistics, the result events are raised and the after-fight panel opens. A survival win
-    /// goes on to the next enemy.
+    /// statistics, the result events are raised, the profile base is backed up and the after-fight
+    /// panel opens. A survival win goes on to the next enemy.
     /// </summary>
     public void End()
     {
@@ -546,6 +546,9 @@ public class GameplayController : MonoBehaviour
         {
             EventGameLost();
         }
+
+        // The profile base as the battle left it is kept as the backup a damaged base is replaced with.
+        SQLSaver.copyDBToBackup(SQLSaver.DBPath_player);
 
         if (IsSurvivalMode)
         {

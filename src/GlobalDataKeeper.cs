@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -247,6 +248,21 @@ public class GlobalDataKeeper : MonoBehaviour
     {
         string selectedName = (selectedProfile != null) ? selectedProfile.playerName : null;
 
+        // A damaged profile base is replaced by its backup (made after each battle), else by a new one.
+        string basePath = GetPersistentDataPath() + "/" + SQLSaver.DBPath_player;
+        string backupPath = GetPersistentDataPath() + "/" + SQLSaver.DBPath_player_backup;
+        if (File.Exists(basePath) && !SQLSaver.ValidateDBFile(basePath))
+        {
+            if (File.Exists(backupPath) && SQLSaver.ValidateDBFile(backupPath))
+            {
+                File.Copy(backupPath, basePath, true);
+            }
+            else
+            {
+                File.Delete(basePath);
+            }
+        }
+
         SQLSaver.OpenDB(SQLSaver.DBPath_player);
         PlayerData data;
         SQLSaver_Knights.load(out data);
@@ -257,6 +273,10 @@ public class GlobalDataKeeper : MonoBehaviour
         {
             curConfig = savedConfig;
         }
+        // The player's sound settings take effect as the profile loads.
+        SetAllVolume(curConfig.curVolume, true);
+        SetMusicEnabled(curConfig.isMusicVolume);
+        SetSoundEnabled(curConfig.isSoundVolume);
 
         bool created = false;
         if (players.Count == 0)
@@ -579,11 +599,11 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Sound effects on or off. The audio wrapper has no volume of their own (only the volume of
-    /// all audio and of the music), so there is nothing to switch yet.
+    /// Sound effects on or off: off brings their volume to nothing, so no sound plays.
     /// </summary>
     public static void SetSoundEnabled(bool enabled)
     {
+        runtime.audioControllerWrapper.ChangeSFXVolumeTo(enabled ? 1f : 0f);
     }
 
     #endregion

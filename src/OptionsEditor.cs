@@ -106,6 +106,19 @@ public class OptionsEditor : MonoBehaviour
 				toggleMusic.startsActive = GlobalDataKeeper.runtime.curConfig.isMusicVolume && GlobalDataKeeper.runtime.curConfig.isVolume;
 				toggleMusic.value = GlobalDataKeeper.runtime.curConfig.isMusicVolume && GlobalDataKeeper.runtime.curConfig.isVolume;
 			}
+			// The Unity UI controls show the same settings.
+			if (volumeSlider != null)
+			{
+				volumeSlider.value = GlobalDataKeeper.runtime.curConfig.curVolume;
+			}
+			if (sfxToggle != null)
+			{
+				sfxToggle.isOn = GlobalDataKeeper.runtime.curConfig.isSoundVolume;
+			}
+			if (musicToggle != null)
+			{
+				musicToggle.isOn = GlobalDataKeeper.runtime.curConfig.isMusicVolume;
+			}
 		}
 		else
 		{
