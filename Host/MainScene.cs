@@ -216,6 +216,7 @@ namespace Host
 
             WireShop(mce, canvas);
             BuildDaily(root.transform, canvas.transform);
+            BuildMenuPanels(ui, rootPanel.transform, canvas.transform, scene.transform);
         }
 
         static Playlist Playlist(string name, params string[] clips)

@@ -29,7 +29,7 @@ namespace Host
             ("RewardForFreeMessage", typeof(FreeMoneyReceivedMessage)),
             ("RewardMessage", typeof(UIRewardMessage)),
             ("RewardedVideoNotAvailableMessage", typeof(UIModalMessage)),
-            ("StarterKitSpecialOfferMessage", typeof(UIModalMessage)),
+            ("StarterKitSpecialOfferMessage", typeof(UIStarterKitSpecialOfferMessage)),
         };
 
         public static void Register()
@@ -39,16 +39,56 @@ namespace Host
                 var (name, type) = m;
                 EngineLoop.RegisterPrefab("Prefabs/UI/ModalMessages/" + name, () => Message(name, type));
             }
-            EngineLoop.RegisterPrefab("Prefabs/UI/SpecialOffers/StarterKitSpecialOfferPopUp", () => Message("StarterKitSpecialOfferPopUp", typeof(UIStarterKitSpecialOffer)));
+            EngineLoop.RegisterPrefab("Prefabs/UI/SpecialOffers/StarterKitSpecialOfferPopUp", StarterKitPopUp);
         }
 
-        /// <summary>A message window: its text, and a close button that calls OnCloseButtonClick.</summary>
+        /// <summary>
+        /// A message window: its text, and a close button that calls OnCloseButtonClick; a message
+        /// that sells something also has a buy button.
+        /// </summary>
         static GameObject Message(string name, Type type)
         {
             GameObject go = Scenes.Add(name, null, type);
             Scenes.Add("Text", go.transform, typeof(Text)).GetComponent<Text>().text = name;
+            if (go.GetComponent(type) is UIConfirmBuyPremiumAccountMessage premium) Scenes.UButton("BuyButton", go.transform, premium.OnBuyButtonClick, "Buy");
+            if (go.GetComponent(type) is UIStarterKitSpecialOfferMessage kit) Scenes.UButton("BuyButton", go.transform, kit.OnBuyButtonClick, "Buy");
             if (go.GetComponent(type) is UIModalMessage message) Scenes.UButton("CloseButton", go.transform, message.OnCloseButtonClick, "OK");
             return go;
+        }
+
+        /// <summary>
+        /// The starter kit's offer: its animator's ShowPopUp and HidePopUp triggers bring the
+        /// pop-up in and out (AnimatorStates); the pop-up shows the time left, more info and close.
+        /// </summary>
+        static GameObject StarterKitPopUp()
+        {
+            GameObject go = Scenes.Add("StarterKitSpecialOfferPopUp", null, typeof(UIStarterKitSpecialOffer), typeof(Animator), typeof(AnimatorStates));
+            var offer = go.GetComponent<UIStarterKitSpecialOffer>();
+            GameObject popUp = Scenes.Add("PopUp", go.transform);
+            go.GetComponent<AnimatorStates>().Init(go.GetComponent<Animator>(), popUp, "ShowPopUp", "HidePopUp");
+            Scenes.Link(offer, "m_animator", go.GetComponent<Animator>());
+            Scenes.Add("Text", popUp.transform, typeof(Text)).GetComponent<Text>().text = "Starter kit";
+            Scenes.Link(offer, "m_timerLabel", Scenes.Add("Timer", popUp.transform, typeof(Text)).GetComponent<Text>());
+            Scenes.UButton("MoreInfoButton", popUp.transform, offer.OnMoreInfoButtonClick, "More info");
+            Scenes.UButton("CloseButton", popUp.transform, offer.Hide, "Close");
+            popUp.SetActive(false);
+            return go;
+        }
+
+        /// <summary>A cross promotion's message: its text, Play now and Close, with the promoted game's type and store address.</summary>
+        public static UICrossPromoMessage CrossPromoMessage(string type, string storeUrl)
+        {
+            return Scene("CrossPromo" + type, () =>
+            {
+                GameObject go = Scenes.Add("CrossPromo" + type, null, typeof(UICrossPromoMessage));
+                var message = go.GetComponent<UICrossPromoMessage>();
+                Scenes.SetField(message, "m_crossPromoMessageType", type);
+                Scenes.SetField(message, "m_storeUrl", storeUrl);
+                Scenes.Add("Text", go.transform, typeof(Text)).GetComponent<Text>().text = "Play " + type;
+                Scenes.UButton("PlayNowButton", go.transform, message.OnPlayNowButtonClick, "Play now");
+                Scenes.UButton("CloseButton", go.transform, message.OnCloseButtonClick, "Close");
+                return go;
+            }).GetComponent<UICrossPromoMessage>();
         }
 
         /// <summary>A prefab that a scene object references (e.g. a list's row); made once and kept.</summary>

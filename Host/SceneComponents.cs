@@ -4,29 +4,33 @@ namespace Host
 {
     /// <summary>
     /// An animator controller as a scene's asset holds it, for a window that is shown and hidden by
-    /// its Show and Hide triggers: the Show state brings the content in, the Hide state takes it out.
+    /// its Show and Hide triggers (or others named): the Show state brings the content in, the Hide
+    /// state takes it out.
     /// </summary>
     public class AnimatorStates : MonoBehaviour
     {
         Animator m_animator;
         GameObject m_content;
+        string m_show, m_hide;
 
-        public void Init(Animator animator, GameObject content)
+        public void Init(Animator animator, GameObject content, string show = "Show", string hide = "Hide")
         {
             m_animator = animator;
             m_content = content;
+            m_show = show;
+            m_hide = hide;
         }
 
         void LateUpdate()
         {
-            if (m_animator.GetBool("Show"))
+            if (m_animator.GetBool(m_show))
             {
-                m_animator.SetBool("Show", false);
+                m_animator.SetBool(m_show, false);
                 m_content.SetActive(true);
             }
-            if (m_animator.GetBool("Hide"))
+            if (m_animator.GetBool(m_hide))
             {
-                m_animator.SetBool("Hide", false);
+                m_animator.SetBool(m_hide, false);
                 m_content.SetActive(false);
             }
         }

@@ -17,12 +17,17 @@ public class CrossPromoManager : SingletonGameObject<CrossPromoManager>
     // MonoBehaviour
     private void Awake()
     {
-        // Only the first instance registers, survives scene loads and runs Init.
+        // Only the first instance registers, survives scene loads and runs Init; a reloaded
+        // scene's copy removes itself, so the tries are counted once.
         if (SingletonGameObject<CrossPromoManager>.s_instance == null)
         {
             SingletonGameObject<CrossPromoManager>.s_instance = this;
             DontDestroyOnLoad(gameObject);
             Init();
+        }
+        else if (SingletonGameObject<CrossPromoManager>.s_instance != this)
+        {
+            DestroyImmediate(gameObject);
         }
     }
 

@@ -54,6 +54,9 @@ public class UIController : MonoBehaviour
             window.EventRegistrationSuccessful += OnRegistrationSuccessful;
             window.Show();
         }
+
+        // The menu shows the starter kit's offer once the player has won a challenge, until it ends.
+        UIStarterKitSpecialOffer.ShowOfferIfNecessesary();
     }
 
     /// <summary>
