@@ -328,3 +328,8 @@ UPDATE BaseEnemy SET maxMissedHits = 2, mhBlockRatio = 1, mhAttackRatio = 0 WHER
 -- when the level's fightTime runs out, the healthier side winning.
 ALTER TABLE Level ADD COLUMN fightMode INTEGER;
 UPDATE Level SET fightMode = 2;
+-- A knight's set (type 0): wearing it puts on the chain mail and the iron helmet it holds.
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, itemsInPack)
+    VALUES (13, 'pack_knight', 'Knight''s Kit', 'Chain mail and an iron helmet.', 'icon_pack_knight',
+    0, 'pack', 900, 1, 30, 0.95, 0, 13, 'cloth_mail_;_helmet_iron');
