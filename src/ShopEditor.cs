@@ -197,10 +197,11 @@ public class ShopEditor : MonoBehaviour
         }
         else if (item.type == 5)
         {
+            // A potion gives reserved bottles, as a prize does (WinWIndow.GetPrize).
             if (item.isHealth)
-                profile.healthPotions += item.currAmount;
+                profile.healthPotions += item.reserved;
             if (item.isEnergy)
-                profile.energyPotions += item.currAmount;
+                profile.energyPotions += item.reserved;
         }
         else
         {

@@ -275,3 +275,17 @@ ALTER TABLE BaseItem ADD COLUMN cloth_cloak_name TEXT;
 ALTER TABLE BaseItem ADD COLUMN cloth_cloak_bundleName TEXT;
 UPDATE BaseItem SET cloth_chain_name = 'necklace_plain', cloth_chain_bundleName = 'character-necklace_plain.unity3d',
     cloth_cloak_name = 'cloak_plain', cloth_cloak_bundleName = 'character-cloak_plain.unity3d' WHERE type = 1;
+-- Bottles and currency packs: a potion (type 5) gives reserved bottles a piece; a currency pack
+-- (type 7, bought for real money) adds currAmount silver (isSilver) or gold (isGold), and shows
+-- reserved as its count in the buy-currency window.
+ALTER TABLE BaseItem ADD COLUMN isSilver INTEGER;
+ALTER TABLE BaseItem ADD COLUMN isGold INTEGER;
+ALTER TABLE BaseItem ADD COLUMN currAmount INTEGER;
+ALTER TABLE BaseItem ADD COLUMN reserved INTEGER;
+UPDATE BaseItem SET reserved = 1 WHERE type = 5;
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, isSilver, isGold, currAmount, reserved) VALUES
+    (13, 'silver_pouch', 'Pouch of Silver', 'A thousand silver coins.', 'icon_silver_pouch', 7, 'money', 1, 3, 1, 1.0, 0, 13, 1, 0, 1000, 1000),
+    (14, 'silver_chest', 'Chest of Silver', 'Ten thousand silver coins.', 'icon_silver_chest', 7, 'money', 5, 3, 2, 1.0, 0, 14, 1, 0, 10000, 10000),
+    (15, 'gold_pouch', 'Pouch of Gold', 'Ten gold coins.', 'icon_gold_pouch', 7, 'money', 1, 3, 1, 1.0, 0, 15, 0, 1, 10, 10),
+    (16, 'gold_chest', 'Chest of Gold', 'A hundred gold coins.', 'icon_gold_chest', 7, 'money', 5, 3, 2, 1.0, 0, 16, 0, 1, 100, 100);
