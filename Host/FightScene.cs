@@ -186,6 +186,7 @@ namespace Host
             recom.gameObject.SetActive(false);
             Shows(recomTab, recom.gameObject);
             Link(gpui, nameof(GamePlayUI.recom), recom);
+            BuildBuyCurrency(recom, tabs, screen.transform);
 
             Link(gpui, nameof(GamePlayUI.af_winPanel), win.gameObject);
             Link(gpui, nameof(GamePlayUI.af_loosePanel), loose.gameObject);

@@ -137,6 +137,21 @@ namespace Host
             });
         }
 
+        /// <summary>
+        /// A currency pack row of the buy-currency window: its picture, name and count are the
+        /// prefab's own children; each price marker (free, silver, gold, real) is a toggle.
+        /// </summary>
+        public static Transform CurrencyItemRow()
+        {
+            return Scene("CurrencyItem", () =>
+            {
+                GameObject go = Scenes.Add("CurrencyItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(CurrencyItem));
+                foreach (string marker in new[] { "isFree", "isSilver", "isGold", "isReal" })
+                    Scenes.Link(go.GetComponent<CurrencyItem>(), marker, Scenes.Toggle(marker, go.transform, 0, false).gameObject);
+                return go;
+            });
+        }
+
         /// <summary>A row of the map's developer lists (profiles, enemies): a name and a rating.</summary>
         public static Transform ListRow(string name)
         {
