@@ -108,11 +108,18 @@ public class UITrainingController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A row switched on chooses its level on the map (MapLevelsPanel.ChooseLevel), which shows the
+    /// locked view for a locked level and loads the level's enemy; the map's choice comes back
+    /// through OnMapLevelChanged and selects the row. The row the map itself switched on (its level
+    /// already chosen) is not chosen again.
+    /// </summary>
     void OnLevelChosen()
     {
-        if (UIToggle.current.value)
+        Level level = UIToggle.current.GetComponent<ML_LevelItem>().level;
+        if (UIToggle.current.value && level != ML_SavedInfoHelper.runtime.level)
         {
-            m_selected = UIToggle.current.GetComponent<ML_LevelItem>();
+            MapLevelsPanel.runtime.ChooseLevel(level);
         }
     }
 }
