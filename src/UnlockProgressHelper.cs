@@ -9,13 +9,15 @@ using UnityEngine;
 public class UnlockProgressHelper : MonoBehaviour
 {
     /// <summary>
-    /// Walks the whole progress tree. A locked element whose rule names any requirement, and meets
-    /// every group of them, is unlocked, marked new (up through its tournaments) and stamped with
-    /// the unlock time. A rule that names nothing opens nothing here.
+    /// Passes the groups whose levels are all passed, then walks the whole progress tree. A locked
+    /// element whose rule names any requirement, and meets every group of them, is unlocked, marked
+    /// new (up through its tournaments) and stamped with the unlock time. A rule that names nothing
+    /// opens nothing here.
     /// </summary>
     public void CheckLockedStuff()
     {
         BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
+        PassGroups(profile.levelsProgress);
         List<BaseProgressElement> open = new List<BaseProgressElement>(profile.levelsProgress);
         while (open.Count > 0)
         {
@@ -36,6 +38,22 @@ public class UnlockProgressHelper : MonoBehaviour
                 element.unlocked = true;
                 element.SetNew(true);
                 element.stats.unlockTime = DateTime.UtcNow.ToString();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A group (tournament) whose levels are all passed is passed itself (PassLevel), inner groups
+    /// first, so that the rules asking for it open below.
+    /// </summary>
+    static void PassGroups(IEnumerable<BaseProgressElement> elements)
+    {
+        foreach (ProgressTournament group in elements.OfType<ProgressTournament>())
+        {
+            PassGroups(group.children);
+            if (!group.passed && group.children.Count > 0 && group.children.All(a => a.passed))
+            {
+                group.PassLevel();
             }
         }
     }

@@ -47,6 +47,30 @@ public class CampaignTests
     }
 
     [Fact]
+    public void TheVillageWonPassesItsGroupAndOpensTheCastleWhoseFullVersionLevelStaysLockedUnpaid()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3");
+        foreach (string level in new[] { "lvl_village_1", "lvl_village_2", "lvl_village_3" })
+            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict[level], true);
+        SL_Preloader.SetMainScene();
+        Application.LoadLevel("Preloader");
+        run.Do("wait 3");
+
+        BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
+        Assert.True(profile.levelsProgressDict["grp_village"].passed);
+        Assert.True(profile.levelsProgressDict["grp_castle"].unlocked);
+
+        // The free part is over: the full version is offered, and the store does not sell it unpaid.
+        run.Do("click UI Root/Menu/Map/BuyFullPanel/Buy", "click UI Root/Menu/Map/Up", "wait 3");
+        Assert.False(profile.fullVersionBought);
+        Assert.False(profile.levelsProgressDict["lvl_castle_1"].unlocked);
+        string screen = Host.Shell.Screen();
+        Assert.Contains(Map + "grp_castle/levelName", screen);
+        Assert.DoesNotContain(Map + "grp_castle/locked", screen);
+    }
+
+    [Fact]
     public void AnUnlockRuleOpensWhenMetStaysShutWhenUnmetAndAFullVersionLevelWaitsForThePurchase()
     {
         new GameRun().Start().Do("wait 3");
