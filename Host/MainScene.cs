@@ -418,6 +418,7 @@ namespace Host
 
             Link(mlp, nameof(MapLevelsPanel.theEnd), Toggle("TheEnd", map.transform, 0, false));
             Link(mlp, nameof(MapLevelsPanel.buyFullToggle), Toggle("BuyFull", map.transform, 0, false));
+            BuildMapEndPanels(mlp, unlock);
             Link(mlp, nameof(MapLevelsPanel.checkLocks), Add("CheckLocks", map.transform, typeof(UnlockProgressHelper)));
 
             // The developer's lists of profiles and enemies.
