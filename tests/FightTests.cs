@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -126,5 +127,27 @@ public class FightTests
         Assert.True(gp.isFightFinished);
         Assert.InRange(gp.currentFightTime, 60f, 60.1f);
         Assert.True(gp.fighters.profileFighter.curHealth > 0f && gp.fighters.enemyFighter.curHealth > 0f);
+    }
+
+    [Fact]
+    public void ALossWithTooLittleSilverToRecoverOffersTheCurrencyPacksAndTheCountdownGoesOnAfter()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3");
+        GlobalDataKeeper.runtime.selectedProfile.silverCount = 0;
+        run.Do("click UI Root/Menu/Map/Info/Level/Fight", "wait 5", "click " + Screen + "BeforeFight/Continue");
+        for (int i = 0; i < 300 && !Host.Shell.Screen().Contains(Screen + "EndOfFight/Recover/RecoverButton"); i++)
+            run.Do("wait 5");
+
+        run.Do("click " + Screen + "EndOfFight/Recover/RecoverButton", "wait 5");
+        string screen = Host.Shell.Screen();
+        Assert.Matches(Regex.Escape(Screen) + @"BuyCurrency/SilverPacks/Grid/\d+/itemName: ""Pouch of Silver""", screen);
+        Assert.DoesNotContain("Pouch of Gold", screen);
+        Assert.Contains(Screen + "EndOfFight/Recover/RecoverButton", screen);
+
+        run.Do("click " + Screen + "BuyCurrency/Close", "wait 12");
+        Assert.Contains(Screen + "AfterFight/Loose/Title: \"Defeat\"", Host.Shell.Screen());
+        run.Do("click " + Screen + "AfterFight/Loose/Close", "wait 8");
+        Assert.Contains("UI Root/Menu/Map/Levels/lvl_village_1/winButton", Host.Shell.Screen());
     }
 }

@@ -4,7 +4,7 @@
 -- 0/1. A column left out keeps the field's class default.
 
 CREATE TABLE ConfigInfo (time TEXT, fullVersionItemID TEXT);
-INSERT INTO ConfigInfo VALUES ('2024-06-16 12:00:00', 'full_version');
+INSERT INTO ConfigInfo VALUES ('2026-12-13 12:00:00', 'full_version');
 
 CREATE TABLE BuildConfig (levels TEXT, isVolume INTEGER, isSoundVolume INTEGER, isMusicVolume INTEGER,
     curSoundVolume REAL, curMusicVolume REAL, curVolume REAL, rootPointName TEXT, rootPoint2DName TEXT,
@@ -333,3 +333,17 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
     itemMultiplyer, itemSpeed, medalsRequired, sortingValue, itemsInPack)
     VALUES (13, 'pack_knight', 'Knight''s Kit', 'Chain mail and an iron helmet.', 'icon_pack_knight',
     0, 'pack', 900, 1, 30, 0.95, 0, 13, 'cloth_mail_;_helmet_iron');
+-- Bottles and currency packs: a potion (type 5) gives reserved bottles a piece; a currency pack
+-- (type 7, bought for real money) adds currAmount silver (isSilver) or gold (isGold), and shows
+-- reserved as its count in the buy-currency window.
+ALTER TABLE BaseItem ADD COLUMN isSilver INTEGER;
+ALTER TABLE BaseItem ADD COLUMN isGold INTEGER;
+ALTER TABLE BaseItem ADD COLUMN currAmount INTEGER;
+ALTER TABLE BaseItem ADD COLUMN reserved INTEGER;
+UPDATE BaseItem SET reserved = 1 WHERE type = 5;
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, isSilver, isGold, currAmount, reserved) VALUES
+    (14, 'silver_pouch', 'Pouch of Silver', 'A thousand silver coins.', 'icon_silver_pouch', 7, 'money', 1, 3, 1, 1.0, 0, 14, 1, 0, 1000, 1000),
+    (15, 'silver_chest', 'Chest of Silver', 'Ten thousand silver coins.', 'icon_silver_chest', 7, 'money', 5, 3, 2, 1.0, 0, 15, 1, 0, 10000, 10000),
+    (16, 'gold_pouch', 'Pouch of Gold', 'Ten gold coins.', 'icon_gold_pouch', 7, 'money', 1, 3, 1, 1.0, 0, 16, 0, 1, 10, 10),
+    (17, 'gold_chest', 'Chest of Gold', 'A hundred gold coins.', 'icon_gold_chest', 7, 'money', 5, 3, 2, 1.0, 0, 17, 0, 1, 100, 100);
