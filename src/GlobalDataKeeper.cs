@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -248,6 +249,21 @@ public class GlobalDataKeeper : MonoBehaviour
     {
         string selectedName = (selectedProfile != null) ? selectedProfile.playerName : null;
 
+        // A damaged profile base is replaced by its backup (made after each battle), else by a new one.
+        string basePath = GetPersistentDataPath() + "/" + SQLSaver.DBPath_player;
+        string backupPath = GetPersistentDataPath() + "/" + SQLSaver.DBPath_player_backup;
+        if (File.Exists(basePath) && !SQLSaver.ValidateDBFile(basePath))
+        {
+            if (File.Exists(backupPath) && SQLSaver.ValidateDBFile(backupPath))
+            {
+                File.Copy(backupPath, basePath, true);
+            }
+            else
+            {
+                File.Delete(basePath);
+            }
+        }
+
         SQLSaver.OpenDB(SQLSaver.DBPath_player);
         PlayerData data;
         SQLSaver_Knights.load(out data);
@@ -258,6 +274,10 @@ public class GlobalDataKeeper : MonoBehaviour
         {
             curConfig = savedConfig;
         }
+        // The player's sound settings take effect as the profile loads.
+        SetAllVolume(curConfig.curVolume, true);
+        SetMusicEnabled(curConfig.isMusicVolume);
+        SetSoundEnabled(curConfig.isSoundVolume);
 
         bool created = false;
         if (players.Count == 0)
@@ -580,11 +600,11 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Sound effects on or off. The audio wrapper has no volume of their own (only the volume of
-    /// all audio and of the music), so there is nothing to switch yet.
+    /// Sound effects on or off: off brings their volume to nothing, so no sound plays.
     /// </summary>
     public static void SetSoundEnabled(bool enabled)
     {
+        runtime.audioControllerWrapper.ChangeSFXVolumeTo(enabled ? 1f : 0f);
     }
 
     #endregion
@@ -592,8 +612,8 @@ public class GlobalDataKeeper : MonoBehaviour
     #region Level scene
 
     /// <summary>
-    /// Gives the level scene's GameplayController the fight tuning and the survival run taken in
-    /// the menu (gpInfo), with the AI switches of its enemy fighter when the scene has fighters.
+    /// Gives the level scene's GameplayController the fight tuning taken in the menu (gpInfo),
+    /// with the AI switches of its enemy fighter when the scene has fighters.
     /// </summary>
     public void InitGameplay()
     {
@@ -639,7 +659,6 @@ public class GlobalDataKeeper : MonoBehaviour
         contr.showNotifications = gpInfo.showNotifications;
         contr.gameplaySpeed = gpInfo.gamePlaySpeed;
         contr.koef_Common = gpInfo.koef_Common;
-        contr.IsSurvivalMode = gpInfo.isSurvivalMode;
     }
 
     /// <summary>
