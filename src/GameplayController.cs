@@ -223,13 +223,15 @@ public class GameplayController : MonoBehaviour
     /// <summary>
     /// One controller outlives the scene changes (the menu sets the level on it before the level's
     /// scene loads; the scenes re-point its fighters and fight screen); a reloaded scene's copy
-    /// removes itself at once, and the kept controller starts that scene with no fight.
+    /// removes itself at once, and the kept controller starts that scene with no fight (and no
+    /// survival run: the menu is back).
     /// </summary>
     void Awake()
     {
         if (runtime != null && runtime != this)
         {
             runtime.StopFight();
+            runtime.IsSurvivalMode = false;
             DestroyImmediate(gameObject);
             return;
         }
@@ -701,7 +703,10 @@ public class GameplayController : MonoBehaviour
         }
 
         fighters.Init(true);
-        PrepareToFight();
+        // The next fight begins as one from the before-fight panel: its Continue opens the
+        // in-fight panel and prepares the fight.
+        gpInterface.bf_panelToggle.value = true;
+        FightTestEditor.runtime.ClickContinue();
     }
 
     /// <summary>

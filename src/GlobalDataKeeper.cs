@@ -71,7 +71,7 @@ public class GlobalDataKeeper : MonoBehaviour
     public Dictionary<string, List<AnimationEventsContainer>> setEventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
     public EnemySortingType enemySortType;
     /// <summary>
-    /// The survival mode's enemies and locations (no source fills them yet: empty lists).
+    /// The survival mode's enemies and locations, from the config (empty lists until it is read).
     /// </summary>
     public SurvivalModeSettings SurvivalModeSettings
     {
@@ -233,6 +233,7 @@ public class GlobalDataKeeper : MonoBehaviour
 
         SQLSaver_Knights.load(out levelsRoot, out levelsDict);
         SQLSaver_Knights.loadDefaultProfile(out defaultProfile);
+        SQLSaver_Knights.load(out m_survivalModeSettings);
 
         SQLSaver.CloseDB();
     }
@@ -748,23 +749,36 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops the steps waiting for the panel to hide.
+    /// Drops the steps waiting for the panel to hide, also those of a run under way that have not
+    /// run yet (a step that leaves for a level drops the menu's steps after it).
     /// </summary>
     public void ClearBeforeHiding()
     {
         loadingPanelBeforeHiding = null;
+        beforeHidingCleared = true;
     }
 
+    bool beforeHidingCleared;
+
     /// <summary>
-    /// Runs the steps waiting for the panel to hide, once.
+    /// Runs the steps waiting for the panel to hide, once, in order, until one clears them.
     /// </summary>
     public void BeforeHiding()
     {
         Action before = loadingPanelBeforeHiding;
         loadingPanelBeforeHiding = null;
-        if (before != null)
+        if (before == null)
         {
-            before();
+            return;
+        }
+        beforeHidingCleared = false;
+        foreach (Action step in before.GetInvocationList())
+        {
+            if (beforeHidingCleared)
+            {
+                break;
+            }
+            step();
         }
     }
 

@@ -347,3 +347,7 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
     (15, 'silver_chest', 'Chest of Silver', 'Ten thousand silver coins.', 'icon_silver_chest', 7, 'money', 5, 3, 2, 1.0, 0, 15, 1, 0, 10000, 10000),
     (16, 'gold_pouch', 'Pouch of Gold', 'Ten gold coins.', 'icon_gold_pouch', 7, 'money', 1, 3, 1, 1.0, 0, 16, 0, 1, 10, 10),
     (17, 'gold_chest', 'Chest of Gold', 'A hundred gold coins.', 'icon_gold_chest', 7, 'money', 5, 3, 2, 1.0, 0, 17, 0, 1, 100, 100);
+-- The survival mode (UISurvivalModePanel, GameplayController): the enemies a run fights first, in
+-- order, those it then fights round after them, and the fight scenes (Level.sceneName) it is fought in.
+CREATE TABLE SurvivalModeSettings (StartingEnemies TEXT, LoopingEnemies TEXT, Locations TEXT);
+INSERT INTO SurvivalModeSettings VALUES ('Squire_;_Castle Guard', 'Black Knight_;_Peasant', 'Arena_;_Castle');
