@@ -5,8 +5,8 @@ namespace Host
     /// <summary>
     /// The developer menu's options panel (OptionsEditor), a section of the menu opened by its tab:
     /// the volume slider and the audio, sound and music toggles, each calling the editor's handler,
-    /// and the buttons that save the options, upload and download the profile base and reset the
-    /// profile.
+    /// the button that saves the options, and the developer's buttons that upload and download the
+    /// profile base and reset the profile.
     /// </summary>
     public static partial class Scenes
     {
@@ -16,7 +16,15 @@ namespace Host
             GameObject panel = Add("Options", menu);
             panel.SetActive(false);
             Shows(tab, panel);
+            OptionsEditor oe = OptionsControls(panel);
+            Button("Upload", panel.transform, oe, nameof(OptionsEditor.UploadDB2));
+            Button("Download", panel.transform, oe, nameof(OptionsEditor.DownloadDB2));
+            Button("Reset", panel.transform, oe, nameof(OptionsEditor.ResetCurrentProfile));
+        }
 
+        /// <summary>The options editor on the panel, with its controls.</summary>
+        static OptionsEditor OptionsControls(GameObject panel)
+        {
             var oe = panel.AddComponent<OptionsEditor>();
             UISlider volume = Add("Volume", panel.transform, typeof(UISlider)).GetComponent<UISlider>();
             EventDelegate.Add(volume.onChange, oe.SetVolume);
@@ -25,9 +33,7 @@ namespace Host
             Link(oe, nameof(OptionsEditor.toggleSound), OptionToggle("Sound", panel.transform, oe.ChangeSoundVolume));
             Link(oe, nameof(OptionsEditor.toggleMusic), OptionToggle("Music", panel.transform, oe.ChangeMusicVolume));
             Button("Save", panel.transform, oe, nameof(OptionsEditor.SaveOptions));
-            Button("Upload", panel.transform, oe, nameof(OptionsEditor.UploadDB2));
-            Button("Download", panel.transform, oe, nameof(OptionsEditor.DownloadDB2));
-            Button("Reset", panel.transform, oe, nameof(OptionsEditor.ResetCurrentProfile));
+            return oe;
         }
 
         static UIToggle OptionToggle(string name, Transform parent, EventDelegate.Callback onChange)

@@ -42,11 +42,12 @@ namespace Host
             GameObject camera = Add("Camera", root.transform, typeof(Camera), typeof(UICamera), typeof(CameraEffects));
 
             // The windows IWUIManager opens by name (SceneInitilizer names them), each closed until
-            // it is shown. BattleWindow has no classes of its own, so it is not in the scene.
+            // it is shown.
             GameObject windows = Add("Windows", root.transform, typeof(IWUIManager));
             Add("TournamentsWindow", windows.transform, typeof(IWUIWindow), typeof(UITournamentsWindowController), typeof(UITournamentsWindowView)).SetActive(false);
             Add("MultiplayerWindow", windows.transform, typeof(IWUIWindow), typeof(UIMultiplayerWindowController), typeof(UIMultiplayerWindowView)).SetActive(false);
             Add("DuelWindow", windows.transform, typeof(IWUIWindow), typeof(UIDuelWindowController), typeof(UIDuelWindowView)).SetActive(false);
+            Add("BattleWindow", windows.transform, typeof(IWUIWindow), typeof(UIBattleWindowController), typeof(UIBattleWindowView)).SetActive(false);
             Add("ResultWindow", windows.transform, typeof(IWUIWindow), typeof(UIResultWindowController), typeof(UIResultWindowView)).SetActive(false);
             Add("TournamentWindow", windows.transform, typeof(IWUIWindow), typeof(UITournamentWindowController), typeof(UITournamentWindowView)).SetActive(false);
             Add("ReconnectionWindow", windows.transform, typeof(IWUIWindow), typeof(UIReconnectionWindowController), typeof(UIReconnectionWindowView)).SetActive(false);
@@ -132,6 +133,7 @@ namespace Host
             // The knight's animation clips that CharacterGenerator copies onto each character.
             Add("AnimWrapper", scene.transform, typeof(AnimWrapper), typeof(Animation));
             var gpf = BuildFighters(scene.transform);
+            MenuFightersContainer(scene, gpf);
             GameObject fighters = gpf.gameObject;
             var profileLoader = gpf.profile;
             var enemyLoader = gpf.enemy;
@@ -166,12 +168,13 @@ namespace Host
             var savedInfo = Add("ML_SavedInfoHelper", null, typeof(ML_SavedInfoHelper)).GetComponent<ML_SavedInfoHelper>();
             Link(savedInfo, nameof(ML_SavedInfoHelper.fighters), fighters.transform);
 
-            // ---- managers: gameplay, music, network and services ----
+            // ---- managers: gameplay (it outlives the scene, with the music that follows its
+            // fights), network and services ----
             GameObject managers = Add("Managers", null);
-            var gameplay = Add("GameplayController", managers.transform, typeof(GameplayController)).GetComponent<GameplayController>();
+            var gameplay = Add("GameplayController", null, typeof(GameplayController)).GetComponent<GameplayController>();
             Link(gameplay, nameof(GameplayController.fighters), gpf);
             Link(gameplay, nameof(GameplayController.gpInterface), fightUI);
-            var ost = Add("OSTManager", managers.transform, typeof(OSTManager)).GetComponent<OSTManager>();
+            var ost = Add("OSTManager", gameplay.transform, typeof(OSTManager)).GetComponent<OSTManager>();
             ost.MainMenuPlaylistName = "MainMenu";
             ost.MultiplayerMenuPlaylistName = "Multiplayer";
             Add("PUNNetworkManager", managers.transform, typeof(PUNNetworkManager));
@@ -217,6 +220,8 @@ namespace Host
 
             WireShop(mce, canvas);
             BuildDaily(root.transform, canvas.transform);
+            BuildMenuPanels(ui, rootPanel.transform, canvas.transform, scene.transform);
+            BuildSurvival(rootPanel, canvas.transform);
         }
 
         static Playlist Playlist(string name, params string[] clips)
@@ -271,6 +276,8 @@ namespace Host
             var enemyLoader = enemyObject.GetComponent<CharacterLoader>();
             enemyLoader.isEnemy = true;
             foreach (CharacterLoader loader in new[] { profileLoader, enemyLoader }) NoCharacterYet(loader);
+            Bleeds(profileObject);
+            Bleeds(enemyObject);
             Link(profileObject.GetComponent<Fighter>(), nameof(Fighter.character), profileLoader);
             Link(enemyObject.GetComponent<Fighter>(), nameof(Fighter.character), enemyLoader);
             Link(gpf, nameof(GamePlayFighters.profile), profileLoader);
@@ -419,6 +426,7 @@ namespace Host
 
             Link(mlp, nameof(MapLevelsPanel.theEnd), Toggle("TheEnd", map.transform, 0, false));
             Link(mlp, nameof(MapLevelsPanel.buyFullToggle), Toggle("BuyFull", map.transform, 0, false));
+            BuildMapEndPanels(mlp, unlock);
             Link(mlp, nameof(MapLevelsPanel.checkLocks), Add("CheckLocks", map.transform, typeof(UnlockProgressHelper)));
 
             // The developer's lists of profiles and enemies.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -70,7 +71,7 @@ public class GlobalDataKeeper : MonoBehaviour
     public Dictionary<string, List<AnimationEventsContainer>> setEventsContainersDict = new Dictionary<string, List<AnimationEventsContainer>>();
     public EnemySortingType enemySortType;
     /// <summary>
-    /// The survival mode's enemies and locations (no source fills them yet: empty lists).
+    /// The survival mode's enemies and locations, from the config (empty lists until it is read).
     /// </summary>
     public SurvivalModeSettings SurvivalModeSettings
     {
@@ -232,6 +233,7 @@ public class GlobalDataKeeper : MonoBehaviour
 
         SQLSaver_Knights.load(out levelsRoot, out levelsDict);
         SQLSaver_Knights.loadDefaultProfile(out defaultProfile);
+        SQLSaver_Knights.load(out m_survivalModeSettings);
 
         SQLSaver.CloseDB();
     }
@@ -247,6 +249,21 @@ public class GlobalDataKeeper : MonoBehaviour
     {
         string selectedName = (selectedProfile != null) ? selectedProfile.playerName : null;
 
+        // A damaged profile base is replaced by its backup (made after each battle), else by a new one.
+        string basePath = GetPersistentDataPath() + "/" + SQLSaver.DBPath_player;
+        string backupPath = GetPersistentDataPath() + "/" + SQLSaver.DBPath_player_backup;
+        if (File.Exists(basePath) && !SQLSaver.ValidateDBFile(basePath))
+        {
+            if (File.Exists(backupPath) && SQLSaver.ValidateDBFile(backupPath))
+            {
+                File.Copy(backupPath, basePath, true);
+            }
+            else
+            {
+                File.Delete(basePath);
+            }
+        }
+
         SQLSaver.OpenDB(SQLSaver.DBPath_player);
         PlayerData data;
         SQLSaver_Knights.load(out data);
@@ -257,6 +274,10 @@ public class GlobalDataKeeper : MonoBehaviour
         {
             curConfig = savedConfig;
         }
+        // The player's sound settings take effect as the profile loads.
+        SetAllVolume(curConfig.curVolume, true);
+        SetMusicEnabled(curConfig.isMusicVolume);
+        SetSoundEnabled(curConfig.isSoundVolume);
 
         bool created = false;
         if (players.Count == 0)
@@ -598,11 +619,11 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Sound effects on or off. The audio wrapper has no volume of their own (only the volume of
-    /// all audio and of the music), so there is nothing to switch yet.
+    /// Sound effects on or off: off brings their volume to nothing, so no sound plays.
     /// </summary>
     public static void SetSoundEnabled(bool enabled)
     {
+        runtime.audioControllerWrapper.ChangeSFXVolumeTo(enabled ? 1f : 0f);
     }
 
     #endregion
@@ -747,23 +768,36 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops the steps waiting for the panel to hide.
+    /// Drops the steps waiting for the panel to hide, also those of a run under way that have not
+    /// run yet (a step that leaves for a level drops the menu's steps after it).
     /// </summary>
     public void ClearBeforeHiding()
     {
         loadingPanelBeforeHiding = null;
+        beforeHidingCleared = true;
     }
 
+    bool beforeHidingCleared;
+
     /// <summary>
-    /// Runs the steps waiting for the panel to hide, once.
+    /// Runs the steps waiting for the panel to hide, once, in order, until one clears them.
     /// </summary>
     public void BeforeHiding()
     {
         Action before = loadingPanelBeforeHiding;
         loadingPanelBeforeHiding = null;
-        if (before != null)
+        if (before == null)
         {
-            before();
+            return;
+        }
+        beforeHidingCleared = false;
+        foreach (Action step in before.GetInvocationList())
+        {
+            if (beforeHidingCleared)
+            {
+                break;
+            }
+            step();
         }
     }
 

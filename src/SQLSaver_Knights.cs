@@ -15,8 +15,8 @@ using System.Reflection;
 /// (prizes, audio presets, shop info, progress nodes) have tables of their own.
 ///
 /// Config base: ConfigInfo, BuildConfig, AudioPlaylist, AnimationSet, AnimationEventsContainer,
-/// BaseEnemy, BaseItem, Tournament, Level, Prize, AudioPreset, DefaultProfile. Profile base:
-/// BaseProfile, ItemInfo, ProgressElement, BuildConfig (the player's own settings).
+/// BaseEnemy, BaseItem, Tournament, Level, Prize, AudioPreset, DefaultProfile, SurvivalModeSettings.
+/// Profile base: BaseProfile, ItemInfo, ProgressElement, BuildConfig (the player's own settings).
 /// </summary>
 public static class SQLSaver_Knights
 {
@@ -124,7 +124,8 @@ public static class SQLSaver_Knights
     /// <summary>
     /// The animation events in table order: a clip's by clip name (clipEvents), a set's
     /// (isSetEvent) by set name (setEvents). Their actions are made from the "_;_" list of action
-    /// types in actions_actionType, with the other settings at their defaults.
+    /// types in actions_actionType; another setting of theirs comes from its own "actions_" column
+    /// where the table has one, else keeps its default.
     /// </summary>
     public static void load(out Dictionary<string, List<AnimationEventsContainer>> clipEvents, out Dictionary<string, List<AnimationEventsContainer>> setEvents)
     {
@@ -138,6 +139,19 @@ public static class SQLSaver_Knights
             int[] types = null;
             SQLSaver.stringToArray(qr.IsNULL("actions_actionType") ? string.Empty : qr.GetString("actions_actionType"), out types);
             cont.actions = (types ?? new int[0]).Select(t => new Actions() { actionType = t }).ToArray();
+            // An action's other settings: a "_;_" list in the column "actions_" + the field's name.
+            foreach (FieldInfo f in typeof(Actions).GetFields())
+            {
+                string column = "actions_" + f.Name;
+                if (f.Name != "actionType" && qr.ColumnNames.Contains(column) && !qr.IsNULL(column))
+                {
+                    Array values = (Array)ReadValue(qr, column, f.FieldType.MakeArrayType());
+                    for (int i = 0; values != null && i < values.Length && i < cont.actions.Length; i++)
+                    {
+                        f.SetValue(cont.actions[i], values.GetValue(i));
+                    }
+                }
+            }
 
             Dictionary<string, List<AnimationEventsContainer>> dict = cont.isSetEvent ? setEvents : clipEvents;
             if (!dict.ContainsKey(cont.animationName))
@@ -220,6 +234,20 @@ public static class SQLSaver_Knights
     {
         List<BaseProfile> rows = ReadTable<BaseProfile>("SELECT * FROM DefaultProfile");
         profile = rows.Count > 0 ? rows[0] : new BaseProfile();
+    }
+
+    /// <summary>
+    /// The survival mode's enemies and locations (the one row of SurvivalModeSettings).
+    /// </summary>
+    public static void load(out SurvivalModeSettings settings)
+    {
+        settings = new SurvivalModeSettings();
+        settings.Init();
+        List<SurvivalModeSettings> rows = ReadTable<SurvivalModeSettings>("SELECT * FROM SurvivalModeSettings");
+        if (rows.Count > 0)
+        {
+            settings = rows[0];
+        }
     }
 
     #endregion
