@@ -4,7 +4,9 @@ namespace Host
 {
     /// <summary>
     /// The developer menu's options panel (OptionsEditor), a section of the menu opened by its tab:
-    /// the volume slider and the audio, sound and music toggles, each calling the editor's handler.
+    /// the volume slider and the audio, sound and music toggles, each calling the editor's handler,
+    /// the button that saves the options, and the developer's buttons that upload and download the
+    /// profile base and reset the profile.
     /// </summary>
     public static partial class Scenes
     {
@@ -14,7 +16,10 @@ namespace Host
             GameObject panel = Add("Options", menu);
             panel.SetActive(false);
             Shows(tab, panel);
-            OptionsControls(panel);
+            OptionsEditor oe = OptionsControls(panel);
+            Button("Upload", panel.transform, oe, nameof(OptionsEditor.UploadDB2));
+            Button("Download", panel.transform, oe, nameof(OptionsEditor.DownloadDB2));
+            Button("Reset", panel.transform, oe, nameof(OptionsEditor.ResetCurrentProfile));
         }
 
         /// <summary>The options editor on the panel, with its controls.</summary>

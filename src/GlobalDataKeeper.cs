@@ -94,8 +94,8 @@ public class GlobalDataKeeper : MonoBehaviour
     public List<AudioPlaylist> audioPlaylists = new List<AudioPlaylist>();
 
     /// <summary>
-    /// The camera point names of each scene, for the level location settings (the config database
-    /// holds none, so the list stays empty).
+    /// The camera point names of each scene, for the level location settings (scene data: the menu's
+    /// map points as "Main" and each fight scene's points).
     /// </summary>
     public List<ScenePoints> scenePoints = new List<ScenePoints>();
 
@@ -422,6 +422,14 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
+    /// Writes the animation sets and the enemies to the config base, which the caller has open.
+    /// </summary>
+    public void SaveEnemies()
+    {
+        SQLSaver_Knights.save(new EnemyData(animSet, enemies));
+    }
+
+    /// <summary>
     /// Writes the selected profile with its progress; the other profiles are not touched.
     /// </summary>
     public void SaveDB2Light()
@@ -436,13 +444,24 @@ public class GlobalDataKeeper : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends the profile base to the cloud with the player's account.
+    /// Sends the profile base to the cloud with the player's account. When no account is signed in
+    /// yet in this run (a scene with no sign-in window), the account the player registered is
+    /// signed in first with its stored login, as the duels do.
     /// </summary>
     public void Btn_UploadDBPlayer()
     {
-        IWService<UserSessionService, IUserSessionManager>.Instance.Manager.SaveUserProgress(
+        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        Action upload = () => session.SaveUserProgress(
             () => Debug.Log("Player database uploaded"),
             error => Debug.LogError("Failed to upload the player database. Reason: " + error));
+        PersistentDataManager data = SingletonGameObject<PersistentDataManager>.Instance;
+        string login, password;
+        if (session.CurrentUserProfile == null && data.TryGetValue("localPlayer_Login", out login) && data.TryGetValue("localPlayer_Password", out password))
+        {
+            session.LoginUser(login, password, (profile, error) => upload());
+            return;
+        }
+        upload();
     }
 
     /// <summary>

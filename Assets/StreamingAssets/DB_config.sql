@@ -351,3 +351,11 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
 -- order, those it then fights round after them, and the fight scenes (Level.sceneName) it is fought in.
 CREATE TABLE SurvivalModeSettings (StartingEnemies TEXT, LoopingEnemies TEXT, Locations TEXT);
 INSERT INTO SurvivalModeSettings VALUES ('Squire_;_Castle Guard', 'Black Knight_;_Peasant', 'Arena_;_Castle');
+-- A profile wears an item of each kind (the developer lists rate a profile by its four worn
+-- items): the hidden helmet is the bare head, worn by a new player until a helmet is won or bought.
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, isHidden, sortingValue)
+    VALUES (18, 'helmet_none', 'No Helmet', 'The bare head.', 'icon_helmet_none', 2, 'helmet', 0, 1, 0, 1.0, 0, 1, 18);
+UPDATE DefaultProfile SET itemsBoughtNames = itemsBoughtNames || '_;_No Helmet', itemsBoughtTypes = itemsBoughtTypes || '_;_2',
+    itemsBoughtMults = itemsBoughtMults || '_;_0', itemsWearedNames = itemsWearedNames || '_;_No Helmet',
+    itemsWearedMults = itemsWearedMults || '_;_0', wearedTypes = wearedTypes || '_;_helmet';
