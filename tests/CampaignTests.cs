@@ -51,8 +51,8 @@ public class CampaignTests
     {
         var run = new GameRun().Start();
         run.Do("wait 3");
-        foreach (string level in new[] { "lvl_village_1", "lvl_village_2", "lvl_village_3" })
-            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict[level], true);
+        for (int i = 1; i <= 7; i++)
+            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict["lvl_village_" + i], true);
         SL_Preloader.SetMainScene();
         Application.LoadLevel("Preloader");
         run.Do("wait 3");

@@ -168,7 +168,7 @@ CREATE TABLE Tournament (sortIndex INTEGER, id TEXT, parentID TEXT, name TEXT, d
     unlockRule_tournamentsCondition INTEGER, unlockRule_tournamentsIDs TEXT, unlockRule_tournamentPassed TEXT);
 INSERT INTO Tournament VALUES (0, 'grp_village', '', 'The Village', 'Country brawls for a beginner.',
     1, 0, 0, 0, 'MapVillage', 0, NULL, NULL);
-INSERT INTO Tournament VALUES (4, 'grp_castle', '', 'The Castle', 'The lord''s guard and his champion.',
+INSERT INTO Tournament VALUES (8, 'grp_castle', '', 'The Castle', 'The lord''s guard and his champion.',
     1, 1, 0, 0, 'MapCastle', 1, 'grp_village', '1');
 
 CREATE TABLE Level (sortIndex INTEGER, id TEXT, parentID TEXT, name TEXT, description TEXT,
@@ -181,11 +181,19 @@ INSERT INTO Level VALUES (1, 'lvl_village_1', 'grp_village', 'Village Fair', 'A 
     1, 0, 'Peasant', 'Arena', 'ArenaCenter', 60, 1.0, 0, 0, 0, 0, 0, NULL, NULL, 0);
 INSERT INTO Level VALUES (2, 'lvl_village_2', 'grp_village', 'The Squire', 'A young squire wants a lesson.',
     1, 1, 'Squire', 'Arena', 'ArenaCenter', 60, 1.0, 0, 0, 0, 0, 1, 'lvl_village_1', '1', 0);
-INSERT INTO Level VALUES (3, 'lvl_village_3', 'grp_village', 'Village Champion', 'The squire again, in earnest.',
-    1, 1, 'Squire', 'Arena', 'ArenaCenter', 90, 1.2, 1, 1, 1, 0, 1, 'lvl_village_2', '1', 0);
-INSERT INTO Level VALUES (5, 'lvl_castle_1', 'grp_castle', 'The Gate', 'The castle guard bars the way.',
+INSERT INTO Level VALUES (3, 'lvl_village_3', 'grp_village', 'The Squire Again', 'The squire again, in earnest.',
+    1, 1, 'Squire', 'Arena', 'ArenaCenter', 90, 1.2, 0, 0, 0, 0, 1, 'lvl_village_2', '1', 0);
+INSERT INTO Level VALUES (4, 'lvl_village_4', 'grp_village', 'The Miller''s Son', 'A strong lad with a club.',
+    1, 1, 'Peasant', 'Arena', 'ArenaCenter', 60, 1.1, 0, 0, 0, 0, 1, 'lvl_village_3', '1', 0);
+INSERT INTO Level VALUES (5, 'lvl_village_5', 'grp_village', 'A Guard at the Fair', 'A castle guard on leave.',
+    1, 1, 'Castle Guard', 'Arena', 'ArenaCenter', 90, 1.1, 0, 0, 0, 0, 1, 'lvl_village_4', '1', 0);
+INSERT INTO Level VALUES (6, 'lvl_village_6', 'grp_village', 'The Squire''s Revenge', 'The squire has practised.',
+    1, 1, 'Squire', 'Arena', 'ArenaCenter', 90, 1.2, 0, 0, 0, 0, 1, 'lvl_village_5', '1', 0);
+INSERT INTO Level VALUES (7, 'lvl_village_7', 'grp_village', 'Village Champion', 'The best of the village.',
+    1, 1, 'Castle Guard', 'Arena', 'ArenaCenter', 120, 1.3, 1, 1, 1, 0, 1, 'lvl_village_6', '1', 0);
+INSERT INTO Level VALUES (9, 'lvl_castle_1', 'grp_castle', 'The Gate', 'The castle guard bars the way.',
     1, 1, 'Castle Guard', 'Castle', 'CastleYard', 90, 1.0, 0, 0, 0, 0, 0, NULL, NULL, 1);
-INSERT INTO Level VALUES (6, 'lvl_castle_2', 'grp_castle', 'The Black Knight', 'The lord''s champion.',
+INSERT INTO Level VALUES (10, 'lvl_castle_2', 'grp_castle', 'The Black Knight', 'The lord''s champion.',
     1, 1, 'Black Knight', 'Castle', 'CastleHall', 120, 1.3, 1, 0, 0, 1, 1, 'lvl_castle_1', '1', 0);
 
 -- The prizes of a level's or tournament's lists (listName: winPrizes, secondWinPrizes).
@@ -196,6 +204,10 @@ INSERT INTO Prize VALUES ('lvl_village_1', 'secondWinPrizes', 0, 'potion_health'
 INSERT INTO Prize VALUES ('lvl_village_2', 'winPrizes', 0, 'cloth_mail', 'cloth', 1, 0, 0);
 INSERT INTO Prize VALUES ('lvl_village_3', 'winPrizes', 0, 'helmet_iron', 'helmet', 1, 0, 0);
 INSERT INTO Prize VALUES ('lvl_village_3', 'winPrizes', 1, 'sword_long', 'sword', 1, 1, 1);
+INSERT INTO Prize VALUES ('lvl_village_4', 'winPrizes', 0, 'potion_health', 'bottle', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_5', 'winPrizes', 0, 'potion_health', 'bottle', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_6', 'winPrizes', 0, 'potion_health', 'bottle', 1, 0, 0);
+INSERT INTO Prize VALUES ('lvl_village_7', 'winPrizes', 0, 'potion_health', 'bottle', 1, 0, 0);
 INSERT INTO Prize VALUES ('grp_village', 'winPrizes', 0, 'potion_health', 'bottle', 2, 0, 0);
 INSERT INTO Prize VALUES ('lvl_castle_1', 'winPrizes', 0, 'shield_iron', 'shield', 1, 0, 0);
 INSERT INTO Prize VALUES ('lvl_castle_2', 'winPrizes', 0, 'sword_long', 'sword', 1, 0, 0);
@@ -211,6 +223,18 @@ INSERT INTO AudioPreset VALUES ('lvl_village_2', 'audioPresets', 2, 2, 'pl_defea
 INSERT INTO AudioPreset VALUES ('lvl_village_3', 'audioPresets', 0, 0, 'pl_fight');
 INSERT INTO AudioPreset VALUES ('lvl_village_3', 'audioPresets', 1, 1, 'pl_victory');
 INSERT INTO AudioPreset VALUES ('lvl_village_3', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_village_4', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_4', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_4', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_village_5', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_5', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_5', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_village_6', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_6', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_6', 'audioPresets', 2, 2, 'pl_defeat');
+INSERT INTO AudioPreset VALUES ('lvl_village_7', 'audioPresets', 0, 0, 'pl_fight');
+INSERT INTO AudioPreset VALUES ('lvl_village_7', 'audioPresets', 1, 1, 'pl_victory');
+INSERT INTO AudioPreset VALUES ('lvl_village_7', 'audioPresets', 2, 2, 'pl_defeat');
 INSERT INTO AudioPreset VALUES ('lvl_castle_1', 'audioPresets', 0, 0, 'pl_fight');
 INSERT INTO AudioPreset VALUES ('lvl_castle_1', 'audioPresets', 1, 1, 'pl_victory');
 INSERT INTO AudioPreset VALUES ('lvl_castle_1', 'audioPresets', 2, 2, 'pl_defeat');
