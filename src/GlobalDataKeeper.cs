@@ -233,6 +233,9 @@ public class GlobalDataKeeper : MonoBehaviour
 
         SQLSaver_Knights.load(out levelsRoot, out levelsDict);
         SQLSaver_Knights.loadDefaultProfile(out defaultProfile);
+        // Its items found in the catalogue, as PlayerEditor.AddPlayer and MapLevelsPanel copy them.
+        defaultProfile.itemsBought = FindItems(defaultProfile.itemsBoughtNames);
+        defaultProfile.itemsWeared = FindItems(defaultProfile.itemsWearedNames);
         SQLSaver_Knights.load(out m_survivalModeSettings);
 
         SQLSaver.CloseDB();

@@ -231,7 +231,9 @@ public class ShopEditor : MonoBehaviour
         }
 
         profileInfo.Enable();
-        UIProfileStatsController.runtime.UpdateStats();
+        // The developer menu has no profile stats panel.
+        if (UIProfileStatsController.runtime != null)
+            UIProfileStatsController.runtime.UpdateStats();
         GlobalDataKeeper.runtime.SaveSelectedInventory();
 
         FillGrid();
