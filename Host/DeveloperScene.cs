@@ -26,6 +26,9 @@ namespace Host
             Add("Camera", root.transform, typeof(Camera), typeof(UICamera));
             LoadingPanelController loading = BuildLoadingPanel(root.transform);
             Link(gdk, nameof(GlobalDataKeeper.loading), loading);
+            // The developer menu has no small loading panels (the player's menu shows them through
+            // its UIController): every loading here shows the global one.
+            Link(loading, nameof(LoadingPanelController.loadingPanelAnimation_Shop), null);
             GameObject loadingCanvas = Add("LoadingCanvas", null);
             loadingCanvas.SetActive(false);
             Link(gdk, nameof(GlobalDataKeeper.loadingCanvas), loadingCanvas);
@@ -78,6 +81,7 @@ namespace Host
             BuildOptionsEditor(menu.transform);
             BuildTestFight(menu.transform, sc, fte, menu.transform.Find("Tuning").GetComponent<FightTestTuning>());
             BuildDeveloperServices(menu.transform, managers.transform, mce);
+            BuildPlayerEditor(menu.transform, mce, scene.transform);
         }
 
         /// <summary>

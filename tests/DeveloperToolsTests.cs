@@ -70,6 +70,28 @@ public class DeveloperToolsTests
         Assert.Contains("UI Root/LoadingPanel: toggle off", Host.Shell.Screen());
     }
 
+    [Fact]
+    public void AProfileAddedInThePlayerEditorKeepsWhatItBuysAndShowsItInItsInventory()
+    {
+        const string Players = "UI Root/Menu/Players/";
+        var run = new GameRun().Start("Developer");
+        run.Do("wait 5", "set " + Players + "Name Squire", "click " + Players + "Add", "wait 3", "click UI Root/Menu/inventoryToggle", "wait 3");
+        // The new profile wears the default profile's armour.
+        Assert.Matches(Players + "InventoryEditor/Cloth/List/Grid/\\d+/weared", Host.Shell.Screen());
+        run.Do("click UI Root/Menu/inventoryToggle", "click UI Root/Menu/shopToggle", "wait 2");
+        string row = System.Text.RegularExpressions.Regex.Match(Host.Shell.Screen(), "Shop/Goods/Grid/(\\d+)/itemName: \"Chain Mail\"").Groups[1].Value;
+        run.Do("click UI Root/Menu/Shop/Goods/Grid/" + row + "/buyButton", "wait 2");
+        Assert.Contains("UI Root/Menu/Shop/Goods/Grid/" + row + "/isBought", Host.Shell.Screen());
+
+        run.Start("Developer");
+        run.Do("wait 5", "click " + Players + "List/Grid/1", "wait 3", "click UI Root/Menu/inventoryToggle", "wait 3");
+        string screen = Host.Shell.Screen();
+        Assert.Contains(Players + "List/Grid/1/lbl: \"Squire\"", screen);
+        Assert.Matches(Players + "InventoryEditor/Cloth/List/Grid/\\d+/name_lbl: \"Chain Mail\"", screen);
+        Assert.Equal("Squire", PlayerEditor.runtime.characterPrefab.profile.playerName);
+        Assert.NotNull(PlayerEditor.runtime.characterPrefab.character);
+    }
+
     static void SetSilver(int silver)
     {
         GlobalDataKeeper.runtime.selectedProfile.silverCount = silver;
