@@ -221,6 +221,7 @@ namespace Host
             BuildDaily(root.transform, canvas.transform);
             BuildMenuPanels(ui, rootPanel.transform, canvas.transform, scene.transform);
             BuildSurvival(rootPanel, canvas.transform);
+            BuildLan(root.transform, canvas.transform, managers.transform);
         }
 
         static Playlist Playlist(string name, params string[] clips)

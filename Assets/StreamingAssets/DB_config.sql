@@ -351,3 +351,12 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
 -- order, those it then fights round after them, and the fight scenes (Level.sceneName) it is fought in.
 CREATE TABLE SurvivalModeSettings (StartingEnemies TEXT, LoopingEnemies TEXT, Locations TEXT);
 INSERT INTO SurvivalModeSettings VALUES ('Squire_;_Castle Guard', 'Black Knight_;_Peasant', 'Arena_;_Castle');
+-- A healing ability (type 6, ability_isHealth): a gesture of its group (A3 in
+-- Resources/GesturesMultitouch.txt) drinks a health potion in the fight; in a duel against a
+-- player the heal is sent to the other side.
+ALTER TABLE BaseItem ADD COLUMN ability_isHealth INTEGER;
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, ability_abilityName, ability_gestureGroupName,
+    ability_spriteName, ability_isHealth)
+    VALUES (18, 'ability_second_wind', 'Second Wind', 'A potion at hand: swipe up and to the right.', 'icon_ability_second_wind',
+    6, 'ability', 100, 1, 1, 1.0, 0, 18, 'Second Wind', 'A3', 'icon_ability_second_wind', 1);
