@@ -383,3 +383,12 @@ INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type
 UPDATE DefaultProfile SET itemsBoughtNames = itemsBoughtNames || '_;_No Helmet', itemsBoughtTypes = itemsBoughtTypes || '_;_2',
     itemsBoughtMults = itemsBoughtMults || '_;_0', itemsWearedNames = itemsWearedNames || '_;_No Helmet',
     itemsWearedMults = itemsWearedMults || '_;_0', wearedTypes = wearedTypes || '_;_helmet';
+-- A healing ability (type 6, ability_isHealth): a gesture of its group (A3 in
+-- Resources/GesturesMultitouch.txt) drinks a health potion in the fight; in a duel against a
+-- player the heal is sent to the other side.
+ALTER TABLE BaseItem ADD COLUMN ability_isHealth INTEGER;
+INSERT INTO BaseItem (sortIndex, id, itemName, itemDescription, spriteName, type, itemType, price, priceValue,
+    itemMultiplyer, itemSpeed, medalsRequired, sortingValue, ability_abilityName, ability_gestureGroupName,
+    ability_spriteName, ability_isHealth)
+    VALUES (19, 'ability_second_wind', 'Second Wind', 'A potion at hand: swipe up and to the right.', 'icon_ability_second_wind',
+    6, 'ability', 100, 1, 1, 1.0, 0, 19, 'Second Wind', 'A3', 'icon_ability_second_wind', 1);
