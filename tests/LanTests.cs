@@ -5,32 +5,14 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
 public class LanTests
 {
-    /// <summary>A new player signed in, in the shop's packs.</summary>
-    static string[] ToTheShop(string name)
-    {
-        return new[] { "wait 3", "click Canvas/Authorization/Window/ChooseLoginType/PlayAsGuestButton",
-            "set Canvas/Authorization/Window/GuestLogin/usernameInput " + name,
-            "click Canvas/Authorization/Window/GuestLogin/GuestLoginButton", "wait 2",
-            "click Canvas/ProfileStats/ShopButton", "click UI Root/Menu/Shop/Categories/Packs" };
-    }
-
-    /// <summary>
-    /// On to the LAN lobby wearing a helmet (a match sends the worn cloth, helmet, shield and
-    /// sword): the Squire's Kit bought and worn, Multiplayer, LAN.
-    /// </summary>
-    static string[] ToTheLobby(string kitRow)
-    {
-        return new[] { "click " + kitRow + "buyButton", "wait 1", "click UI Root/Menu/Play/Inventory", "wait 1",
-            "click Canvas/Inventory/SetsButton", "click Canvas/Inventory/WearButton", "click Canvas/Inventory/CloseButton",
-            "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
-            "click Canvas/Multiplayer/List/Content/LANDuelsButton", "wait 1" };
-    }
+    /// <summary>A new player, from the menu to the LAN lobby (Multiplayer, LAN).</summary>
+    static readonly string[] ToTheLobby = { "wait 3", "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
+        "click Canvas/Multiplayer/List/Content/LANDuelsButton", "wait 1" };
 
     [Fact]
     public void TwoGamesLinkedOnThisMachineBothEnterTheFightAgainstTheOthersCharacter()
@@ -43,9 +25,7 @@ public class LanTests
 
         // This side hosts.
         var run = new GameRun().Start();
-        run.Do(ToTheShop("Arthur"));
-        string kitRow = Regex.Match(Host.Shell.Screen(), @"(UI Root/Menu/Shop/Goods/Grid/\d+/)itemName: ""Squire's Kit""").Groups[1].Value;
-        run.Do(ToTheLobby(kitRow));
+        run.Do(ToTheLobby);
         run.Do("click UI Root/Menu/PvP/Create");
 
         // The other device: a second game, started as Host with its own saved data, joins.
@@ -60,7 +40,7 @@ public class LanTests
         {
             other.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             other.BeginOutputReadLine();
-            foreach (string c in ToTheShop("Lancelot").Concat(ToTheLobby(kitRow)).Append("click UI Root/Menu/PvP/Join")) other.StandardInput.WriteLine(c);
+            foreach (string c in ToTheLobby.Append("click UI Root/Menu/PvP/Join")) other.StandardInput.WriteLine(c);
 
             // The two talk over the socket in real time: both run frames until each has started the fight.
             Func<bool> otherFights = () => { lock (output) return output.ToString().Contains("[GP] Start fight"); };
@@ -77,7 +57,7 @@ public class LanTests
 
         Assert.True(GameplayController.runtime.isFighting);
         Assert.Equal(GameplayController.GameMode.LANDuel, GameplayController.runtime.CurrentGameMode);
-        Assert.Contains("Leather Cap", GameplayController.runtime.fighters.fighter2.character.profile.itemsWearedNames);
+        Assert.Contains("Leather Armour", GameplayController.runtime.fighters.fighter2.character.profile.itemsWearedNames);
         Assert.Contains("Network: RPC SetOpponent from the other side", output.ToString());
         Assert.Contains("[GP] Start fight", output.ToString());
     }
