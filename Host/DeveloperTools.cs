@@ -86,11 +86,7 @@ namespace Host
             // The shop keeps the profile's goods in view for the map (MapLevelsPanel.FillLevelsGrid,
             // as the map's CheckLocks runs after a download): as in the menu, it wakes with the
             // scene and the menu's shop toggle closes it at start.
-            var shop = Add("Shop", menu, typeof(ShopEditor)).GetComponent<ShopEditor>();
-            Link(shop, "profileInfo", BuildProfileInfo(shop.transform));
-            Link(shop, nameof(ShopEditor.grid), Grid("Goods", "Grid", shop.transform));
-            Link(shop, nameof(ShopEditor.itemPrefab), Prefabs.ShopItemRow());
-            Shows(mce.shopToggle, shop.gameObject);
+            BuildShop(menu, mce.shopToggle);
 
             UIToggle tab = Toggle("AnimationEventsTab", menu, DeveloperSectionsGroup, false);
             Shows(tab, Add("AnimationEvents", menu, typeof(AnimationEventsEditor)));

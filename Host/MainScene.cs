@@ -107,12 +107,7 @@ namespace Host
 
             // The shop keeps the profile's goods in view (MapLevelsPanel shows them through it). It
             // is saved open in the scene, so it wakes with the scene, and its tab closes it at start.
-            GameObject shopPanel = Add("Shop", menu.transform);
-            var shop = shopPanel.AddComponent<ShopEditor>();
-            Link(shop, "profileInfo", BuildProfileInfo(shopPanel.transform));
-            Link(shop, nameof(ShopEditor.grid), Grid("Goods", "Grid", shopPanel.transform));
-            Link(shop, nameof(ShopEditor.itemPrefab), Prefabs.ShopItemRow());
-            Shows(shopTab, shopPanel);
+            BuildShop(menu.transform, shopTab);
 
             // The fight screen, closed in the menu until a fight starts.
             GameObject fightPanel = Add("Fight", root.transform);

@@ -48,9 +48,7 @@ namespace Host
             GameObject facebook = Add("FacebookReward", p);
             UButton("FacebookButton", facebook.transform, panel.OnRegisterInFacebookButtonClick, "Log in with Facebook for 5 gold");
             Link(panel, "m_takeFacebookRewardDummy", facebook);
-            Text taken = Add("FacebookRewardTaken", p, typeof(Text)).GetComponent<Text>();
-            taken.text = "Facebook bonus taken";
-            Link(panel, "m_facebookRewardAlreadyTakenDummy", taken.gameObject);
+            Link(panel, "m_facebookRewardAlreadyTakenDummy", UText("FacebookRewardTaken", p, "Facebook bonus taken"));
             UButton("CloseButton", p, panel.Hide, "Close");
             return panel;
         }

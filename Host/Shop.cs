@@ -57,11 +57,20 @@ namespace Host
             Link(inventory, "m_itemNameLabel", Add("ItemName", panel, typeof(Text)).GetComponent<Text>());
             UButton("NextButton", panel, inventory.OnNextItemButtonClick, "Next");
             Link(inventory, "m_wearButton", UButton("WearButton", panel, inventory.OnWearButtonClick, "Wear").gameObject);
-            Text worn = Add("Weared", panel, typeof(Text)).GetComponent<Text>();
-            worn.text = "Worn";
-            Link(inventory, "m_itemWearedDummy", worn.gameObject);
+            Link(inventory, "m_itemWearedDummy", UText("Weared", panel, "Worn"));
             UButton("CloseButton", panel, inventory.Hide, "Close");
             menu.Find("Play/Inventory").GetComponent<UIButton>().onClick.Add(new EventDelegate(inventory, nameof(UIInventoryController.Show)));
+        }
+
+        /// <summary>The shop (ShopEditor) with the player's goods, its list and its rows, shown by its tab.</summary>
+        static ShopEditor BuildShop(Transform menu, UIToggle tab)
+        {
+            var shop = Add("Shop", menu, typeof(ShopEditor)).GetComponent<ShopEditor>();
+            Link(shop, "profileInfo", BuildProfileInfo(shop.transform));
+            Link(shop, nameof(ShopEditor.grid), Grid("Goods", "Grid", shop.transform));
+            Link(shop, nameof(ShopEditor.itemPrefab), Prefabs.ShopItemRow());
+            Shows(tab, shop.gameObject);
+            return shop;
         }
 
         /// <summary>A category toggle of the shop, with its name shown.</summary>

@@ -67,12 +67,5 @@ namespace Host
             Link(owner, "m_premiumAccountBoughtDummy", UText("PremiumAccountBought", owner.transform, "Premium account"));
             return waiting;
         }
-
-        static GameObject UText(string name, Transform parent, string text)
-        {
-            GameObject go = Add(name, parent, typeof(Text));
-            go.GetComponent<Text>().text = text;
-            return go;
-        }
     }
 }

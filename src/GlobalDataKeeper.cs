@@ -263,7 +263,7 @@ public class GlobalDataKeeper : MonoBehaviour
             }
             else
             {
-                File.Delete(basePath);
+                SQLSaver.removeDB(SQLSaver.DBPath_player);
             }
         }
 
