@@ -70,6 +70,16 @@ namespace Host
             Link(fte, nameof(FightTestEditor.player_set), null);
             Link(fte, nameof(FightTestEditor.enemy_set), null);
             Link(gameplay, nameof(GameplayController.gpInterface), gpui);
+            // The test fight's gesture input, and its win and loss windows (over the test panel,
+            // closed by the way back, SelectCharacters.Rechoose, which turns af_rootToggle on).
+            GestureInput(fight.transform, gpui, fte);
+            GameObject exit = Button("ExitToMain", fight.transform, sc, nameof(SelectCharacters.Rechoose)).gameObject;
+            Link(gpui, nameof(GamePlayUI.exitToMainButton), exit);
+            Link(gpui, nameof(GamePlayUI.win), ResultWindow<WinWIndow>("Win", fight.transform, exit));
+            Link(gpui, nameof(GamePlayUI.loose), ResultWindow<LooseWindow>("Loose", fight.transform, exit));
+            foreach (UIToggle tab in new[] { gpui.af_rootToggle, gpui.af_winToggle, gpui.af_looseToggle }) tab.group = AfterFightGroup;
+            Shows(gpui.af_winToggle, gpui.win.gameObject);
+            Shows(gpui.af_looseToggle, gpui.loose.gameObject);
 
             // The levels panel of the developer menu (FightTestTuning.ChooseEnemy writes the chosen
             // enemy into its chosen level).

@@ -24,7 +24,7 @@ namespace Host
         /// A row "X_&lt;Param&gt;" for each parameter: its toggle opens the correction popup into the
         /// settings panel below it (PanelTweakSettings, whose first child is the panel sprite). The
         /// tuning's Save button keeps the edited enemy; the cloth and helmet multipliers are set on
-        /// the profile's items.
+        /// the profile's items; the log toggle turns the animation events log on.
         /// </summary>
         static void BuildTuningTools(FightTestTuning ftt)
         {
@@ -43,6 +43,8 @@ namespace Host
             Button("Save", ftt.transform, ftt, nameof(FightTestTuning.SaveCurrentEnemy));
             EventDelegate.Add(ftt.profileClothMultiplyer.onChange, ftt.SetClothMult);
             EventDelegate.Add(ftt.profileHelmetMultiplyer.onChange, ftt.SetHelmetMult);
+            // The log toggle is bound to isLogWorks (a property binding in the scene): the fight's animation events are logged while it is on.
+            EventDelegate.Add(ftt.logWorksToggle.onChange, () => ftt.isLogWorks = ftt.logWorksToggle.value);
         }
 
         /// <summary>

@@ -130,19 +130,14 @@ namespace Host
             Shows(ifTab, inFight);
             Link(gpui, nameof(GamePlayUI.inFightPanel), inFight.transform);
             BuildSurvivalInFightScene(inFight.transform);
-            GameObject input = Add("Input", inFight.transform, typeof(GamePlayInputIUI), typeof(GestureSystemMultitouch), typeof(InGameEDITGestureSystem), typeof(GestureInterface));
+            Add("AbilityButtons", inFight.transform, typeof(AbilityButtonsController));
+            GameObject input = GestureInput(inFight.transform, gpui, fte);
             var gpii = input.GetComponent<GamePlayInputIUI>();
-            Link(gpii, nameof(GamePlayInputIUI.touchPanel), Add("TouchPanel", input.transform));
             GameObject block = Add("Block", input.transform, typeof(UIButton), typeof(GestureButton), typeof(NGUI_Image_Button_New));
             Link(block.GetComponent<GestureButton>(), nameof(GestureButton.activeBtn), block.GetComponent<NGUI_Image_Button_New>());
             Link(gpii, nameof(GamePlayInputIUI.blockButton), block);
             Link(gpii, nameof(GamePlayInputIUI.exitPauseButton), BuildPause(inFight.transform, tabs, fte, gpui));
             BuildBottles(inFight.transform, fight.transform, fte);
-            Link(input.GetComponent<GestureInterface>(), nameof(GestureInterface.groupName), null);
-            Link(input.GetComponent<GestureInterface>(), nameof(GestureInterface.actionBtn), null);
-            Link(gpui, nameof(GamePlayUI.gpii), gpii);
-            Link(fte, nameof(FightTestEditor.gsm), input.GetComponent<GestureSystemMultitouch>());
-            Link(fte, nameof(FightTestEditor.igegs), input.GetComponent<InGameEDITGestureSystem>());
             Link(fte, nameof(FightTestEditor.fa), Add("FightAnimations", inFight.transform, typeof(FightAnimations)).GetComponent<FightAnimations>());
 
             var gpoi = Add("Output", inFight.transform, typeof(GamePlayOutputUI)).GetComponent<GamePlayOutputUI>();
@@ -183,7 +178,14 @@ namespace Host
             var loose = ResultWindow<LooseWindow>("Loose", af.transform, exit);
             Link(gpui, nameof(GamePlayUI.loose), loose);
             Shows(afLoose, loose.gameObject);
+            // Before its close button passes the click on, each window fills the recommendations it may open.
+            foreach (WinWIndow window in new WinWIndow[] { win, loose })
+                window.closeButton.GetComponent<UIButton>().onClick.Add(new EventDelegate(window, nameof(WinWIndow.FillRecom)));
+            // The recommendations: the level's prizes for money that the player can buy, and the player's goods.
             var recom = Add("Recommendations", af.transform, typeof(RecommendToBuyWindow)).GetComponent<RecommendToBuyWindow>();
+            Link(recom, nameof(RecommendToBuyWindow.recomItemsGrid), Grid("Items", "Grid", recom.transform));
+            Link(recom, nameof(RecommendToBuyWindow.recomItemPrefab), Prefabs.RecomItemRow());
+            Link(recom, nameof(RecommendToBuyWindow.haveInfo), BuildProfileInfo(Add("Have", recom.transform).transform));
             recom.gameObject.SetActive(false);
             Shows(recomTab, recom.gameObject);
             Link(gpui, nameof(GamePlayUI.recom), recom);
@@ -194,6 +196,22 @@ namespace Host
             Link(gpui, nameof(GamePlayUI.af_askForBuyPanel), null);
 
             BuildFightCanvas(null);
+        }
+
+        /// <summary>
+        /// The gesture input of a fight screen: the gesture system over its touch panel, which
+        /// GamePlayInputIUI.Init makes the running one, and the fight's editor that plays what it recognizes.
+        /// </summary>
+        static GameObject GestureInput(Transform parent, GamePlayUI gpui, FightTestEditor fte)
+        {
+            GameObject input = Add("Input", parent, typeof(GamePlayInputIUI), typeof(GestureSystemMultitouch), typeof(InGameEDITGestureSystem), typeof(GestureInterface));
+            Link(input.GetComponent<GamePlayInputIUI>(), nameof(GamePlayInputIUI.touchPanel), Add("TouchPanel", input.transform));
+            Link(input.GetComponent<GestureInterface>(), nameof(GestureInterface.groupName), null);
+            Link(input.GetComponent<GestureInterface>(), nameof(GestureInterface.actionBtn), null);
+            Link(gpui, nameof(GamePlayUI.gpii), input.GetComponent<GamePlayInputIUI>());
+            Link(fte, nameof(FightTestEditor.gsm), input.GetComponent<GestureSystemMultitouch>());
+            Link(fte, nameof(FightTestEditor.igegs), input.GetComponent<InGameEDITGestureSystem>());
+            return input;
         }
 
         /// <summary>The fight canvas (uGUI): the health bars and the countdown.</summary>

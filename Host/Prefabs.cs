@@ -176,6 +176,17 @@ namespace Host
             });
         }
 
+        /// <summary>A row of the recommendations after a fight: the item's picture, name and price (its own children), and its price markers.</summary>
+        public static Transform RecomItemRow()
+        {
+            return Scene("RecomItem", () =>
+            {
+                GameObject go = Scenes.Add("RecomItem", null, typeof(UIToggle), typeof(RecomItem));
+                Markers(go.GetComponent<RecomItem>(), "isSilver", "isGold", "isReal", "isMoneyOk", "isMoneyNeed");
+                return go;
+            });
+        }
+
         /// <summary>
         /// A currency pack row of the buy-currency window: its picture, name and count are the
         /// prefab's own children; each price marker (free, silver, gold, real) is a toggle.

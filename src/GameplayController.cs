@@ -123,6 +123,8 @@ public class GameplayController : MonoBehaviour
     public bool isCurrentLevelLost;
     [NonSerialized]
     public float currentFightTime;
+    /// <summary>The fight time from which a timed fight's time counts (moved on by a recovery after a loss on time).</summary>
+    private float m_timeCountedFrom;
     [NonSerialized]
     public Level currentLevel;
 
@@ -401,6 +403,7 @@ public class GameplayController : MonoBehaviour
         wasRecovered = false;
         IgnoreMultiplayerAnimationEvents = false;
         currentFightTime = 0f;
+        m_timeCountedFrom = 0f;
         isFighting = true;
 
         fighters.RefreshFighting();
@@ -475,7 +478,7 @@ public class GameplayController : MonoBehaviour
         if (gpInterface != null && gpInterface.gpoi != null && gpInterface.gpoi.timeLabel != null)
         {
             float limit = TimeLimit();
-            gpInterface.gpoi.timeLabel.text = limit > 0f ? Mathf.CeilToInt(Mathf.Max(0f, limit - currentFightTime)).ToString() : string.Empty;
+            gpInterface.gpoi.timeLabel.text = limit > 0f ? Mathf.CeilToInt(Mathf.Max(0f, limit - currentFightTime + m_timeCountedFrom)).ToString() : string.Empty;
         }
 
         Fighter player = PlayerFighter;
@@ -504,7 +507,7 @@ public class GameplayController : MonoBehaviour
     private bool IsTimeOver()
     {
         float limit = TimeLimit();
-        return limit > 0f && currentFightTime >= limit;
+        return limit > 0f && currentFightTime - m_timeCountedFrom >= limit;
     }
 
     /// <summary>
@@ -554,8 +557,8 @@ public class GameplayController : MonoBehaviour
 
     /// <summary>
     /// The fight is over with isWin as its result: the fighters stop, the time goes to the level's
-    /// statistics, the result events are raised, the profile base is backed up and the after-fight
-    /// panel opens. A survival win goes on to the next enemy.
+    /// statistics, the result events are raised and the after-fight panel opens. A survival win goes
+    /// on to the next enemy.
     /// </summary>
     public void End()
     {
@@ -591,9 +594,6 @@ public class GameplayController : MonoBehaviour
         {
             EventGameLost();
         }
-
-        // The profile base as the battle left it is kept as the backup a damaged base is replaced with.
-        SQLSaver.copyDBToBackup(SQLSaver.DBPath_player);
 
         if (IsSurvivalMode)
         {
@@ -646,7 +646,8 @@ public class GameplayController : MonoBehaviour
 
     /// <summary>
     /// A won survival fight brings the next enemy (the starting ones in order, then the looping
-    /// ones round); a lost one ends the run: the score is sent and the next run waits for its timer.
+    /// ones round); a lost one ends the run: the score is sent, the next run waits for its timer and
+    /// the after-fight panel leads back to the menu.
     /// </summary>
     private void EndSurvivalFight()
     {
@@ -661,6 +662,8 @@ public class GameplayController : MonoBehaviour
         SingletonGameObject<ScoreController>.Instance.UpdateSurvivalModeScore(true);
         SingletonGameObject<ScoreController>.Instance.UpdateSurvivalLeaderboardScoreOnBackend();
         SingletonGameObject<PersistentDataManager>.Instance.SetValue<DateTime>(c_lastSurvivalFightDateKey, DateTime.UtcNow);
+        // Under the message, the after-fight panel holds the way back to the menu.
+        ShowAfterFightPanel();
         UIModalMessage.Show("NextSurvivalFightIsNotAvailableMessage");
     }
 
@@ -711,11 +714,16 @@ public class GameplayController : MonoBehaviour
 
     /// <summary>
     /// Back into the lost fight (the recovery was paid): the player gets lifePercentToRecover of
-    /// the health (times the level's multiplyer) and the fight goes on.
+    /// the health (times the level's multiplyer) and the fight goes on; after a loss on time the
+    /// level's time counts again from here.
     /// </summary>
     public void Recover()
     {
         Log("Recover");
+        if (IsTimeOver())
+        {
+            m_timeCountedFrom = currentFightTime;
+        }
         wasRecovered = true;
         if (IsSurvivalMode)
         {
@@ -723,7 +731,7 @@ public class GameplayController : MonoBehaviour
         }
 
         Fighter player = PlayerFighter;
-        player.curHealth = Mathf.Min(100f, lifePercentToRecover * recoverLifeMultiplyer);
+        player.curHealth = Mathf.Max(player.curHealth, Mathf.Min(100f, lifePercentToRecover * recoverLifeMultiplyer));
         player.SetState(CharState.Idle);
         player.PlaySet(AnimTypes.Idle, true);
 

@@ -37,6 +37,8 @@ public class SL_Preloader : MonoBehaviour
         if (GlobalDataKeeper.runtime != null)
         {
             GlobalDataKeeper.runtime.SaveDB2Light();
+            // The profile base with the battle's result saved is kept as the backup a damaged base is replaced with.
+            SQLSaver.copyDBToBackup(SQLSaver.DBPath_player);
         }
 
         // The main menu is loaded by build index 1 rather than by name, so it must stay at that

@@ -53,6 +53,20 @@ public class DeveloperToolsTests
     }
 
     [Fact]
+    public void ATestFightIsFoughtWithSwipesToItsAfterFightPanelWithItsAnimationEventsLogged()
+    {
+        var run = new GameRun().Start("Developer");
+        run.Do("wait 5", "set " + Tuning + "logWorksToggle true", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5",
+            "click UI Root/Menu/Fight/Start", "click UI Root/Menu/TuningTab", "wait 6", "swipe 300 300 900 300", "wait 1");
+        Assert.True(GameplayController.runtime.fighters.enemyFighter.curHealth < 100f);
+        Assert.Contains("GPMM receive", AnimationEventsEditor.runtime.debug.text);
+
+        for (int i = 0; i < 150 && !Host.Shell.Screen().Contains("UI Root/Menu/Fight/Win/Title"); i++)
+            run.Do("swipe 300 300 900 300", "wait 1");
+        Assert.Contains("UI Root/Menu/Fight/Win/Title: \"Victory\"", Host.Shell.Screen());
+    }
+
+    [Fact]
     public void AProfileUploadedFromTheDeveloperOptionsComesBackWithADownload()
     {
         var run = new GameRun().Start();

@@ -150,4 +150,36 @@ public class FightTests
         run.Do("click " + Screen + "AfterFight/Loose/Close", "wait 8");
         Assert.Contains("UI Root/Menu/Map/Levels/lvl_village_1/winButton", Host.Shell.Screen());
     }
+
+    [Fact]
+    public void ARecoveryPaidAfterALossOnTimeGoesBackIntoTheFightWithTheLevelsTimeAgain()
+    {
+        var run = StartFight();
+        for (int i = 0; i < 30 && !Host.Shell.Screen().Contains(Screen + "EndOfFight/Recover/RecoverButton"); i++)
+            run.Do("wait 5");
+        run.Do("click " + Screen + "EndOfFight/Recover/RecoverButton", "wait 2");
+        Assert.True(GameplayController.runtime.isFighting);
+        Assert.Matches("InFight/Output/timeLabel: \"5[5-9]\"", Host.Shell.Screen());
+        Assert.Equal(900, GlobalDataKeeper.runtime.selectedProfile.silverCount);
+    }
+
+    [Fact]
+    public void AfterTheThirdVillageWinTheRecommendationsShowItsPrizeForMoneyAndThePlayersGoods()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3");
+        for (int i = 1; i <= 2; i++)
+            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict["lvl_village_" + i], true);
+        SL_Preloader.SetMainScene();
+        Application.LoadLevel("Preloader");
+        run.Do("wait 3", "click UI Root/Menu/Map/Levels/lvl_village_3", "click UI Root/Menu/Map/Info/Level/Fight", "wait 5",
+            "click " + Screen + "BeforeFight/Continue", "wait 6");
+        for (int i = 0; i < 120 && !Host.Shell.Screen().Contains(Screen + "AfterFight/Win/Close"); i++)
+            run.Do("swipe 300 300 900 300", "wait 1");
+
+        run.Do("click " + Screen + "AfterFight/Win/Close");
+        string screen = Host.Shell.Screen();
+        Assert.Contains(Screen + "AfterFight/Recommendations/Items/Grid/1/itemName: \"Long Sword\"", screen);
+        Assert.Contains(Screen + "AfterFight/Recommendations/Have/ProfileInfo/Silver: \"1000\"", screen);
+    }
 }

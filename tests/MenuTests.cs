@@ -163,5 +163,6 @@ public class MenuTests
         Assert.Contains("Canvas/ProfileStats/Name: \"Knight\"", screen);
         Assert.Contains("Canvas/ProfileStats/Silver: \"200\"", screen);
         Assert.Contains(GlobalDataKeeper.runtime.selectedProfile.itemsBought, i => i.id == "cloth_mail");
+        Assert.True(GlobalDataKeeper.runtime.selectedProfile.levelsProgressDict["lvl_village_1"].passed);
     }
 }
