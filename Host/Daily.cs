@@ -7,8 +7,8 @@ namespace Host
 {
     /// <summary>
     /// MainScene's daily part and tournaments: the scene's daily tasks and rewards controllers
-    /// (singletons the scene holds; a reloaded scene's copies remove themselves), the daily prize
-    /// button and messages, the multiplayer window's tournament buttons, the tournaments
+    /// (singletons the scene holds; a reloaded scene's copies remove themselves), the daily prize's
+    /// messages, the multiplayer window's tournament buttons, the tournaments
     /// list window (a row a running tournament, copied from its template row) and the tournament
     /// window with its steps.
     /// </summary>
@@ -24,9 +24,7 @@ namespace Host
             Add("DailyTasksController", null, typeof(DailyTasksController));
             Add("RewardsController", null, typeof(RewardsController));
 
-            // The daily prize: the button takes it (DailyPrizesController is made at its first use);
-            // the message shows what it gave.
-            UButton("DailyPrizeButton", canvas, () => SingletonGameObject<DailyPrizesController>.Instance.GetDailyPrize(), "Daily prize");
+            // The daily prize's messages (the day's first login gives it, UIController).
             foreach (string name in new[] { "DailyPrizeMessage", "SpecialDailyPrizeMessage" })
             {
                 string prefab = name;

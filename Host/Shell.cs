@@ -108,11 +108,13 @@ namespace Host
             return null;
         }
 
-        /// <summary>A click as the UI kits deliver it: NGUI through UICamera, uGUI through the Button's onClick.</summary>
+        /// <summary>A click as the UI kits deliver it: NGUI through UICamera, uGUI through the Button's onClick.
+        /// A touch does not reach a disabled button (uGUI: switched off or not interactable; NGUI: isEnabled off).</summary>
         public static void Click(GameObject go)
         {
             var button = go.GetComponent<UnityEngine.UI.Button>();
-            if (button != null) { if (button.interactable) button.onClick.Invoke(); return; }
+            if (button != null) { if (button.interactable && button.enabled) button.onClick.Invoke(); return; }
+            if (go.GetComponents<UIButton>().Any(b => !b.isEnabled)) return;
             var toggle = go.GetComponent<UnityEngine.UI.Toggle>();
             if (toggle != null) { toggle.isOn = !toggle.isOn; return; }
             UICamera.Click(go);

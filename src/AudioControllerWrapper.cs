@@ -35,8 +35,16 @@ public class AudioControllerWrapper : MonoBehaviour
     private Coroutine m_allVolumeFade;
     private Coroutine m_ostVolumeFade;
 
+    /// <summary>
+    /// The kept data keeper's wrapper stays the runtime: a reloaded scene's spare keeper removes
+    /// itself, and its wrapper with it.
+    /// </summary>
     void Awake()
     {
+        if (runtime != null && runtime != this)
+        {
+            return;
+        }
         runtime = this;
     }
 

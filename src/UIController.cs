@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -44,7 +45,8 @@ public class UIController : MonoBehaviour
 
     /// <summary>
     /// The sign-in window is the first start's gate: it is shown once the data is in, until the
-    /// profile has been through it (LoginScreenShownAtLeastOnce).
+    /// profile has been through it (LoginScreenShownAtLeastOnce). A player signed in before logs in
+    /// with the menu's start.
     /// </summary>
     void Start()
     {
@@ -54,17 +56,45 @@ public class UIController : MonoBehaviour
             window.EventRegistrationSuccessful += OnRegistrationSuccessful;
             window.Show();
         }
+        else if (GlobalDataKeeper.runtime.selectedProfile.IsRegistered)
+        {
+            StartCoroutine(OnUserLoggedIn());
+        }
 
         // The menu shows the starter kit's offer once the player has won a challenge, until it ends.
         UIStarterKitSpecialOffer.ShowOfferIfNecessesary();
     }
 
     /// <summary>
-    /// The player has signed in under a name: the stats panel shows it.
+    /// The player has signed in under a name: the stats panel shows it, and the player logs in.
     /// </summary>
     private void OnRegistrationSuccessful()
     {
         UIProfileStatsController.runtime.UpdateStats();
+        StartCoroutine(OnUserLoggedIn());
+    }
+
+    /// <summary>
+    /// Once the session has the player's user, the day's first login gives the daily prize and is
+    /// saved, so a later login that day gives nothing.
+    /// </summary>
+    private IEnumerator OnUserLoggedIn()
+    {
+        IUserSessionManager session = null;
+        while (session == null || session.CurrentUserProfile == null)
+        {
+            yield return null;
+            session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        }
+        session.HasUserLoggedInToday(loggedInToday =>
+        {
+            if (loggedInToday)
+            {
+                return;
+            }
+            SingletonGameObject<DailyPrizesController>.Instance.GetDailyPrize();
+            session.SaveUserLoginEvent(null, error => Debug.LogError("Failed to save the login. Reason: " + error));
+        }, error => Debug.LogError("Failed to read the last login. Reason: " + error));
     }
 
     void Update()

@@ -15,8 +15,13 @@ public class DailyTests
         return tasks;
     }
 
+    static bool PrizeShown()
+    {
+        return Host.Shell.Screen().Contains("DailyPrizeMessage(Clone)/CloseButton");
+    }
+
     [Fact]
-    public void TheMenuStartsWithTodaysTasksFromTheServerAndTheDailyPrizeIsPaidOnClose()
+    public void TheMenuStartsWithTodaysTasksAndTheDaysFirstLoginGetsTheDailyPrizeOnce()
     {
         var run = new GameRun().Start();
         run.Do("wait 3");
@@ -24,8 +29,9 @@ public class DailyTests
         Assert.Equal(3, tasks.Select(t => t.Category).Distinct().Count());
         Assert.DoesNotContain("win_5_arena_fights", tasks.Select(t => t.TaskId));
         Assert.All(tasks, t => Assert.False(t.IsCompleted()));
+        Assert.False(PrizeShown());
 
-        run.Do("click Canvas/DailyPrizeButton");
+        run.Do("click Canvas/Authorization/Window/ChooseLoginType/FacebookButton", "wait 3");
         string screen = Host.Shell.Screen();
         int silver = int.Parse(screen.Split('\n').First(l => l.StartsWith("DailyPrizeMessage(Clone)/Silver: ")).Split('"')[1]);
         Assert.InRange(silver, 400, 699);
@@ -37,7 +43,17 @@ public class DailyTests
         run.Start();
         run.Do("wait 3");
         Assert.Equal(ids, TodaysTasks().Select(t => t.TaskId));
+        Assert.False(PrizeShown());
         Assert.Contains("Canvas/ProfileStats/Silver: \"" + (1000 + silver) + "\"", Host.Shell.Screen());
+
+        // The login stored as yesterday's: the next start is the day's first login.
+        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        var yesterday = new Dictionary<string, object> { { "uid", session.CurrentUserProfile.Uid }, { "lastLoginDate", System.DateTime.UtcNow.AddDays(-1) } };
+        IWService<DataStorageService, IDataStorageManager>.Instance.Manager.SaveObject(yesterday, "_User", null);
+        run.Do("wait 1");
+        run.Start();
+        run.Do("wait 3");
+        Assert.True(PrizeShown());
     }
 
     [Fact]

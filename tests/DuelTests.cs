@@ -11,7 +11,7 @@ public class DuelTests
         var run = new GameRun().Start();
         run.Do("wait 3", "click Canvas/Authorization/Window/ChooseLoginType/PlayAsGuestButton",
             "set Canvas/Authorization/Window/GuestLogin/usernameInput Arthur",
-            "click Canvas/Authorization/Window/GuestLogin/GuestLoginButton", "wait 2",
+            "click Canvas/Authorization/Window/GuestLogin/GuestLoginButton", "wait 2", "click DailyPrizeMessage(Clone)/CloseButton",
             "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
             "click Canvas/Multiplayer/List/Content/PUNDuelsButton", "wait 5");
         return run;
@@ -29,6 +29,7 @@ public class DuelTests
     public void AnOnlineDuelFromTheMenuIsFoughtAgainstABotFromAPlayersRecordAndItsWinPaysTheAward()
     {
         var run = AtTheDuelsList();
+        int silver = GlobalDataKeeper.runtime.selectedProfile.silverCount;
         run.Do("click Canvas/DuelsList/Duel1", "click UI Root/Windows/MultiplayerWindow/Duel", "wait 1");
         Assert.Contains(Duel + "statusLabel: \"Searching for an opponent...\"", Host.Shell.Screen());
 
@@ -44,18 +45,18 @@ public class DuelTests
         string battle = Host.Shell.Screen();
         Assert.DoesNotContain(Duel, battle);
         Assert.Contains("UI Root/Fight/FightCanvas/HealthBars/Enemy/Slider", battle);
-        Assert.Contains("Canvas/ProfileStats/Silver: \"900\"", battle);
+        Assert.Contains("Canvas/ProfileStats/Silver: \"" + (silver - 100) + "\"", battle);
 
         // The 100-stake Village duel won pays its 180; the session ends and the camera is the player's again.
         string end = FightToTheResult(run);
         Assert.Contains(Result + "\"You win!\"", end);
-        Assert.Contains("Canvas/ProfileStats/Silver: \"1080\"", end);
+        Assert.Contains("Canvas/ProfileStats/Silver: \"" + (silver + 80) + "\"", end);
         Assert.Null(UnityEngine.Object.FindObjectOfType<NetworkSession>());
         Assert.True(CameraController.runtime.IsEnabled);
 
         run.Do("click UI Root/Fight/AfterFightPvP/Back", "wait 3");
         Assert.DoesNotContain(Result, Host.Shell.Screen());
-        Assert.Equal(1080, GlobalDataKeeper.runtime.selectedProfile.silverCount);
+        Assert.Equal(silver + 80, GlobalDataKeeper.runtime.selectedProfile.silverCount);
     }
 
     [Fact]

@@ -124,7 +124,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void SoundOffIsKeptAcrossARestart()
+    public void SoundOffIsKeptAcrossARestartAndAFight()
     {
         var run = new GameRun().Start();
         run.Do("wait 3", "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Options",
@@ -137,6 +137,8 @@ public class MenuTests
         Assert.Contains("Canvas/Options/Music: toggle off", screen);
         Assert.Equal(0.3f, AudioController.GetGlobalVolume(), 3);
         Assert.Equal(0f, AudioController.GetCurrentMusic().volume);
+        run.Do("click Canvas/Options/CloseButton", "click UI Root/Menu/Root/Play", "click UI Root/Menu/Map/Info/Level/Fight", "wait 5",
+            "click UI Root/Fight/Screen/BeforeFight/Exit", "wait 8");
 
         TextWriter console = Console.Out;
         var log = new StringWriter();
@@ -145,6 +147,30 @@ public class MenuTests
         finally { Console.SetOut(console); }
         Assert.Contains("FreeCoinsCollected", log.ToString());
         Assert.DoesNotContain("Audio: play sound", log.ToString());
+    }
+
+    [Fact]
+    public void ACrossPromotionShowsAtTheSecondEndAndAfterPlayNowItsMessageIsNotShownAgain()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3", "key End");
+        Assert.DoesNotContain("CrossPromo", Host.Shell.Screen());
+        run.Do("key End");
+        string game = Regex.Match(Host.Shell.Screen(), @"CrossPromo(Game\w)\(Clone\)/PlayNowButton").Groups[1].Value;
+        Assert.NotEqual("", game);
+
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { run.Do("click CrossPromo" + game + "(Clone)/PlayNowButton"); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("OpenURL https://store.example/apps/" + game, log.ToString());
+
+        // Three showings later (every third End), only the other game's message has come.
+        for (int i = 0; i < 9; i++) run.Do("key End");
+        string screen = Host.Shell.Screen();
+        Assert.DoesNotContain("CrossPromo" + game + "(Clone)", screen);
+        Assert.Contains("(Clone)/PlayNowButton", screen);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class SignInTests
     }
 
     [Fact]
-    public void TheSignedInPlayerIsTakenUpAfterARestartAndTheDailyPrizeSavesToThem()
+    public void TheSignedInPlayerIsTakenUpAfterARestartAndTheFreeCoinsSaveToThem()
     {
         var run = new GameRun().Start();
         run.Do("wait 3", "click " + Window + "ChooseLoginType/PlayAsGuestButton", "set " + Window + "GuestLogin/usernameInput Arthur",
@@ -45,7 +45,7 @@ public class SignInTests
         string uid = session.CurrentUserProfile.Uid;
 
         run.Start();
-        run.Do("wait 3", "click Canvas/DailyPrizeButton", "click DailyPrizeMessage(Clone)/CloseButton", "wait 1");
+        run.Do("wait 3", "click Canvas/ProfileStats/FreeCoinsButton", "click Canvas/FreeCoins/GetCoinsButton", "wait 1");
         Assert.DoesNotContain("Failed to save user progress", run.Output.ToString());
         Assert.Equal(uid, IWService<UserSessionService, IUserSessionManager>.Instance.Manager.CurrentUserProfile.Uid);
         IDictionary<string, object> saved = null;
