@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
@@ -6,7 +7,7 @@ namespace Host
     /// MainScene's part for the LAN duel: the NetworkController with its NetworkView among the
     /// managers, the multiplayer panel's LAN button, the PvP panel (the LAN lobby) with its Create,
     /// Join and Back buttons, and on the menu's fight screen the before-fight panel of a duel against
-    /// a player, whose countdown starts the fight.
+    /// a player, whose countdown starts the fight, and the way back or the rematch after it.
     /// </summary>
     public static partial class Scenes
     {
@@ -45,6 +46,16 @@ namespace Host
             play.target = play.gameObject.AddComponent<Animation>();
             play.clipName = "BeforeFightPvP";
             play.onFinished.Add(new EventDelegate(() => before.StartCountDown()));
+
+            // After a duel against a player: its Back leaves the match and the lobby too, as the
+            // lobby's Back does (the other side leaves with it). The lobby shows a rematch while the
+            // after-fight panel is open, which starts the fight again on both sides.
+            List<EventDelegate> afterBack = fightScreen.Find("AfterFightPvP/Back").GetComponent<UIButton>().onClick;
+            afterBack.Insert(0, new EventDelegate(() => pvp.ExitFight()));
+            afterBack.Add(new EventDelegate(() => pvp.gameObject.SetActive(false)));
+            GameObject rematch = Button("Rematch", pvp.transform, pvp, nameof(PvPPanel.RestartFight)).gameObject;
+            rematch.SetActive(false);
+            Shows(gpui.af_panelToggle_PvP, rematch);
         }
     }
 }

@@ -501,8 +501,17 @@ public class EnemyFighter : Fighter
         Reinit(false);
     }
 
+    /// <summary>
+    /// A player's character (the opponent of a duel against a player) counts from its worn items,
+    /// as the player's own does.
+    /// </summary>
     protected override void CountParams()
     {
+        if (!character.isEnemy)
+        {
+            base.CountParams();
+            return;
+        }
         armour = enemyStats.armour;
         shieldArmour = enemyStats.shieldArmour;
         attack = enemyStats.attackPow;

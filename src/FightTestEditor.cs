@@ -289,6 +289,11 @@ public class FightTestEditor : MonoBehaviour
 					}
 
 					SetAnimation(set);
+					if (GameplayController.runtime.IsPvPAndNotBotSession)
+					{
+						// The other peer plays the same ability on its copy of this fighter.
+						NetworkController.runtime.netView.RPC("GestureRecognicedEnemyPvP", RPCMode.Others, groupName);
+					}
 				
 					isAnimSet = true;
 				}
@@ -340,7 +345,7 @@ public class FightTestEditor : MonoBehaviour
 	}
 
 	// PvP
-	void GestureRecognicedEnemyPvP(string groupName)
+	public void GestureRecognicedEnemyPvP(string groupName)
 	{
 		if (GameplayController.runtime != null)
 		{

@@ -85,9 +85,10 @@ public class Fighter : MonoBehaviour
         InitAnimatons();
         opponent = GameplayController.runtime.fighters.GetOpponent(this);
         Reinit(false);
-        // An enemy side is taken over by its AI, as GamePlayFighters.Init does when it skips the stats.
+        // An enemy side is taken over by its AI, as GamePlayFighters.Init does when it skips the stats;
+        // a duel against a player has none.
         EnemyFighter enemyFighter = this as EnemyFighter;
-        if (enemyFighter != null && enemyFighter.ai != null)
+        if (enemyFighter != null && enemyFighter.ai != null && !GameplayController.runtime.IsPvPAndNotBotSession)
         {
             enemyFighter.ai.Init(enemyFighter);
         }

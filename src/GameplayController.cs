@@ -947,8 +947,9 @@ public class GameplayController : MonoBehaviour
 
     /// <summary>
     /// Takes the calculated damage from the attacker's opponent, which plays its hit reaction (from
-    /// block or idle; the heavy one for an A2 attack). In a duel against a player each side only
-    /// damages its own fighter and sends its health (FightController).
+    /// block or idle; the heavy one for an A2 attack). In an online duel against a player each side
+    /// only damages its own fighter and sends its health (FightController); in a LAN duel each side
+    /// plays both fighters' moves and counts both.
     /// </summary>
     private void DoDamage(Fighter attacker, bool withReaction)
     {
@@ -957,7 +958,7 @@ public class GameplayController : MonoBehaviour
             return;
         }
         Fighter defender = attacker.opponent;
-        if (IsPvPAndNotBotSession && defender != fighters.fighter1)
+        if (CurrentGameMode == GameMode.MultiplayerDuel && defender != fighters.fighter1)
         {
             return;
         }

@@ -167,8 +167,8 @@ public class NetworkController : MonoBehaviour
 
     #region RPC
     /// <summary>
-    /// The opponent's worn cloth, helmet, shield and sword, then every bought Shirt (PvPPanel.Connected),
-    /// as their profile: it has all of them bought and wears the first four.
+    /// The opponent's worn cloth, helmet, shield and sword, then every bought Shirt and Ability
+    /// (PvPPanel.Connected), as their profile: it has all of them bought and wears the first four.
     /// </summary>
     private void SetOpponent(string items)
     {
@@ -211,6 +211,14 @@ public class NetworkController : MonoBehaviour
     private void OnUseHealthPotion()
     {
         FightTestEditor.runtime.OnUseHealthPotionEnemyPvP();
+    }
+
+    /// <summary>
+    /// The opponent drew an ability's gesture: this side's copy of the opponent plays it.
+    /// </summary>
+    private void GestureRecognicedEnemyPvP(string groupName)
+    {
+        FightTestEditor.runtime.GestureRecognicedEnemyPvP(groupName);
     }
     #endregion
 }

@@ -98,13 +98,14 @@ public class PvPPanel : MonoBehaviour {
 
 		for (int i=0; i<GlobalDataKeeper.runtime.selectedProfile.itemsBought.Length; i++)
 		{
-			if ( GlobalDataKeeper.runtime.selectedProfile.itemsBought[i].type == (int) ShopSlot.ItemType.Shirt )
+			if ( GlobalDataKeeper.runtime.selectedProfile.itemsBought[i].type == (int) ShopSlot.ItemType.Shirt ||
+			     GlobalDataKeeper.runtime.selectedProfile.itemsBought[i].type == (int) ShopSlot.ItemType.Ability )
 			{
 				fighterItems.Add(GlobalDataKeeper.runtime.selectedProfile.itemsBoughtNames[i]);
 			}
 		}
 
-		// The list order is fixed: cloth, helmet, shield, sword, then every bought Shirt. The
+		// The list order is fixed: cloth, helmet, shield, sword, then every bought Shirt and Ability. The
 		// receiving side gets one string from arrayToString, so it has to read the entries in this
 		// same order.
 		NetworkController.runtime.netView.RPC( "SetOpponent", RPCMode.Others, SQLSaver.arrayToString(fighterItems.ToArray()));
@@ -165,6 +166,8 @@ public class PvPPanel : MonoBehaviour {
 
 	#region Disconnect
 	public void ExitFight(bool isFromNetwork = false) {
+		// The fight ends without a result, as a campaign fight's exit does.
+		GameplayController.runtime.StopFight();
 		NetworkController.runtime.StopNetworking();
 	}
 	#endregion

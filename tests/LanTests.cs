@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -15,7 +16,7 @@ public class LanTests
         "click Canvas/Multiplayer/List/Content/LANDuelsButton", "wait 1" };
 
     [Fact]
-    public void TwoGamesLinkedOnThisMachineBothEnterTheFightAgainstTheOthersCharacter()
+    public void TwoGamesLinkedOnThisMachineFightEachOtherToOneResultAndLeaveTogether()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -40,25 +41,62 @@ public class LanTests
         {
             other.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             other.BeginOutputReadLine();
-            foreach (string c in ToTheLobby.Append("click UI Root/Menu/PvP/Join")) other.StandardInput.WriteLine(c);
-
-            // The two talk over the socket in real time: both run frames until each has started the fight.
-            Func<bool> otherFights = () => { lock (output) return output.ToString().Contains("[GP] Start fight"); };
-            var clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < 60 && !(GameplayController.runtime.isFighting && otherFights()))
+            Func<string> said = () => { lock (output) return output.ToString(); };
+            // The two talk over the socket in real time: both run frames until the other side has shown what is awaited.
+            Func<Func<bool>, bool> bothUntil = done =>
             {
-                run.Do("wait 0.5");
-                other.StandardInput.WriteLine("wait 0.5");
-                Thread.Sleep(100);
+                var clock = Stopwatch.StartNew();
+                while (clock.Elapsed.TotalSeconds < 60 && !done())
+                {
+                    run.Do("wait 0.5");
+                    other.StandardInput.WriteLine("wait 0.5");
+                    other.StandardInput.WriteLine("screen");
+                    Thread.Sleep(100);
+                }
+                return done();
+            };
+            foreach (string c in ToTheLobby.Append("click UI Root/Menu/PvP/Join")) other.StandardInput.WriteLine(c);
+            Assert.True(bothUntil(() => GameplayController.runtime.isFighting && said().Contains("[GP] Start fight")));
+            Assert.Equal(GameplayController.GameMode.LANDuel, GameplayController.runtime.CurrentGameMode);
+            Assert.Contains("Leather Armour", GameplayController.runtime.fighters.fighter2.character.profile.itemsWearedNames);
+            Assert.Contains("Network: RPC SetOpponent from the other side", said());
+
+            // The host's slashes: each is played on both sides (the other's hit sound tells it has landed there).
+            for (int hits = 1; hits < 150 && !GameplayController.runtime.isFightFinished; hits++)
+            {
+                run.Do("swipe 300 300 900 300", "wait 1");
+                var clock = Stopwatch.StartNew();
+                while (clock.Elapsed.TotalSeconds < 10 && Regex.Matches(said(), "play sound SwordHit").Count < hits)
+                {
+                    other.StandardInput.WriteLine("wait 0.1");
+                    Thread.Sleep(50);
+                }
+                if (hits == 10)
+                {
+                    string health = Regex.Match(Host.Shell.Screen(), @"HealthBars/Enemy/Slider: (slider [\d.]+)").Groups[1].Value;
+                    Assert.NotEqual("slider 1", health);
+                    Assert.True(bothUntil(() => said().Contains("HealthBars/Player/Slider: " + health)));
+                }
             }
-            other.StandardInput.WriteLine("quit");
+            Assert.Contains("UI Root/Fight/AfterFightPvP/Win: \"Victory\"", Host.Shell.Screen());
+            Assert.True(bothUntil(() => said().Contains("UI Root/Fight/AfterFightPvP/Loose: \"Defeat\"")));
+
+            // A rematch starts the fight again on both sides; Back on this side leaves it on both, back to the
+            // play menu, and no campaign fight goes on.
+            run.Do("click UI Root/Menu/PvP/Rematch");
+            Assert.True(bothUntil(() => GameplayController.runtime.isFighting && Regex.Matches(said(), @"\[GP\] Start fight").Count == 2));
+            run.Do("click UI Root/Menu/PvP/Back");
+            Assert.True(bothUntil(() => said().Contains("Network: OnDisconnectedFromServer")));
+            run.Do("wait 65");
+            foreach (string c in new[] { "wait 65", "screen", "quit" }) other.StandardInput.WriteLine(c);
             other.WaitForExit(30000);
         }
 
-        Assert.True(GameplayController.runtime.isFighting);
-        Assert.Equal(GameplayController.GameMode.LANDuel, GameplayController.runtime.CurrentGameMode);
-        Assert.Contains("Leather Armour", GameplayController.runtime.fighters.fighter2.character.profile.itemsWearedNames);
-        Assert.Contains("Network: RPC SetOpponent from the other side", output.ToString());
-        Assert.Contains("[GP] Start fight", output.ToString());
+        Assert.Contains("UI Root/Menu/Tabs/Play: toggle on", Host.Shell.Screen());
+        Assert.DoesNotContain("UI Root/Menu/PvP/", Host.Shell.Screen());
+        Assert.False(GlobalDataKeeper.runtime.selectedProfile.levelsProgressDict["lvl_village_1"].passed);
+        string end = output.ToString();
+        Assert.Contains("UI Root/Menu/Tabs/Play: toggle on", end.Substring(end.LastIndexOf("UI Root/LoadingPanel")));
+        Assert.DoesNotContain("Fight won", end);
     }
 }
