@@ -27,11 +27,16 @@ namespace Host
             Shows(Toggle("PvP", mce.transform.Find("Tabs"), 0, false), pvp.gameObject);
             Button("Create", pvp.transform, pvp, nameof(PvPPanel.CreateGame));
             Button("Join", pvp.transform, pvp, nameof(PvPPanel.JoinGame));
+            // A way back that leaves the match (the other side leaves with it) and closes the lobby.
+            void LeavesTheMatch(List<EventDelegate> onClick)
+            {
+                onClick.Insert(0, new EventDelegate(() => pvp.ExitFight()));
+                onClick.Add(new EventDelegate(() => pvp.gameObject.SetActive(false)));
+            }
             // Back leaves the game and goes back to the map, as the way back after a duel does.
             GameObject back = ForwardButton("Back", pvp.transform, mce.playToggle.gameObject);
-            back.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => pvp.ExitFight()));
             back.GetComponent<UIButton>().onClick.Add(new EventDelegate(pvp, nameof(PvPPanel.Back)));
-            back.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => pvp.gameObject.SetActive(false)));
+            LeavesTheMatch(back.GetComponent<UIButton>().onClick);
 
             // Before a duel against a player: the panel's countdown starts as its animation has
             // brought it in, and its end starts the fight.
@@ -47,12 +52,10 @@ namespace Host
             play.clipName = "BeforeFightPvP";
             play.onFinished.Add(new EventDelegate(() => before.StartCountDown()));
 
-            // After a duel against a player: its Back leaves the match and the lobby too, as the
-            // lobby's Back does (the other side leaves with it). The lobby shows a rematch while the
-            // after-fight panel is open, which starts the fight again on both sides.
-            List<EventDelegate> afterBack = fightScreen.Find("AfterFightPvP/Back").GetComponent<UIButton>().onClick;
-            afterBack.Insert(0, new EventDelegate(() => pvp.ExitFight()));
-            afterBack.Add(new EventDelegate(() => pvp.gameObject.SetActive(false)));
+            // After a duel against a player: its Back leaves the match, as the lobby's Back does. The
+            // lobby shows a rematch while the after-fight panel is open, which starts the fight again
+            // on both sides.
+            LeavesTheMatch(fightScreen.Find("AfterFightPvP/Back").GetComponent<UIButton>().onClick);
             GameObject rematch = Button("Rematch", pvp.transform, pvp, nameof(PvPPanel.RestartFight)).gameObject;
             rematch.SetActive(false);
             Shows(gpui.af_panelToggle_PvP, rematch);
