@@ -50,7 +50,7 @@ namespace Host
         /// <summary>
         /// The test fight of the developer scene: the test panel's level list (SelectCharacters, a
         /// level's row choosing its enemy), its Start button (FightTestEditor.StartGP, also the
-        /// button that ClickContinue presses) with the fight canvas's countdown, the play menu's
+        /// button that ClickContinue presses, counting a run as SL_StartButton does) with the fight canvas's countdown, the play menu's
         /// controllers (the training list that the map's Fight button reads in SL_StartButton, the
         /// markers that the map's CheckLocks sets), and the tuning's tab, which marks
         /// the chosen enemy and profile in the tuning's lists as it opens (CheckSelected).
@@ -60,7 +60,9 @@ namespace Host
             Link(sc, nameof(SelectCharacters.levelsGrid), Grid("Levels", "Grid", sc.transform));
             Link(sc, nameof(SelectCharacters.levelPrefab), Prefabs.Scene("FT_LevelItem", () =>
                 Add("FT_LevelItem", null, typeof(UIToggle), typeof(UIDragScrollView), typeof(FT_LevelItem))));
-            Link(fte, nameof(FightTestEditor.bf_continueButton), Button("Start", sc.transform, fte, nameof(FightTestEditor.StartGP)).gameObject);
+            UIButton start = Button("Start", sc.transform, fte, nameof(FightTestEditor.StartGP));
+            EventDelegate.Add(start.onClick, SL_StartButton.CountRun);
+            Link(fte, nameof(FightTestEditor.bf_continueButton), start.gameObject);
             BuildFightCanvas(null);
 
             var training = Add("Play", menu, typeof(MenuPlayController), typeof(UITrainingController)).GetComponent<UITrainingController>();

@@ -913,7 +913,7 @@ public class FightTestEditor : MonoBehaviour
 
 		if (fa != null)
 		{
-			fa.CheckPlayerSet(enemy_set.CurrentSet.setName);
+			fa.CheckEnemySet(enemy_set.CurrentSet.setName);
 		}
 	}
 

@@ -742,6 +742,11 @@ public class GameplayController : MonoBehaviour
         fighters.PauseFight(false);
         fighters.StartFight();
         LifebarUpdate(player.gameObject);
+        // The fight screen's counts show what the recovery cost.
+        if (ProfileInfo.runtime != null)
+        {
+            ProfileInfo.runtime.UpdateValues();
+        }
 
         foreach (BaseProgressElement element in LevelProgressChain())
         {

@@ -39,18 +39,7 @@ public class SL_StartButton : MonoBehaviour
         {
             GlobalDataKeeper.runtime.selectedProfile.gameProgress.currentLevel = ML_SavedInfoHelper.runtime.level.id;
 
-            if (ML_SavedInfoHelper.runtime.level != null)
-            {
-                BaseProgressElement tempBaseProg =
-                    GlobalDataKeeper.runtime.selectedProfile.GetProgressElement(ML_SavedInfoHelper.runtime.level.id);
-                // Walks up the progress tree so every ancestor group counts the run, not just the
-                // leaf level.
-                while (tempBaseProg != null)
-                {
-                    tempBaseProg.stats.runs++;
-                    tempBaseProg = tempBaseProg.parent;
-                }
-            }
+            CountRun();
         }
 
         // Levels marked as tests, or whose fight scene name contains "Main", are fought inside the
@@ -135,6 +124,26 @@ public class SL_StartButton : MonoBehaviour
         if (FightTestTuning.runtime != null)
         {
             FightTestTuning.runtime.levelName.text = ML_SavedInfoHelper.runtime.level.name;
+        }
+    }
+
+    /// <summary>
+    /// Counts a run of the level that the fight's result is counted against
+    /// (ML_SavedInfoHelper's level); a result is averaged over these runs (FightStatistic.CheckAverage).
+    /// </summary>
+    public static void CountRun()
+    {
+        if (ML_SavedInfoHelper.runtime.level != null)
+        {
+            BaseProgressElement tempBaseProg =
+                GlobalDataKeeper.runtime.selectedProfile.GetProgressElement(ML_SavedInfoHelper.runtime.level.id);
+            // Walks up the progress tree so every ancestor group counts the run, not just the
+            // leaf level.
+            while (tempBaseProg != null)
+            {
+                tempBaseProg.stats.runs++;
+                tempBaseProg = tempBaseProg.parent;
+            }
         }
     }
 

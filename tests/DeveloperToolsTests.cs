@@ -37,33 +37,45 @@ public class DeveloperToolsTests
     }
 
     [Fact]
-    public void ATestFightStartsFromTheDeveloperSceneAgainstTheChosenLevelsEnemy()
+    public void ATestFightAgainstTheChosenLevelsEnemyIsFoughtWithSwipesToItsAfterFightPanelWithItsAnimationEventsLogged()
     {
         var run = new GameRun().Start("Developer");
-        run.Do("wait 5", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5", "click UI Root/Menu/Fight/Start", "wait 1");
+        run.Do("wait 5", "set " + Tuning + "logWorksToggle true", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5",
+            "click UI Root/Menu/Fight/Start", "wait 1");
         Assert.Contains("FightCanvas/CountDown: \"", Host.Shell.Screen());
-        run.Do("wait 5");
+        run.Do("click UI Root/Menu/TuningTab", "wait 5", "swipe 300 300 900 300", "wait 1");
         Assert.True(GameplayController.runtime.isFighting);
         Assert.Equal("Castle Guard", GameplayController.runtime.fighters.enemy.enemy.enemyName);
+        Assert.True(GameplayController.runtime.fighters.enemyFighter.curHealth < 100f);
+
+        WinTheTestFight(run);
+        Assert.Contains("UI Root/Menu/Fight/Win/Title: \"Victory\"", Host.Shell.Screen());
+        run.Do("click UI Root/Menu/AnimationEventsTab");
+        Assert.Contains("GPMM receive", Host.Shell.Screen());
 
         // Opening the tuning again marks the fought enemy in its list.
-        run.Do("click UI Root/Menu/TuningTab", "click UI Root/Menu/TuningTab", "wait 1");
+        run.Do("click UI Root/Menu/TuningTab", "wait 1");
         string row = System.Text.RegularExpressions.Regex.Match(Host.Shell.Screen(), Tuning + "Enemies/Grid/(\\d+)/lbl: \"Castle Guard\"").Groups[1].Value;
         Assert.Contains(Tuning + "Enemies/Grid/" + row + ": toggle on", Host.Shell.Screen());
     }
 
     [Fact]
-    public void ATestFightIsFoughtWithSwipesToItsAfterFightPanelWithItsAnimationEventsLogged()
+    public void AfterAWonTestFightTheMapsFightGoesThroughToItsScene()
     {
         var run = new GameRun().Start("Developer");
-        run.Do("wait 5", "set " + Tuning + "logWorksToggle true", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5",
-            "click UI Root/Menu/Fight/Start", "click UI Root/Menu/TuningTab", "wait 6", "swipe 300 300 900 300", "wait 1");
-        Assert.True(GameplayController.runtime.fighters.enemyFighter.curHealth < 100f);
-        Assert.Contains("GPMM receive", AnimationEventsEditor.runtime.debug.text);
+        run.Do("wait 5", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5", "click UI Root/Menu/Fight/Start",
+            "click UI Root/Menu/TuningTab", "wait 6");
+        WinTheTestFight(run);
 
+        // The test fight's result is averaged over its level's runs, which its start counts.
+        run.Do("click UI Root/Menu/LevelsTab", "click UI Root/Menu/Map/Info/Level/Fight", "wait 8");
+        Assert.Contains("UI Root/Fight/Screen/BeforeFight/Continue: button", Host.Shell.Screen());
+    }
+
+    static void WinTheTestFight(GameRun run)
+    {
         for (int i = 0; i < 150 && !Host.Shell.Screen().Contains("UI Root/Menu/Fight/Win/Title"); i++)
             run.Do("swipe 300 300 900 300", "wait 1");
-        Assert.Contains("UI Root/Menu/Fight/Win/Title: \"Victory\"", Host.Shell.Screen());
     }
 
     [Fact]

@@ -117,19 +117,6 @@ public class FightTests
     }
 
     [Fact]
-    public void ACampaignFightEndsWhenItsLevelsTimeRunsOut()
-    {
-        var run = StartFight();
-        Assert.Matches("InFight/Output/timeLabel: \"5[5-9]\"", Host.Shell.Screen());
-
-        run.Do("wait 58");
-        GameplayController gp = GameplayController.runtime;
-        Assert.True(gp.isFightFinished);
-        Assert.InRange(gp.currentFightTime, 60f, 60.1f);
-        Assert.True(gp.fighters.profileFighter.curHealth > 0f && gp.fighters.enemyFighter.curHealth > 0f);
-    }
-
-    [Fact]
     public void ALossWithTooLittleSilverToRecoverOffersTheCurrencyPacksAndTheCountdownGoesOnAfter()
     {
         var run = new GameRun().Start();
@@ -155,12 +142,21 @@ public class FightTests
     public void ARecoveryPaidAfterALossOnTimeGoesBackIntoTheFightWithTheLevelsTimeAgain()
     {
         var run = StartFight();
+        Assert.Matches("InFight/Output/timeLabel: \"5[5-9]\"", Host.Shell.Screen());
+        // The fight ends when the level's time runs out.
+        run.Do("wait 58");
+        GameplayController gp = GameplayController.runtime;
+        Assert.True(gp.isFightFinished);
+        Assert.InRange(gp.currentFightTime, 60f, 60.1f);
+        Assert.True(gp.fighters.profileFighter.curHealth > 0f && gp.fighters.enemyFighter.curHealth > 0f);
+
         for (int i = 0; i < 30 && !Host.Shell.Screen().Contains(Screen + "EndOfFight/Recover/RecoverButton"); i++)
             run.Do("wait 5");
         run.Do("click " + Screen + "EndOfFight/Recover/RecoverButton", "wait 2");
         Assert.True(GameplayController.runtime.isFighting);
         Assert.Matches("InFight/Output/timeLabel: \"5[5-9]\"", Host.Shell.Screen());
         Assert.Equal(900, GlobalDataKeeper.runtime.selectedProfile.silverCount);
+        Assert.Contains("UI Root/Fight/ProfileInfo/Silver: \"900\"", Host.Shell.Screen());
     }
 
     [Fact]

@@ -76,6 +76,8 @@ public class LanTests
                     string health = Regex.Match(Host.Shell.Screen(), @"HealthBars/Enemy/Slider: (slider [\d.]+)").Groups[1].Value;
                     Assert.NotEqual("slider 1", health);
                     Assert.True(bothUntil(() => said().Contains("HealthBars/Player/Slider: " + health)));
+                    // There the host's moves are the opponent's.
+                    Assert.Matches("FightAnimations/enemySetLabel: \"(?!Idle)", said());
                 }
             }
             Assert.Contains("UI Root/Fight/AfterFightPvP/Win: \"Victory\"", Host.Shell.Screen());

@@ -7,7 +7,7 @@ public class SignInTests
     const string Window = "Canvas/Authorization/Window/";
 
     [Fact]
-    public void AGuestSignsInAtTheFirstStartAndIsTheSamePlayerAfterARestart()
+    public void AGuestSignsInAtTheFirstStartAndIsTheSamePlayerAfterARestartWhereTheFreeCoinsSaveToThem()
     {
         var run = new GameRun().Start();
         run.Do("wait 3");
@@ -16,42 +16,32 @@ public class SignInTests
         run.Do("click " + Window + "ChooseLoginType/PlayAsGuestButton", "set " + Window + "GuestLogin/usernameInput Arthur",
             "click " + Window + "GuestLogin/GuestLoginButton", "wait 2");
         Assert.Contains("Canvas/ProfileStats/Name: \"Arthur\"", Host.Shell.Screen());
+        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        string uid = session.CurrentUserProfile.Uid;
 
         run.Start();
         run.Do("wait 3");
         string screen = Host.Shell.Screen();
         Assert.Contains("Canvas/ProfileStats/Name: \"Arthur\"", screen);
         Assert.DoesNotContain(Window, screen);
+        run.Do("click Canvas/ProfileStats/FreeCoinsButton", "click Canvas/FreeCoins/GetCoinsButton", "wait 1");
+        Assert.DoesNotContain("Failed to save user progress", run.Output.ToString());
+        session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
+        Assert.Equal(uid, session.CurrentUserProfile.Uid);
+        IDictionary<string, object> saved = null;
+        IWService<DataStorageService, IDataStorageManager>.Instance.Manager.GetObject("_User", uid, (user, e) => saved = user);
+        for (int i = 0; i < 60 && saved == null; i++) EngineLoop.Step();
+        Assert.True(saved.ContainsKey("progress"));
 
         var data = SingletonGameObject<PersistentDataManager>.Instance;
         Assert.True(data.TryGetValue("localPlayer_Login", out string login));
         Assert.True(data.TryGetValue("localPlayer_Password", out string password));
-        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
         UserProfile signedIn = null; string error = "unset";
         session.LoginUser(login, password, (profile, e) => { signedIn = profile; error = e; });
         for (int i = 0; i < 300 && error == "unset"; i++) EngineLoop.Step();
         Assert.True(string.IsNullOrEmpty(error), error);
         Assert.StartsWith("Arthur#", login);
         Assert.False(string.IsNullOrEmpty(Assert.IsType<KnightsUserProfile>(signedIn).Uid));
-    }
-
-    [Fact]
-    public void TheSignedInPlayerIsTakenUpAfterARestartAndTheFreeCoinsSaveToThem()
-    {
-        var run = new GameRun().Start();
-        run.Do("wait 3", "click " + Window + "ChooseLoginType/PlayAsGuestButton", "set " + Window + "GuestLogin/usernameInput Arthur",
-            "click " + Window + "GuestLogin/GuestLoginButton", "wait 2");
-        IUserSessionManager session = IWService<UserSessionService, IUserSessionManager>.Instance.Manager;
-        string uid = session.CurrentUserProfile.Uid;
-
-        run.Start();
-        run.Do("wait 3", "click Canvas/ProfileStats/FreeCoinsButton", "click Canvas/FreeCoins/GetCoinsButton", "wait 1");
-        Assert.DoesNotContain("Failed to save user progress", run.Output.ToString());
-        Assert.Equal(uid, IWService<UserSessionService, IUserSessionManager>.Instance.Manager.CurrentUserProfile.Uid);
-        IDictionary<string, object> saved = null;
-        IWService<DataStorageService, IDataStorageManager>.Instance.Manager.GetObject("_User", uid, (user, e) => saved = user);
-        for (int i = 0; i < 60 && saved == null; i++) EngineLoop.Step();
-        Assert.True(saved.ContainsKey("progress"));
     }
 
     [Fact]

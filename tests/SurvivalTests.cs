@@ -30,28 +30,15 @@ public class SurvivalTests
         for (int i = 0; i < 120 && !Host.Shell.Screen().Contains("NextSurvivalFightIsNotAvailableMessage(Clone)/NextFightNotAvailable/Timer"); i++)
             run.Do("wait 5");
         Assert.Contains("NextSurvivalFightIsNotAvailableMessage(Clone)/NextFightNotAvailable/ResetTimerForAdButton", Host.Shell.Screen());
-
-        run.Start();
-        run.Do("wait 3");
-        Assert.Equal(highScore, SingletonGameObject<ScoreController>.Instance.SurvivalModeHighScore);
-    }
-
-    [Fact]
-    public void AfterALostRunTheMessagesOkLeavesTheDefeatPanelWhoseCloseGoesBackToTheMenu()
-    {
-        var run = new GameRun().Start();
-        run.Do("wait 3");
-        GlobalDataKeeper.runtime.selectedProfile.gameProgress.winFirstCount = 7;
-        run.Do("click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Survival", "click Canvas/Survival/Available/StartButton", "wait 10",
-            "click UI Root/Fight/Screen/BeforeFight/Continue");
-        for (int i = 0; i < 120 && !Host.Shell.Screen().Contains("NextSurvivalFightIsNotAvailableMessage(Clone)/CloseButton"); i++)
-            run.Do("wait 5");
-
-        Assert.Contains("NextSurvivalFightIsNotAvailableMessage(Clone)/CloseButton", Host.Shell.Screen());
+        // The message's OK leaves the Defeat panel, whose Close goes back to the menu.
         run.Do("click NextSurvivalFightIsNotAvailableMessage(Clone)/CloseButton");
         Assert.Contains("UI Root/Fight/Screen/AfterFight/Loose/Close: button", Host.Shell.Screen());
         run.Do("click UI Root/Fight/Screen/AfterFight/Loose/Close", "wait 8");
         Assert.Contains("UI Root/Menu/Map/Info/Level/Fight: button", Host.Shell.Screen());
         Assert.False(GameplayController.runtime.IsSurvivalMode);
+
+        run.Start();
+        run.Do("wait 3");
+        Assert.Equal(highScore, SingletonGameObject<ScoreController>.Instance.SurvivalModeHighScore);
     }
 }
