@@ -50,10 +50,11 @@ namespace Host
         /// <summary>
         /// The test fight of the developer scene: the test panel's level list (SelectCharacters, a
         /// level's row choosing its enemy), its Start button (FightTestEditor.StartGP, also the
-        /// button that ClickContinue presses, counting a run as SL_StartButton does) with the fight canvas's countdown, the play menu's
-        /// controllers (the training list that the map's Fight button reads in SL_StartButton, the
-        /// markers that the map's CheckLocks sets), and the tuning's tab, which marks
-        /// the chosen enemy and profile in the tuning's lists as it opens (CheckSelected).
+        /// button that ClickContinue presses, counting a run as SL_StartButton does) with the fight
+        /// canvas's countdown, the play menu's controllers (the training list that the map's Fight
+        /// button reads in SL_StartButton, the markers that the map's CheckLocks sets), and the
+        /// tuning's tab, which marks the chosen enemy and profile in the tuning's lists as it opens
+        /// (CheckSelected).
         /// </summary>
         static void BuildTestFight(Transform menu, SelectCharacters sc, FightTestEditor fte, FightTestTuning ftt)
         {

@@ -28,13 +28,7 @@ public class CampaignTests
     [Fact]
     public void AWonLevelIsSavedAndOpensTheNextOneAfterARestart()
     {
-        var run = new GameRun().Start();
-        run.Do("wait 3");
-        SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict["lvl_village_1"], true);
-        // Back from the fight to the menu, through the preloader, as a level's exit does.
-        SL_Preloader.SetMainScene();
-        Application.LoadLevel("Preloader");
-        run.Do("wait 3");
+        var run = new GameRun().Start().WinTheVillageUpTo(1);
 
         run.Start();
         run.Do("wait 3");
@@ -49,13 +43,7 @@ public class CampaignTests
     [Fact]
     public void TheVillageWonPassesItsGroupAndOpensTheCastleWhoseFullVersionLevelStaysLockedUnpaid()
     {
-        var run = new GameRun().Start();
-        run.Do("wait 3");
-        for (int i = 1; i <= 7; i++)
-            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict["lvl_village_" + i], true);
-        SL_Preloader.SetMainScene();
-        Application.LoadLevel("Preloader");
-        run.Do("wait 3");
+        var run = new GameRun().Start().WinTheVillageUpTo(7);
 
         BaseProfile profile = GlobalDataKeeper.runtime.selectedProfile;
         Assert.True(profile.levelsProgressDict["grp_village"].passed);

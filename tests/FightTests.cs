@@ -162,13 +162,8 @@ public class FightTests
     [Fact]
     public void AfterTheThirdVillageWinTheRecommendationsShowItsPrizeForMoneyAndThePlayersGoods()
     {
-        var run = new GameRun().Start();
-        run.Do("wait 3");
-        for (int i = 1; i <= 2; i++)
-            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict["lvl_village_" + i], true);
-        SL_Preloader.SetMainScene();
-        Application.LoadLevel("Preloader");
-        run.Do("wait 3", "click UI Root/Menu/Map/Levels/lvl_village_3", "click UI Root/Menu/Map/Info/Level/Fight", "wait 5",
+        var run = new GameRun().Start().WinTheVillageUpTo(2);
+        run.Do("click UI Root/Menu/Map/Levels/lvl_village_3", "click UI Root/Menu/Map/Info/Level/Fight", "wait 5",
             "click " + Screen + "BeforeFight/Continue", "wait 6");
         for (int i = 0; i < 120 && !Host.Shell.Screen().Contains(Screen + "AfterFight/Win/Close"); i++)
             run.Do("swipe 300 300 900 300", "wait 1");

@@ -19,6 +19,18 @@ public sealed class GameRun
         return this;
     }
 
+    /// <summary>The first village levels won, then back from the fight to the menu through the preloader, as a level's exit does.</summary>
+    public GameRun WinTheVillageUpTo(int last)
+    {
+        Do("wait 3");
+        for (int i = 1; i <= last; i++)
+            SL_WinWin.WinEnemy(GlobalDataKeeper.runtime.levelsDict["lvl_village_" + i], true);
+        SL_Preloader.SetMainScene();
+        UnityEngine.Application.LoadLevel("Preloader");
+        Do("wait 3");
+        return this;
+    }
+
     public string Do(params string[] commands)
     {
         foreach (string c in commands) Shell.Execute(c);
