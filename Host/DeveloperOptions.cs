@@ -18,7 +18,11 @@ namespace Host
             Shows(tab, panel);
             OptionsEditor oe = OptionsControls(panel);
             Button("Upload", panel.transform, oe, nameof(OptionsEditor.UploadDB2));
-            Button("Download", panel.transform, oe, nameof(OptionsEditor.DownloadDB2));
+            // The download enters the map's panel again (MapLevelsPanel.Enable loads its opponent in
+            // the panel's coroutine), so the map's section opens first, the options saving as they close.
+            UIButton download = Button("Download", panel.transform, null, null);
+            EventDelegate.Add(download.onClick, () => menu.Find("LevelsTab").GetComponent<UIToggle>().value = true);
+            EventDelegate.Add(download.onClick, oe.DownloadDB2);
             Button("Reset", panel.transform, oe, nameof(OptionsEditor.ResetCurrentProfile));
         }
 

@@ -85,7 +85,8 @@ public class DeveloperToolsTests
         run.Do("wait 3", "click Canvas/Authorization/Window/ChooseLoginType/FacebookButton", "wait 3");
 
         run.Start("Developer");
-        run.Do("wait 5");
+        // The map's opponent is the chosen level's, not the config's first enemy.
+        run.Do("wait 5", "click UI Root/Menu/Fight/Levels/Grid/lvl_castle_1", "wait 5");
         // The profile as it is uploaded, then as it is after spending its silver.
         SetSilver(777);
         run.Do("click UI Root/Menu/OptionsTab", "click UI Root/Menu/Options/Upload", "wait 2");
