@@ -16,8 +16,8 @@ public class BaseEnemy
 
     public CharacterElement helmet;
     /// <summary>
-    /// The four ...Offset flags for equipment are not copied by the copy constructor, so a copy
-    /// always starts with them false.
+    /// The four ...Offset flags for equipment are copied by the copy constructor along with their
+    /// elements.
     /// </summary>
     public bool helmetOffset;
     public CharacterElement head;
@@ -755,6 +755,11 @@ public class BaseEnemy
         boots = CharacterElement.Copy( enemy.boots );
         chain = CharacterElement.Copy( enemy.chain );
         cloak = CharacterElement.Copy( enemy.cloak );
+
+        helmetOffset = enemy.helmetOffset;
+        bodyOffset = enemy.bodyOffset;
+        glovesOffset = enemy.glovesOffset;
+        bootsOffset = enemy.bootsOffset;
 
         // The SFX strings are assigned directly. Strings are immutable, so sharing them between
         // source and copy is harmless.
