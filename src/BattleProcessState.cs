@@ -231,11 +231,13 @@ public class BattleProcessState : INetworkSessionState, IBattleProcessState
 
         OnDeadEventHandler(unitId);
 
-        var eventData = new NSEventData(unitId);
-        eventData.Code = 112;
-        eventData.Parameters.Add("unitId", unitId);
-        eventData.Parameters.Add("time", currentDeadTime);
-        OnReceiveEventHandler(eventData);
+        if (!isBattleEnd)
+        {
+            fightControllerAdapter.SetHealthForUnit(unitId, 0);
+
+            SendBattleEnd();
+            ToBattleEnd();
+        }
     }
 
 
