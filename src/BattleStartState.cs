@@ -39,6 +39,7 @@ public class BattleStartState : INetworkSessionState, IBattleStartState
     private IGamePlayControllerAdapter fightControllerAdapter;
     private MonoBehaviour coroutineHandler;
     private Dictionary<int, bool> readyStates;
+    private bool battleProcessStarted;
 
     public BattleStartState(IGamePlayControllerAdapter gamePlayAdapter)
     {
@@ -58,6 +59,7 @@ public class BattleStartState : INetworkSessionState, IBattleStartState
 
         readyStates = new Dictionary<int, bool>();
         IsCountdown = false;
+        battleProcessStarted = false;
         List<int> idsList = networkSession.NetworkManager.GetClientsIdsInJoinedRoom();
         foreach (int id in idsList)
         {
@@ -108,7 +110,7 @@ public class BattleStartState : INetworkSessionState, IBattleStartState
                 break;
         }
 
-        // Any later event that finds all clients ready starts another countdown coroutine.
+        // The countdown coroutine is started only once, by the first check that finds all clients ready.
         CheckForReadyComplete();
     }
 
@@ -162,6 +164,11 @@ public class BattleStartState : INetworkSessionState, IBattleStartState
 
     private void PrepareBattleProcess()
     {
+        if (battleProcessStarted)
+        {
+            return;
+        }
+        battleProcessStarted = true;
         coroutineHandler.StartCoroutine(ToBattleProcessCoroutine());
     }
 
