@@ -305,11 +305,10 @@ public class BotBattleReadyState : INetworkSessionState, IBattleReadyState
                 float swordEquipmentrating = Random.Range(randomEquipmentRating * 0.2f, randomEquipmentRating * 0.3f);
                 float shieldEquipmentRating = randomEquipmentRating - packEquipmentRating - swordEquipmentrating;
 
-                // Each item is looked up with a different slot's budget: pack with the shield
-                // share, sword with the pack share, shield with the sword share.
-                BaseItem pack = GamePlayMath.GetItemWithClosestRating(ItemType.Pack, shieldEquipmentRating);
-                BaseItem sword = GamePlayMath.GetItemWithClosestRating(ItemType.Sword, packEquipmentRating);
-                BaseItem shield = GamePlayMath.GetItemWithClosestRating(ItemType.Shield, swordEquipmentrating);
+                // Each item is looked up with its own slot's budget.
+                BaseItem pack = GamePlayMath.GetItemWithClosestRating(ItemType.Pack, packEquipmentRating);
+                BaseItem sword = GamePlayMath.GetItemWithClosestRating(ItemType.Sword, swordEquipmentrating);
+                BaseItem shield = GamePlayMath.GetItemWithClosestRating(ItemType.Shield, shieldEquipmentRating);
 
                 SetBotEquipment(enemy, pack, sword, shield);
 
