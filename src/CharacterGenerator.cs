@@ -91,6 +91,7 @@ public class CharacterGenerator : MonoBehaviour
 
 		isCharacterLoading = true;
 		GetComponent<CharacterLoader>().readyForGenerate = false;
+		sword_fx = null;
 		foreach (CharacterElement element in currentConfiguration.Values) {
 			// Glow bundle name is derived from the sword's, e.g. "x-sword_1.unity3d" gives
 			// "x-sword_1_fx.unity3d". The glow is counted in loadingElements like any part.
