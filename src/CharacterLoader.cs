@@ -421,11 +421,9 @@ public class CharacterLoader : MonoBehaviour
         while (character == null)
         {
             character = generator.Generate();
-            // This line reads the model before the null check below, so it needs a non-null
-            // result.
-            character.GetComponent<SkinnedMeshRenderer>().updateWhenOffscreen = true;
             if (character != null)
             {
+                character.GetComponent<SkinnedMeshRenderer>().updateWhenOffscreen = true;
                 character.transform.localPosition = new Vector3(10000f, 0, 0f);
             }
             yield return 0;
@@ -677,7 +675,7 @@ public class CharacterLoader : MonoBehaviour
             AnimationEventsEditor.runtime.SetEnded();
             return;
         }
-        if (GameplayController.runtime.isFightFinished)
+        if (GameplayController.runtime != null && GameplayController.runtime.isFightFinished)
         {
             if (fighter != null)
                 if (fighter.anim.prevSet != null)
