@@ -107,6 +107,7 @@ public class DailyTasksController : SingletonGameObject<DailyTasksController>
                         i--;
                     }
                 }
+                generatedTasks.InsertRange(0, m_currentDailyTasks);
             }
 
             m_currentDailyTasks = generatedTasks;

@@ -115,12 +115,23 @@ public class MenuTests
         Assert.Contains(Task + "Progress: \"The chicken is still breathing\"", Host.Shell.Screen());
         Assert.DoesNotContain(Task + "TakeButton", Host.Shell.Screen());
 
+        GameObject chicken = GameObject.Find("MenuScene/Chicken");
         run.Do("click Canvas/DailyTasks/CloseButton", "click MenuScene/Chicken", "click UI Root/Menu/Root/DailyTasks", "click " + Task + "TakeButton");
         Assert.Contains("RewardMessage(Clone)/m_silverLabel: \"100\"", Host.Shell.Screen());
         run.Do("click RewardMessage(Clone)/CloseButton");
         string screen = Host.Shell.Screen();
         Assert.Contains("Canvas/ProfileStats/Silver: \"1100\"", screen);
         Assert.DoesNotContain(Task, screen);
+
+        // The next chicken task completed, then a new day: its tasks keep the one whose reward is not taken yet.
+        tasks[0].DeInit();
+        tasks[0] = DailyTask.GetTaskFromSettings(settings);
+        tasks[0].Init();
+        chicken.SetActive(true);
+        run.Do("click Canvas/DailyTasks/CloseButton", "click MenuScene/Chicken");
+        SingletonGameObject<PersistentDataManager>.Instance.SetValue("dailyTasks_lastDailyTasksGenerationDate", DateTime.Now.AddDays(-1));
+        run.Do("click UI Root/Menu/Root/DailyTasks", "click " + Task + "TakeButton", "click RewardMessage(Clone)/CloseButton");
+        Assert.Contains("Canvas/ProfileStats/Silver: \"1200\"", Host.Shell.Screen());
     }
 
     [Fact]
