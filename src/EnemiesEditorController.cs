@@ -303,10 +303,12 @@ public class EnemiesEditorController : MonoBehaviour {
             addEnemy.sword = curEnemy.sword; 
         }
         
-        enemies.Add(addEnemy);
-        // Always sorts by name, whatever sort is active, so toShow is the new enemy's index in
-        // name order.
-        enemies.Sort(SortByName);
+        // Inserts by the active sort without reordering existing enemies, so toShow is the new
+        // enemy's index in the current order.
+        Comparison<BaseEnemy> cmp = GlobalDataKeeper.runtime.enemySortType == EnemySortingType.ByName ? (Comparison<BaseEnemy>)SortByName : SortByRating;
+        int pos = enemies.FindIndex(a => cmp(a, addEnemy) > 0);
+        if (pos < 0) pos = enemies.Count;
+        enemies.Insert(pos, addEnemy);
         toShow = enemies.IndexOf(addEnemy);
         Transform el = null;
         // Clearing curEnemy makes AddEnemyElement select the item at toShow and set it as current.

@@ -38,5 +38,12 @@ public class DeveloperTests
         Assert.Contains("UI Root/Menu/Enemies/Cloth/List/Grid/head." + chosen.head.name + ": toggle on", screen);
         Assert.Contains("UI Root/Menu/Enemies/Combos/List/Grid/0/lbl: \"" + chosen.animSet[0] + "\"", screen);
         Assert.Contains("UI Root/Menu/Enemies/Tweaks/List/Grid/armour/Value: input \"" + System.Convert.ToString(chosen.armour, System.Globalization.CultureInfo.InvariantCulture) + "\"", screen);
+
+        // An enemy added while the list is sorted by rating: each row still stands for its own enemy.
+        run.Do("click UI Root/Menu/Enemies/SortRating", "wait 5", "set UI Root/Menu/Enemies/Name Brigand", "click UI Root/Menu/Enemies/Add", "wait 5");
+        screen = Host.Shell.Screen();
+        for (int i = 0; i < enemies.Count; i++)
+            Assert.Contains("UI Root/Menu/Enemies/List/Grid/" + i + "/enemy_name: \"" + enemies[i].enemyName + "\"", screen);
+        Assert.Contains("Brigand", enemies.Select(e => e.enemyName));
     }
 }
