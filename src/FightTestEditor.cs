@@ -259,11 +259,12 @@ public class FightTestEditor : MonoBehaviour
 
 				if (ability.isHealth)
 				{
+					int potions = player.profile.healthPotions;
 					OnUseHealthPotion();
-					if (GameplayController.runtime.IsPvPAndNotBotSession)
+					if (GameplayController.runtime.IsPvPAndNotBotSession && player.profile.healthPotions < potions)
 					{
-						// In a live PvP session the heal is also sent to the other peer, which
-						// applies it to its own copy of this fighter through the same RPC name.
+						// In a live PvP session a heal that took a potion is also sent to the other
+						// peer, which applies it to its own copy of this fighter through the same RPC name.
 						NetworkController.runtime.netView.RPC("OnUseHealthPotion", RPCMode.Others);
 					}
 
@@ -996,11 +997,7 @@ public class FightTestEditor : MonoBehaviour
 		if (!GameplayController.runtime.isFighting)
 			return;
 
-		// This checks the local player's potion count but takes the potion from the opponent's
-		// profile.
-		if (player.profile.healthPotions <= 0)
-			return;
-
+		// The sending side checked and took its own potion; only the heal is applied here.
 		GameplayController.runtime.fighters.fighter2.curHealth += GameplayController.runtime.healthPotionValue;
 		if (GameplayController.runtime.fighters.fighter2.curHealth > 100f)
 		{
@@ -1008,8 +1005,6 @@ public class FightTestEditor : MonoBehaviour
 		}
 		
 		GameplayController.runtime.gpInterface.gpoi.SetHealth();
-
-		enemy.profile.healthPotions--;
 	}
 
 	public void OnUseEnergyPotion()

@@ -11,9 +11,12 @@ using Xunit;
 
 public class LanTests
 {
-    /// <summary>A new player, from the menu to the LAN lobby (Multiplayer, LAN).</summary>
-    static readonly string[] ToTheLobby = { "wait 3", "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
+    /// <summary>A new player, with the healing ability bought in the shop (a swipe up and to the right drinks a bottle),
+    /// from the menu to the LAN lobby (Multiplayer, LAN).</summary>
+    static readonly string[] ToTheLobby = { "wait 3", "click Canvas/ProfileStats/ShopButton", "click UI Root/Menu/Shop/Categories/Abilities",
+        "click UI Root/Menu/Shop/Goods/Grid/5/buyButton", "click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer",
         "click Canvas/Multiplayer/List/Content/LANDuelsButton", "wait 1" };
+    const string Heal = "swipe 300 100 900 600";
 
     [Fact]
     public void TwoGamesLinkedOnThisMachineFightEachOtherToOneResultAndLeaveTogether()
@@ -57,6 +60,9 @@ public class LanTests
             };
             foreach (string c in ToTheLobby.Append("click UI Root/Menu/PvP/Join")) other.StandardInput.WriteLine(c);
             Assert.True(bothUntil(() => GameplayController.runtime.isFighting && said().Contains("[GP] Start fight")));
+            // This side drinks its three bottles at full health.
+            run.Do(Heal, "wait 1", Heal, "wait 1", Heal, "wait 1");
+            Assert.Equal(0, FightTestEditor.runtime.player.profile.healthPotions);
             Assert.Equal(GameplayController.GameMode.LANDuel, GameplayController.runtime.CurrentGameMode);
             Assert.Contains("Leather Armour", GameplayController.runtime.fighters.fighter2.character.profile.itemsWearedNames);
             Assert.Contains("Network: RPC SetOpponent from the other side", said());
@@ -78,6 +84,9 @@ public class LanTests
                     Assert.True(bothUntil(() => said().Contains("HealthBars/Player/Slider: " + health)));
                     // There the host's moves are the opponent's.
                     Assert.Matches("FightAnimations/enemySetLabel: \"(?!Idle)", said());
+                    // The other side heals with a bottle of its own: this side's copy of it heals too.
+                    other.StandardInput.WriteLine(Heal);
+                    Assert.True(bothUntil(() => Regex.Match(Host.Shell.Screen(), @"HealthBars/Enemy/Slider: (slider [\d.]+)").Groups[1].Value != health));
                 }
             }
             Assert.Contains("UI Root/Fight/AfterFightPvP/Win: \"Victory\"", Host.Shell.Screen());
