@@ -17,7 +17,7 @@ public partial class FightTestTuning : MonoBehaviour
 			// Picking the profile that is already loaded does nothing, unless a delete, add or
 			// clone just replaced it. In that case the old name may still match but the data is
 			// gone.
-			if (select.profile.profile.playerName == profileChosen.playerName && !wasProfileDeleted)
+			if (select.profile.profile != null && select.profile.profile.playerName == profileChosen.playerName && !wasProfileDeleted)
 			{
 				if (StaticVariables.enableDebugLogs)
 					Debug.Log(profileChosen.playerName);
