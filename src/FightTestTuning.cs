@@ -475,7 +475,8 @@ public partial class FightTestTuning: MonoBehaviour
 		GlobalDataKeeper.runtime.enemies.Add(clone);
 
 		select.enemy.enemy=clone;
-		ML_SavedInfoHelper.runtime.level.enemyName=clone.enemyName;
+		if(ML_SavedInfoHelper.runtime.level!=null)
+			ML_SavedInfoHelper.runtime.level.enemyName=clone.enemyName;
 
 		StartCoroutine("FillEnemies");
 
