@@ -585,9 +585,6 @@ public class GamePlayAI : MonoBehaviour
                     if (UnityEngine.Random.Range(0, 100) < actualTweaks[22])
                         return;
                 }
-                else
-                    if (actualTweaks[26] != 11 && numBlockAttacksPerOneTime < actualTweaks[26])
-                    numBlockAttacksPerOneTime++;
             }
             else
             {
