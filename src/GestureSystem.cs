@@ -364,7 +364,13 @@ public class GestureSystem : MonoBehaviour
         for (int i = List.Count - 1; i >= 0; i--)
         {
             if (List[i].Output == Gesture)
+            {
                 List.RemoveAt(i);
+                if (i == RecognicedGesture)
+                    RecognicedGesture = -1;
+                else if (i < RecognicedGesture)
+                    RecognicedGesture--;
+            }
         }
         m_Gestures = new Gesture[List.Count];
         List.CopyTo(m_Gestures);
