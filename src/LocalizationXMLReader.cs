@@ -8,7 +8,7 @@ public static class LocalizationXMLReader
 	public static Dictionary<string, string> Read(string path)
 	{
 		XmlDocument doc = new XmlDocument();
-        WWW www = new WWW(path);
+        WWW www = new WWW(path.Contains("://") ? path : "file://" + path);
         // Busy-waits on the main thread until the file is read, because streaming assets may need
         // a web request on some platforms.
         while (!www.isDone) { }
@@ -52,7 +52,7 @@ public static class LocalizationXMLReader
 	public static List<LocalizationLanguage> ReadLanguagesFromXML(string path){
 		List<LocalizationLanguage> result = new List<LocalizationLanguage> ();
 		XmlDocument doc = new XmlDocument();
-		WWW www = new WWW(path);
+		WWW www = new WWW(path.Contains("://") ? path : "file://" + path);
 		while (!www.isDone) { }
 
 		using (MemoryStream sr = new MemoryStream(www.bytes))
