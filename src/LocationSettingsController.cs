@@ -49,8 +49,8 @@ public class LocationSettingsController : MonoBehaviour
 		ScenePoints sp = null;
 		ScenePoints mainSP = null;
 
-		// Takes the point list of the level's own scene and of the "Main" scene; a scene with no
-		// entry, or with no point names, would fail below.
+		// Takes the point list of the level's own scene and of the "Main" scene; a "Main" scene with
+		// no entry, or a scene with no point names, would fail below.
 		sp = GlobalDataKeeper.runtime.scenePoints.FirstOrDefault(a => a.sceneName == level.sceneName);
 		mainSP = GlobalDataKeeper.runtime.scenePoints.FirstOrDefault(a => a.sceneName == "Main");
 
@@ -67,14 +67,17 @@ public class LocationSettingsController : MonoBehaviour
 		pointMMPopup.itemChanged = SetPointMM;
 
 
-		pointFightPopup.FillList(sp.pointNames);
+		if(sp != null)
+		{
+			pointFightPopup.FillList(sp.pointNames);
 
-		if(level.pointName != null && sp.pointNames.Contains(level.pointName))
-			pointFightPopup.curValue = level.pointName;
-		else
-			pointFightPopup.curValue = sp.pointNames[0];
+			if(level.pointName != null && sp.pointNames.Contains(level.pointName))
+				pointFightPopup.curValue = level.pointName;
+			else
+				pointFightPopup.curValue = sp.pointNames[0];
 
-		pointFightPopup.itemChanged = SetPointFight;
+			pointFightPopup.itemChanged = SetPointFight;
+		}
 
 		List<string> names = new List<string>();
 		foreach(FightMode fm in Enum.GetValues(typeof(FightMode))) {
