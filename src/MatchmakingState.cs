@@ -106,7 +106,7 @@ public class MatchmakingState : INetworkSessionState
 	public string GetDescription()
 	{
 		// The rating range here is a fraction and is added to and subtracted from the rating as
-		// is. It is shown only for display; FindRoom does not use it.
+		// is. It is shown only for display; FindRoom applies it as a fraction of the rating.
 		var description = "Matchmaking" + string.Format("- RoomId: {0} \n filter: Level >= {1} AND Level <= {2}",
 						(networkSession.NetworkManager.IsInRoom ? networkSession.NetworkManager.RoomId : "no room"),
 						(localPlayerRating - m_currentRatingRangePercent), (localPlayerRating + m_currentRatingRangePercent));
@@ -121,9 +121,11 @@ public class MatchmakingState : INetworkSessionState
 	{
 		if (networkSession.NetworkManager.IsConnected)
 		{
-            // This filter asks for C0 above 999999999. Joining fails whenever no room has C0 that
-            // high, and then AutoCreateRoom takes over through OnJoinRoomFailed.
-            string sqlLobbyFilter = "C0 > " + 999999999;
+            // This filter asks for C0 within the current rating range. Joining fails whenever no room
+            // matches, and then AutoCreateRoom takes over through OnJoinRoomFailed.
+            float ratingRange = localPlayerRating * m_currentRatingRangePercent;
+            string sqlLobbyFilter = "C0 >= " + (localPlayerRating - ratingRange).ToString(System.Globalization.CultureInfo.InvariantCulture)
+                + " AND C0 <= " + (localPlayerRating + ratingRange).ToString(System.Globalization.CultureInfo.InvariantCulture);
             networkSession.NetworkManager.JoinRoom(maxPlayers, sqlLobbyFilter);
 		}
 		else
@@ -170,9 +172,9 @@ public class MatchmakingState : INetworkSessionState
                 time = MaxWaitingTime;
             }
 
-            // This check runs every frame, so after 3 seconds from the start of matchmaking the
-            // bot session wins over any remaining wait.
-            if (Time.time - m_matchmakingStartTime > 3f)
+            // This check runs every frame while the room is not complete, so after 3 seconds from
+            // the start of matchmaking the bot session wins over any remaining wait.
+            else if (Time.time - m_matchmakingStartTime > 3f)
             {
                 TournamentInfo currentDuel = IWService<TournamentsService, ITournamentsManager>.Instance.Manager.ActiveTournament;
                 IWService<AnalyticsService, IAnalyticsManager>.Instance.Manager.LogEvent("BotBattleStarted",
@@ -187,7 +189,7 @@ public class MatchmakingState : INetworkSessionState
 		// nothing happend,leave room and restart
 		if (!networkSession.NetworkManager.IsCurrentRoomComplete)
 		{
-            // Widening the range to 30 percent after 1.5 seconds only changes the stored value.
+            // Widening the range to 30 percent after 1.5 seconds changes the range used by the next FindRoom.
             if (Time.time - m_matchmakingStartTime >= 1.5f)
             {
                 m_currentRatingRangePercent = MaxRatingRangePercent;
