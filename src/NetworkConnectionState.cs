@@ -101,6 +101,7 @@ public class NetworkConnectionState : INetworkSessionState, INetworkConnectionSt
 	
 	void OnDisconnectedEventHandler()
 	{
+		coroutineHandler.StopAllCoroutines();
 		coroutineHandler.StartCoroutine(RetryConnectionCoroutine());
 	}
 	
