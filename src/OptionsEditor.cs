@@ -262,10 +262,13 @@ public class OptionsEditor : MonoBehaviour
 	{
 		MenuControllerEditor.runtime.playProfile_CL.GetComponent<CharacterLoader>().isPanel = true;
 		GlobalDataKeeper.runtime.ResetCurrentProfile();
-		MapLevelsPanel.runtime.closeChoosing = false;
-		MapLevelsPanel.runtime.chosenLevel = null;
-		ML_SavedInfoHelper.runtime.level = null;
-		MapLevelsPanel.runtime.chooseCur = false;
+		if (MapLevelsPanel.runtime != null)
+		{
+			MapLevelsPanel.runtime.closeChoosing = false;
+			MapLevelsPanel.runtime.chosenLevel = null;
+			ML_SavedInfoHelper.runtime.level = null;
+			MapLevelsPanel.runtime.chooseCur = false;
+		}
 	}
 
 	public void UploadDB2()
