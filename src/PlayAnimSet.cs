@@ -710,11 +710,14 @@ public class PlayAnimSet : MonoBehaviour {
 		
 		while (i < animStartedEvents.Count)
 		{
+			int count = animStartedEvents.Count;
 			DoEvent(animStartedEvents[i], EventTimeType.Finish);
-			// The index never moves: each DoEvent call with Finish removes the entry it was given
-			// from animStartedEvents, so the list shrinks until the loop ends. An entry that is
-			// not removed would keep the loop on the same index.
+			// Each DoEvent call with Finish normally removes the entry it was given from
+			// animStartedEvents, so the list shrinks. An entry that is not removed is stepped
+			// over and cleared below.
 			i--; i++;
+			if (animStartedEvents.Count >= count)
+				i++;
 		}
 		
 		animStartedEvents.Clear();
@@ -726,10 +729,13 @@ public class PlayAnimSet : MonoBehaviour {
 		
 		while (i < setStartedEvents.Count)
 		{
+			int count = setStartedEvents.Count;
 			DoEvent(setStartedEvents[i], EventTimeType.Finish);
-			// The index stays at zero because DoEvent with Finish removes the entry from
-			// setStartedEvents, which shrinks the list each pass.
+			// DoEvent with Finish normally removes the entry from setStartedEvents, which shrinks
+			// the list each pass. An entry that is not removed is stepped over and cleared below.
 			i--; i++;
+			if (setStartedEvents.Count >= count)
+				i++;
 		}
 		
 		setStartedEvents.Clear();
