@@ -531,6 +531,8 @@ public class PlayerEditor : MonoBehaviour
 		// from the names that remain.
 		List<BaseItem> foundItems = new List<BaseItem>();
 		List<string> foundNames = new List<string>();
+		List<int> foundTypes = new List<int>();
+		List<int> foundMults = new List<int>();
 		for (int i = 0; i < selected.itemsBoughtNames.Length; i++)
 		{
 			string _name = selected.itemsBoughtNames[i];
@@ -539,10 +541,14 @@ public class PlayerEditor : MonoBehaviour
 			{
 				foundItems.Add(baseItem);
 				foundNames.Add(_name);
+				foundTypes.Add(baseItem.type);
+				foundMults.Add(baseItem.itemMultiplyer);
 			}
 		}
 		selected.itemsBought = foundItems.ToArray();
 		selected.itemsBoughtNames = foundNames.ToArray();
+		selected.itemsBoughtTypes = foundTypes.ToArray();
+		selected.itemsBoughtMults = foundMults.ToArray();
 		selected.CheckWearedItems();
 		List<BaseItem> boughtItems = new List<BaseItem>();
 		boughtItems.AddRange(selected.itemsBought);
@@ -565,10 +571,16 @@ public class PlayerEditor : MonoBehaviour
 				if (isMissing)
 				{
 					boughtItems.Add(baseItem);
+					foundNames.Add(baseItem.itemName);
+					foundTypes.Add(baseItem.type);
+					foundMults.Add(baseItem.itemMultiplyer);
 				}
 			}
 		}
 		selected.itemsBought = boughtItems.ToArray();
+		selected.itemsBoughtNames = foundNames.ToArray();
+		selected.itemsBoughtTypes = foundTypes.ToArray();
+		selected.itemsBoughtMults = foundMults.ToArray();
 		// Shop and inventory rebuild their grids the next time they are shown.
 		shop.needToRefill = true;
 		inventory.needToRefill = true;
@@ -605,34 +617,34 @@ public class PlayerEditor : MonoBehaviour
 		switch (curType)
 		{
 		case 0:
-			if ((selectedCopy.getItemCloth() != null && selectedCopy.getItemCloth().itemName != selected.getItemCloth().itemName) || (selectedCopy.getItemHelmet() != null && selectedCopy.getItemHelmet().itemName != selected.getItemHelmet().itemName) || (selectedCopy.getItemShield() != null && selectedCopy.getItemShield().itemName != selected.getItemShield().itemName) || (selectedCopy.getItemSword() != null && selectedCopy.getItemSword().itemName != selected.getItemSword().itemName))
+			if ((selectedCopy.getItemCloth() != null && (selected.getItemCloth() == null || selectedCopy.getItemCloth().itemName != selected.getItemCloth().itemName)) || (selectedCopy.getItemHelmet() != null && (selected.getItemHelmet() == null || selectedCopy.getItemHelmet().itemName != selected.getItemHelmet().itemName)) || (selectedCopy.getItemShield() != null && (selected.getItemShield() == null || selectedCopy.getItemShield().itemName != selected.getItemShield().itemName)) || (selectedCopy.getItemSword() != null && (selected.getItemSword() == null || selectedCopy.getItemSword().itemName != selected.getItemSword().itemName)))
 			{
 				selectedCopy = new BaseProfile(selected);
 				WearWeared(selectedCopy, false);
 			}
 			break;
 		case 1:
-			if (selectedCopy.getItemCloth() != null && selectedCopy.getItemCloth().itemName != selected.getItemCloth().itemName)
+			if (selectedCopy.getItemCloth() != null && (selected.getItemCloth() == null || selectedCopy.getItemCloth().itemName != selected.getItemCloth().itemName))
 			{
 				GlobalDataKeeper.runtime.SetLoading(true, CheckCloth, CheckLoadingType());
 			}
 			break;
 		case 2:
-			if (selectedCopy.getItemHelmet() != null && selectedCopy.getItemHelmet().itemName != selected.getItemHelmet().itemName)
+			if (selectedCopy.getItemHelmet() != null && (selected.getItemHelmet() == null || selectedCopy.getItemHelmet().itemName != selected.getItemHelmet().itemName))
 			{
 				selectedCopy = new BaseProfile(selected);
 				WearWeared(selectedCopy, false);
 			}
 			break;
 		case 3:
-			if (selectedCopy.getItemShield() != null && selectedCopy.getItemShield().itemName != selected.getItemShield().itemName)
+			if (selectedCopy.getItemShield() != null && (selected.getItemShield() == null || selectedCopy.getItemShield().itemName != selected.getItemShield().itemName))
 			{
 				selectedCopy = new BaseProfile(selected);
 				WearWeared(selectedCopy, false);
 			}
 			break;
 		case 4:
-			if (selectedCopy.getItemSword() != null && selectedCopy.getItemSword().itemName != selected.getItemSword().itemName)
+			if (selectedCopy.getItemSword() != null && (selected.getItemSword() == null || selectedCopy.getItemSword().itemName != selected.getItemSword().itemName))
 			{
 				selectedCopy = new BaseProfile(selected);
 				WearWeared(selectedCopy, false);
