@@ -86,8 +86,20 @@ public class SQLSaver : MonoBehaviour
                     if (timeFromStreaming.ToBinary() > timeFromPersistent.ToBinary())
                     {
                         isNewBase = true;
-                        CopyToPersistentDataPath(dbfilename);
-                        db.Close();
+                        if (dbfilename.Contains("downloaded"))
+                        {
+                            // The bundled DB_config.bytes is written over the downloaded file.
+                            string bundledPath = Application.streamingAssetsPath + "/" + DBPath_config;
+                            WWW www = new WWW(bundledPath.Contains("://") ? bundledPath : "file://" + bundledPath);
+                            while (www.isDone == false) {}
+                            if (www.bytes != null)
+                                File.WriteAllBytes(fullPath, www.bytes);
+                        }
+                        else
+                        {
+                            CopyToPersistentDataPath(dbfilename);
+                            db.Close();
+                        }
                     }
                     // The persistent file is always reopened at the end, whether or not it was
                     // replaced. Callers therefore end up with the persistent config open.
@@ -153,7 +165,7 @@ public class SQLSaver : MonoBehaviour
 		db = new SQLiteDB();	
 		byte[] bytes = null;
 		string filePath = Application.streamingAssetsPath + "/" + dbfilename;
-		WWW www = new WWW(filePath);
+		WWW www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
         // This busy-waits until the bundled file is loaded. It blocks the calling thread for the
         // duration of the read.
         while (www.isDone == false) {}
@@ -185,7 +197,7 @@ public class SQLSaver : MonoBehaviour
 			{
 				db.Close();
 				filePath = Application.streamingAssetsPath + "/" + dbfilename;
-				www = new WWW(filePath);
+				www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
     	        while (www.isDone == false) {}
 				bytes = www.bytes;
 				if(bytes != null)
@@ -211,7 +223,7 @@ public class SQLSaver : MonoBehaviour
 		db = new SQLiteDB();	
 		byte[] bytes = null;
 		string filePath = Application.streamingAssetsPath + "/" + dbfilename;
-		WWW www = new WWW(filePath);
+		WWW www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
         while (www.isDone == false) {}
 		bytes = www.bytes;
 		if(bytes != null)
@@ -242,7 +254,7 @@ public class SQLSaver : MonoBehaviour
 			{
 				db.Close();
 				filePath = Application.streamingAssetsPath + "/" + dbfilename;
-				www = new WWW(filePath);
+				www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
     	        while (www.isDone == false) {}
 				bytes = www.bytes;
 				if(bytes != null)
