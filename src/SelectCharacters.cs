@@ -173,6 +173,9 @@ public class SelectCharacters : MonoBehaviour
 			}
 
 			defProf.itemsBought = itemsBought.ToArray();
+			defProf.itemsBoughtNames = itemsBought.Select(a => a.itemName).ToArray();
+			defProf.itemsBoughtTypes = itemsBought.Select(a => a.type).ToArray();
+			defProf.itemsBoughtMults = itemsBought.Select(a => a.itemMultiplyer).ToArray();
 
 			defProf.playerName = "FT_Profile";
 			// Progress is emptied before CheckGameProgress.
@@ -351,12 +354,15 @@ public class SelectCharacters : MonoBehaviour
 			}
 		}
 		profile.profile.itemsBought = itemsBought.ToArray();
+		profile.profile.itemsBoughtNames = itemsBought.Select(a => a.itemName).ToArray();
+		profile.profile.itemsBoughtTypes = itemsBought.Select(a => a.type).ToArray();
+		profile.profile.itemsBoughtMults = itemsBought.Select(a => a.itemMultiplyer).ToArray();
 	}
 
 	public void Enable()
 	{
 		// Lists are filled only in the developer menu and never inside a level.
-		if(LevelControllerNew.runtime != null || !MenuControllerEditor.runtime.isDeveloper)
+		if(LevelControllerNew.runtime != null || MenuControllerEditor.runtime == null || !MenuControllerEditor.runtime.isDeveloper)
 			return;
 		GlobalDataKeeper.runtime.SetLoading(true, FillLists);
 	}
@@ -438,7 +444,7 @@ public class SelectCharacters : MonoBehaviour
 			if(!levelsGrid.gameObject.activeInHierarchy)
 			{
 				UIToggle.current = chosenChild.GetComponent<UIToggle>();
-				OnProfileChosen();
+				OnLevelChosen();
 				UIToggle.current = null;
 			}
 			ListUtility.ScrollToItem(chosenChild);
@@ -459,7 +465,8 @@ public class SelectCharacters : MonoBehaviour
 
 			// активация рекомендуемого врага
 			UIToggle.current = null;
-			enemyGrid.FindChild(chosenEnemyId.ToString()).GetComponent<UIToggle>().value = true;
+			if (chosenEnemyId >= 0)
+				enemyGrid.FindChild(chosenEnemyId.ToString()).GetComponent<UIToggle>().value = true;
 		}
 	}
 
@@ -612,10 +619,10 @@ public class SelectCharacters : MonoBehaviour
 		{
 			GlobalDataKeeper.runtime.loadingPanelHided += GameplayController.runtime.fighters.enemyFighter.Init;
 			GameplayController.runtime.StopFight();
+			GameplayController.runtime.fighters.enemyFighter.character = enemy;
+			GameplayController.runtime.fighters.profileFighter.character = profile;
+			GameplayController.runtime.fighters.enemyFighter.InitStats();
 		}
-		GameplayController.runtime.fighters.enemyFighter.character = enemy;
-		GameplayController.runtime.fighters.profileFighter.character = profile;
-		GameplayController.runtime.fighters.enemyFighter.InitStats();
 
 		if(FightTestTuning.runtime != null)
 		{
@@ -779,8 +786,8 @@ public class SelectCharacters : MonoBehaviour
 		{
 			GlobalDataKeeper.runtime.loadingPanelHided += GameplayController.runtime.fighters.profileFighter.Init;
 			GameplayController.runtime.StopFight();
+			GameplayController.runtime.fighters.profileFighter.InitStats();
 		}
-		GameplayController.runtime.fighters.profileFighter.InitStats();
 
 		if(FightTestTuning.runtime != null)
 		{
