@@ -507,9 +507,15 @@ public class TournamentsManager : IWManager<TournamentsManager>, ITournamentsMan
 				return xGold != yGold ? xGold.CompareTo(yGold) : x.Name.CompareTo(y.Name);
 			}
 
-			// Reached only when neither side has gold; if just one has silver, the comparison
-			// falls through to the name.
-			if (x.Awards.ContainsKey(TournamentInfo.AwardType.Silver) && y.Awards.ContainsKey(TournamentInfo.AwardType.Silver))
+			// Reached only when neither side has gold; silver-award ones come before the rest.
+			bool xHasSilver = x.Awards.ContainsKey(TournamentInfo.AwardType.Silver);
+			bool yHasSilver = y.Awards.ContainsKey(TournamentInfo.AwardType.Silver);
+			if (xHasSilver != yHasSilver)
+			{
+				return xHasSilver ? -1 : 1;
+			}
+
+			if (xHasSilver && yHasSilver)
 			{
 				int xSilver = x.Awards[TournamentInfo.AwardType.Silver];
 				int ySilver = y.Awards[TournamentInfo.AwardType.Silver];
