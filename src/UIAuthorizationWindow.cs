@@ -177,6 +177,7 @@ public class UIAuthorizationWindow : UIPanelBase {
                         m_nameWithSuffix = GlobalDataKeeper.GetUsernameWithGeneratedSuffix(m_nameWithSuffix);
                         TrySaveCurrentUserLoginData();
                     }, 1.0f);
+                    return;
                 }
 
                 SavePlayerLoginData();

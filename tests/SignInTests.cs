@@ -45,6 +45,24 @@ public class SignInTests
     }
 
     [Fact]
+    public void AGuestNameThatIsTakenIsRegisteredOnceUnderAnotherSuffix()
+    {
+        var run = new GameRun().Start();
+        run.Do("wait 3");
+        string error = "unset";
+        IWService<UserSessionService, IUserSessionManager>.Instance.Manager.RegisterUser("Arthur#1234", "secret", (profile, e) => error = e);
+        for (int i = 0; i < 300 && error == "unset"; i++) EngineLoop.Step();
+
+        run.Do("click " + Window + "ChooseLoginType/PlayAsGuestButton", "set " + Window + "GuestLogin/usernameInput Arthur#1234",
+            "click " + Window + "GuestLogin/GuestLoginButton", "wait 3");
+        // One registration under a new suffix, and one daily prize for it.
+        Assert.Equal(2, Host.Shell.Screen().Split("DailyPrizeMessage(Clone)/CloseButton: button").Length);
+        Assert.True(SingletonGameObject<PersistentDataManager>.Instance.TryGetValue("localPlayer_Login", out string login));
+        Assert.StartsWith("Arthur#", login);
+        Assert.NotEqual("Arthur#1234", login);
+    }
+
+    [Fact]
     public void AFacebookSignInTakesTheFacebookName()
     {
         var run = new GameRun().Start();
