@@ -9,6 +9,8 @@ using UnityEngine;
 /// </summary>
 public class UIDuelWindowController : IWWindowController
 {
+    private bool isSearchCancelled;
+
     public UIDuelWindowController()
     {
     }
@@ -38,6 +40,7 @@ public class UIDuelWindowController : IWWindowController
 
         // The handlers read ActiveNetworkSession from the model, so it is assigned before the
         // session starts raising state changes.
+        isSearchCancelled = false;
         session.StartSession();
 
         if (UIProfileStatsController.runtime != null)
@@ -73,6 +76,8 @@ public class UIDuelWindowController : IWWindowController
 
         var userProfile = IWService<UserSessionService, IUserSessionManager>.Instance.Manager.CurrentUserProfile as KnightsUserProfile;
 
+        isSearchCancelled = false;
+
         // The search rating is the gear score from CalculatePlayerRating.
         windowModelCasted.ActiveNetworkSession.ToMatchmakingState(CalculatePlayerRating(), 2);
     }
@@ -80,6 +85,7 @@ public class UIDuelWindowController : IWWindowController
     public void OnCancelSearchButtonEvent()
     {
         var windowModelCasted = Model as UIDuelWindowModel;
+        isSearchCancelled = true;
         windowModelCasted.ActiveNetworkSession.ToReadyForMatchmakingState();
     }
 
@@ -89,6 +95,7 @@ public class UIDuelWindowController : IWWindowController
         // Leave matchmaking before the window closes and the session stops.
         if (windowModelCasted.ActiveNetworkSession.CurrentState.SessionType == NetworkSessionStateType.Matchmaking)
         {
+            isSearchCancelled = true;
             windowModelCasted.ActiveNetworkSession.ToReadyForMatchmakingState();
         }
 
@@ -131,8 +138,11 @@ public class UIDuelWindowController : IWWindowController
         {
             case NetworkSessionStateType.ReadyForMatchmaking:
                 // Searching starts as soon as the session is ready for matchmaking, with no button
-                // press.
-                OnSearchButtonEvent();
+                // press, unless the player cancelled the search.
+                if (!isSearchCancelled)
+                {
+                    OnSearchButtonEvent();
+                }
                 break;
 
             case NetworkSessionStateType.BattleReady:
