@@ -85,6 +85,8 @@ public class UIDuelWindowView : IWUIWindowView
         {
             m_leftMoneyCounter.gameObject.SetActive(true);
             m_leftMoneyCounter.text = StringUtils.GetConvertedPriceString(GetDuelSilverBet(activeDuelInfo));
+            m_rightMoneyCounter.gameObject.SetActive(true);
+            m_rightMoneyCounter.text = StringUtils.GetConvertedPriceString(GetDuelSilverBet(activeDuelInfo));
 
             m_prizeMoneyCounter.text = StringUtils.GetConvertedPriceString(0);
             m_prizeMoneyCounter.gameObject.SetActive(false);

@@ -57,6 +57,11 @@ public class DuelTests
         run.Do("click UI Root/Fight/AfterFightPvP/Back", "wait 3");
         Assert.DoesNotContain(Result, Host.Shell.Screen());
         Assert.Equal(silver + 80, GlobalDataKeeper.runtime.selectedProfile.silverCount);
+
+        // The next duel shows both sides' stakes again.
+        run.Do("click UI Root/Menu/Play/Back", "click UI Root/Menu/Root/Multiplayer", "click Canvas/Multiplayer/List/Content/PUNDuelsButton", "wait 5",
+            "click Canvas/DuelsList/Duel1", "click UI Root/Windows/MultiplayerWindow/Duel", "wait 1");
+        Assert.Contains(Duel + "m_rightMoneyCounter: \"100\"", Host.Shell.Screen());
     }
 
     [Fact]
