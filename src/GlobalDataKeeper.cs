@@ -294,6 +294,8 @@ public class GlobalDataKeeper : MonoBehaviour
             BaseProfile profile = players[i];
             profile.itemsBought = FindItems(profile.itemsBoughtNames);
             profile.itemsBoughtNames = profile.itemsBought.Select(a => a.itemName).ToArray();
+            profile.itemsBoughtTypes = profile.itemsBought.Select(a => a.type).ToArray();
+            profile.itemsBoughtMults = profile.itemsBought.Select(a => a.itemMultiplyer).ToArray();
             profile.itemsWeared = FindItems(profile.itemsWearedNames);
             profile.itemsWearedNames = profile.itemsWeared.Select(a => a.itemName).ToArray();
             profile.CheckGameProgress();
@@ -321,6 +323,8 @@ public class GlobalDataKeeper : MonoBehaviour
         }
         profile.itemsBought = FindItems(profile.itemsBoughtNames);
         profile.itemsBoughtNames = profile.itemsBought.Select(a => a.itemName).ToArray();
+        profile.itemsBoughtTypes = profile.itemsBought.Select(a => a.type).ToArray();
+        profile.itemsBoughtMults = profile.itemsBought.Select(a => a.itemMultiplyer).ToArray();
         profile.itemsWeared = FindItems(profile.itemsWearedNames);
         profile.itemsWearedNames = profile.itemsWeared.Select(a => a.itemName).ToArray();
         profile.CheckGameProgress();
