@@ -53,25 +53,25 @@ public class GamePlayAI : MonoBehaviour
     /// All tweak arrays share the Tweaks index order set in GetBaseTweaksFromEnemy. Their length
     /// must stay at 39.
     /// </summary>
-    public float[] baseTweaks = new float[39]; // apsulutes values
-    public float[] bfTweaks = new float[39]; // tweaks changed by battling foctors
-    public float[] actualTweaks = new float[39]; // current tweaks depends on limits
-    public float[] actualTweaks_WORandom = new float[39]; // current tweaks without random
-    public float[] limitTweaks = new float[39]; // tweaks changed by profile history and rating and base tweaks in some time steps
-    public float[] randomBaseTweaks = new float[39]; // random for changing bf correckted tweaks
-    public float[] randomLimitTweaks = new float[39]; // random for change limit correcked tweaks
-    public float[] randomActualTweaks = new float[39]; // random for actual tweaks
-    public float[] rules_k = new float[39]; // rule k
-    public float[] actualSpeed = new float[39]; // what values change actual tweaks
-    public float[] maxTweakValue = new float[39];
-    public float[] minTweakValue = new float[39];
-    public float[] minLimit = new float[39];
-    public float[] maxLimit = new float[39];
-    public float[] localOffset = new float[39];
-    public float[] rule7_localOffset = new float[39];
+    public float[] baseTweaks = new float[(int)Tweaks.Last]; // apsulutes values
+    public float[] bfTweaks = new float[(int)Tweaks.Last]; // tweaks changed by battling foctors
+    public float[] actualTweaks = new float[(int)Tweaks.Last]; // current tweaks depends on limits
+    public float[] actualTweaks_WORandom = new float[(int)Tweaks.Last]; // current tweaks without random
+    public float[] limitTweaks = new float[(int)Tweaks.Last]; // tweaks changed by profile history and rating and base tweaks in some time steps
+    public float[] randomBaseTweaks = new float[(int)Tweaks.Last]; // random for changing bf correckted tweaks
+    public float[] randomLimitTweaks = new float[(int)Tweaks.Last]; // random for change limit correcked tweaks
+    public float[] randomActualTweaks = new float[(int)Tweaks.Last]; // random for actual tweaks
+    public float[] rules_k = new float[(int)Tweaks.Last]; // rule k
+    public float[] actualSpeed = new float[(int)Tweaks.Last]; // what values change actual tweaks
+    public float[] maxTweakValue = new float[(int)Tweaks.Last];
+    public float[] minTweakValue = new float[(int)Tweaks.Last];
+    public float[] minLimit = new float[(int)Tweaks.Last];
+    public float[] maxLimit = new float[(int)Tweaks.Last];
+    public float[] localOffset = new float[(int)Tweaks.Last];
+    public float[] rule7_localOffset = new float[(int)Tweaks.Last];
 
-    public bool[] abs = new bool[39]; // rule use percent or %
-    public bool[] offset = new bool[39]; // add offset from source
+    public bool[] abs = new bool[(int)Tweaks.Last]; // rule use percent or %
+    public bool[] offset = new bool[(int)Tweaks.Last]; // add offset from source
 
     public bool isManual; // disable AI
     private bool isDelayed;
@@ -319,14 +319,14 @@ public class GamePlayAI : MonoBehaviour
         if (fighter == null || fighter.anim == null)
             return;
 
-        // Outside PvP the stats come from tweaks 0 to 3. In PvP they come from the bot properties,
+        // Outside PvP the stats come from the tweaks Armour to Speed. In PvP they come from the bot properties,
         // whatever the tweaks say.
         if (!GameplayController.runtime.isPvP)
         {
-            fighter.armour = actualTweaks[0];
-            fighter.shieldArmour = actualTweaks[1];
-            fighter.attack = actualTweaks[2];
-            fighter.anim.SpeedModifyer = actualTweaks[3];
+            fighter.armour = actualTweaks[(int)Tweaks.Armour];
+            fighter.shieldArmour = actualTweaks[(int)Tweaks.ShieldArmour];
+            fighter.attack = actualTweaks[(int)Tweaks.AttackPower];
+            fighter.anim.SpeedModifyer = actualTweaks[(int)Tweaks.Speed];
         }
         else
         {
@@ -462,15 +462,15 @@ public class GamePlayAI : MonoBehaviour
     {
         // The delay is inversely proportional to frequency. With base time 60 and frequency 20 it
         // is 3 seconds. Zero frequency means in effect never.
-        if (actualTweaks[9] > 0f)
-            delayAttack = GameplayController.runtime.frequencyBaseTime / actualTweaks[9];
+        if (actualTweaks[(int)Tweaks.AttackFrequency] > 0f)
+            delayAttack = GameplayController.runtime.frequencyBaseTime / actualTweaks[(int)Tweaks.AttackFrequency];
         else
             delayAttack = 10000f;
     }
     public void SetBlockDelay()
     {
-        if (actualTweaks[5] > 0f)
-            delayBlock = GameplayController.runtime.frequencyBaseTime / actualTweaks[5];
+        if (actualTweaks[(int)Tweaks.BlockFrequency] > 0f)
+            delayBlock = GameplayController.runtime.frequencyBaseTime / actualTweaks[(int)Tweaks.BlockFrequency];
         else
             delayBlock = 100000f;
     }
@@ -478,7 +478,7 @@ public class GamePlayAI : MonoBehaviour
     {
         // The time spent holding block is drawn between the min and max stay tweaks. If min is
         // above max, Range still returns a value between the two.
-        delayIdle = UnityEngine.Random.Range(actualTweaks[6], actualTweaks[7]);
+        delayIdle = UnityEngine.Random.Range(actualTweaks[(int)Tweaks.StayOnBlockMin], actualTweaks[(int)Tweaks.StayOnBlockMax]);
     }
     //delays end
 
@@ -524,8 +524,8 @@ public class GamePlayAI : MonoBehaviour
         if (!isRTAI_passive || !GameplayController.runtime.isComputeAI)
             return;
 
-        // Speed is pushed to the play set every frame because actualTweaks[3] keeps moving.
-        fighter.character.playSet.SpeedModifyer = actualTweaks[3];
+        // Speed is pushed to the play set every frame because actualTweaks[(int)Tweaks.Speed] keeps moving.
+        fighter.character.playSet.SpeedModifyer = actualTweaks[(int)Tweaks.Speed];
         fighter.MathReinit();
         
         curDelayAttack += Time.deltaTime;
@@ -565,10 +565,10 @@ public class GamePlayAI : MonoBehaviour
         SetAttackDelay();
         // The int Range draws 0 to 99. A ratio of 100 always passes and 0 never does. The same
         // holds for every percent roll below.
-        if (useLimits && UnityEngine.Random.Range(0, 100) >= actualTweaks[8])
+        if (useLimits && UnityEngine.Random.Range(0, 100) >= actualTweaks[(int)Tweaks.AttackRatio])
             return;
 
-        if (UnityEngine.Random.Range(0, 100) < actualTweaks[10])
+        if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.AttacksIgnoreRestrictRatio])
             isAttackIgnoreRestrict = true;
 
         if (useLimits)
@@ -576,13 +576,13 @@ public class GamePlayAI : MonoBehaviour
             if (fighter.State == CharState.Block || fighter.State == CharState.AttackBlock)
             {
                 numBlockAttacksPerOneTime++;
-                // The value 11 means no cap. After the cap is passed the counter resets and tweak
-                // 22 decides whether to skip this attack.
-                if (actualTweaks[26] != 11 && numBlockAttacksPerOneTime > actualTweaks[26])
+                // The value 11 means no cap. After the cap is passed the counter resets and
+                // RestrictRatio decides whether to skip this attack.
+                if (actualTweaks[(int)Tweaks.MaxBlockAttacks] != 11 && numBlockAttacksPerOneTime > actualTweaks[(int)Tweaks.MaxBlockAttacks])
                 {
                     numBlockAttacksPerOneTime = 0;
                     isAttackIgnoreRestrict = false;
-                    if (UnityEngine.Random.Range(0, 100) < actualTweaks[22])
+                    if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.RestrictRatio])
                         return;
                 }
             }
@@ -592,22 +592,22 @@ public class GamePlayAI : MonoBehaviour
             }
         }
 
-        // This picks A1 over A2 in proportion to tweaks 11 and 12. If both are 0 the ratio is NaN,
+        // This picks A1 over A2 in proportion to Attacks1Ratio and Attacks2Ratio. If both are 0 the ratio is NaN,
         // the compare is false, and no attack is played.
-        if (UnityEngine.Random.Range(0f, 1f) < actualTweaks[11] / (actualTweaks[11] + actualTweaks[12]))
+        if (UnityEngine.Random.Range(0f, 1f) < actualTweaks[(int)Tweaks.Attacks1Ratio] / (actualTweaks[(int)Tweaks.Attacks1Ratio] + actualTweaks[(int)Tweaks.Attacks2Ratio]))
         {
             if (useLimits)
             {
                 // With 11 there is no cap. Otherwise, once the run length reaches the cap, the
-                // count restarts and tweak 22 may cancel this attack.
-                if (actualTweaks[24] != 11 && numA1PerOneTime < actualTweaks[24])
+                // count restarts and RestrictRatio may cancel this attack.
+                if (actualTweaks[(int)Tweaks.MaxAttacks1] != 11 && numA1PerOneTime < actualTweaks[(int)Tweaks.MaxAttacks1])
                     numA1PerOneTime++;
                 else
-                    if (actualTweaks[24] != 11 && numA1PerOneTime >= actualTweaks[24])
+                    if (actualTweaks[(int)Tweaks.MaxAttacks1] != 11 && numA1PerOneTime >= actualTweaks[(int)Tweaks.MaxAttacks1])
                 {
                     numA1PerOneTime = 0;
                     isAttackIgnoreRestrict = false;
-                    if (UnityEngine.Random.Range(0, 100) < actualTweaks[22])
+                    if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.RestrictRatio])
                         return;
                 }
                 // Choosing A1 breaks any run of A2, and the reverse holds below.
@@ -616,18 +616,18 @@ public class GamePlayAI : MonoBehaviour
             PlaySet(AnimTypes.A1);
         }
         else
-            if (actualTweaks[12] != 0)
+            if (actualTweaks[(int)Tweaks.Attacks2Ratio] != 0)
         {
             if (useLimits)
             {
-                if (actualTweaks[25] != 11 && numA2PerOneTime < actualTweaks[25])
+                if (actualTweaks[(int)Tweaks.MaxAttacks2] != 11 && numA2PerOneTime < actualTweaks[(int)Tweaks.MaxAttacks2])
                     numA2PerOneTime++;
                 else
-                    if (actualTweaks[25] != 11 && numA2PerOneTime >= actualTweaks[25])
+                    if (actualTweaks[(int)Tweaks.MaxAttacks2] != 11 && numA2PerOneTime >= actualTweaks[(int)Tweaks.MaxAttacks2])
                 {
                     numA2PerOneTime = 0;
                     isAttackIgnoreRestrict = false;
-                    if (UnityEngine.Random.Range(0, 100) < actualTweaks[22])
+                    if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.RestrictRatio])
                         return;
                 }
                 numA1PerOneTime = 0;
@@ -640,7 +640,7 @@ public class GamePlayAI : MonoBehaviour
             return;
         }
         // The unbreakable flag is only ever set here. Clearing it is left to other code.
-        if (UnityEngine.Random.Range(0, 100) < actualTweaks[14])
+        if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.UnbreakableAttacksRatio])
             isUnbreakableAttack = true;
         isAttackIgnoreRestrict = false;
     }
@@ -649,7 +649,7 @@ public class GamePlayAI : MonoBehaviour
     {
         // Block-on is subject to the block-ratio roll unless it is an MH block or the fighter is
         // manual. Releasing block is never gated.
-        if (block && !isMHBlock && UnityEngine.Random.Range(0, 100) >= actualTweaks[4] && !isManual)
+        if (block && !isMHBlock && UnityEngine.Random.Range(0, 100) >= actualTweaks[(int)Tweaks.BlockRatio] && !isManual)
             return;
 
         fighter.character.isBlock = block;
@@ -1506,41 +1506,41 @@ public class GamePlayAI : MonoBehaviour
         // The checks go in priority order: attack-state misses, then block-state misses, then
         // total misses. Only the first counter that trips fires, and the others keep counting. The
         // value 31 means no trigger.
-        if (actualTweaks[38] != 31 && curMissedHitsA >= Mathf.RoundToInt(actualTweaks[38]))
+        if (actualTweaks[(int)Tweaks.MaxMissedHitsA] != 31 && curMissedHitsA >= Mathf.RoundToInt(actualTweaks[(int)Tweaks.MaxMissedHitsA]))
         {
             curMissedHitsA = 0;
             isMHReaction = true;
         }
         else
-            if (actualTweaks[34] != 31 && curMissedHitsB >= Mathf.RoundToInt(actualTweaks[34]))
+            if (actualTweaks[(int)Tweaks.MaxMissedHitsB] != 31 && curMissedHitsB >= Mathf.RoundToInt(actualTweaks[(int)Tweaks.MaxMissedHitsB]))
         {
             curMissedHitsB = 0;
-            // Tweaks 35 and 36 split attack and reaction by weight. Weights 3 and 1 give attack
+            // MHBAttackRatio and MHBReactionRatio split attack and reaction by weight. Weights 3 and 1 give attack
             // 75% of the time.
-            if (UnityEngine.Random.Range(0f, 1f) < (actualTweaks[35] / (actualTweaks[35] + actualTweaks[36])))
+            if (UnityEngine.Random.Range(0f, 1f) < (actualTweaks[(int)Tweaks.MHBAttackRatio] / (actualTweaks[(int)Tweaks.MHBAttackRatio] + actualTweaks[(int)Tweaks.MHBReactionRatio])))
             {
                 isMHAttack = true;
-                if (UnityEngine.Random.Range(0, 100) < actualTweaks[37])
+                if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.MHBUseAIForce])
                     isMHForce = true;
             }
             else
                 isMHReaction = true;
         }
         else
-            if (actualTweaks[29] != 31 && curMissedHits >= Mathf.RoundToInt(actualTweaks[29]))
+            if (actualTweaks[(int)Tweaks.MaxMissedHits] != 31 && curMissedHits >= Mathf.RoundToInt(actualTweaks[(int)Tweaks.MaxMissedHits]))
         {
             curMissedHits = 0;
             float r = UnityEngine.Random.Range(0f, 1f);
             // This is a three-way weighted pick. With attack 2, block 1 and reaction 1, r < 0.5
             // attacks, r < 0.75 blocks, and otherwise it reacts.
-            if (r < (actualTweaks[31] / (actualTweaks[31] + actualTweaks[30] + actualTweaks[32])))
+            if (r < (actualTweaks[(int)Tweaks.MHAttackRatio] / (actualTweaks[(int)Tweaks.MHAttackRatio] + actualTweaks[(int)Tweaks.MHBlockRatio] + actualTweaks[(int)Tweaks.MHReactionRatio])))
             {
                 isMHAttack = true;
-                if (UnityEngine.Random.Range(0, 100) < actualTweaks[33])
+                if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.MHUseAIForce])
                     isMHForce = true;
             }
             else
-                if (r < ((actualTweaks[31] + actualTweaks[30]) / (actualTweaks[31] + actualTweaks[30] + actualTweaks[32])))
+                if (r < ((actualTweaks[(int)Tweaks.MHAttackRatio] + actualTweaks[(int)Tweaks.MHBlockRatio]) / (actualTweaks[(int)Tweaks.MHAttackRatio] + actualTweaks[(int)Tweaks.MHBlockRatio] + actualTweaks[(int)Tweaks.MHReactionRatio])))
                 isMHBlock = true;
             else
                 isMHReaction = true;
@@ -1563,8 +1563,8 @@ public class GamePlayAI : MonoBehaviour
     {
         if (isMHAttack && !isManual)
         {
-            // Tweak 28 decides whether the pending action happens. The flag clears either way.
-            if (UnityEngine.Random.Range(0, 100) < actualTweaks[28])
+            // MissedHitsRatio decides whether the pending action happens. The flag clears either way.
+            if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.MissedHitsRatio])
             {
                 isAttackIgnoreRestrict = true;
                 // Passing false skips the attack-ratio roll and the run caps.
@@ -1580,7 +1580,7 @@ public class GamePlayAI : MonoBehaviour
     {
         if (isMHBlock && !isManual)
         {
-            if (UnityEngine.Random.Range(0, 100) < actualTweaks[28])
+            if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.MissedHitsRatio])
                 Block(true);
             isMHBlock = false;
         }
@@ -1590,7 +1590,7 @@ public class GamePlayAI : MonoBehaviour
     {
         if (isMHReaction && !isManual)
         {
-            if (UnityEngine.Random.Range(0, 100) < actualTweaks[28])
+            if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.MissedHitsRatio])
             {
                 isAttackIgnoreRestrict = true;
                 // reactionFromMH makes StartReaction skip its ratio roll and its reaction cap.
@@ -1631,9 +1631,9 @@ public class GamePlayAI : MonoBehaviour
         // Reactions run only with active real-time AI, in fight, and not manual.
         if (!isRTAI_active || !GameplayController.runtime.isComputeAI || curMode != AIMode.InFight || isManual)
             return;
-        if (UnityEngine.Random.Range(0, 100) < actualTweaks[15] || reactionFromMH)
+        if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.ReactionRatio] || reactionFromMH)
         {
-            if (UnityEngine.Random.Range(0f, 1f) < (actualTweaks[17] / (actualTweaks[17] + actualTweaks[18])))
+            if (UnityEngine.Random.Range(0f, 1f) < (actualTweaks[(int)Tweaks.ReactionBlockRatio] / (actualTweaks[(int)Tweaks.ReactionBlockRatio] + actualTweaks[(int)Tweaks.ReactionAttackRatio])))
             {
                 // Blocking ends any run of reaction attacks.
                 numReactionAttacksPerOneTime = 0;
@@ -1646,29 +1646,29 @@ public class GamePlayAI : MonoBehaviour
                 }
             }
             else
-                if (actualTweaks[18] != 0)
+                if (actualTweaks[(int)Tweaks.ReactionAttackRatio] != 0)
             {
                 if (!reactionFromMH)
                 {
                     numReactionAttacksPerOneTime++;
-                    // The value 11 means no cap. Once the cap is passed, tweak 22 may cancel this
+                    // The value 11 means no cap. Once the cap is passed, RestrictRatio may cancel this
                     // reaction.
-                    if (actualTweaks[27] != 11 && numReactionAttacksPerOneTime > actualTweaks[27])
+                    if (actualTweaks[(int)Tweaks.MaxReactionAttacks] != 11 && numReactionAttacksPerOneTime > actualTweaks[(int)Tweaks.MaxReactionAttacks])
                     {
                         numReactionAttacksPerOneTime = 0;
-                        if (UnityEngine.Random.Range(0, 100) < actualTweaks[22])
+                        if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.RestrictRatio])
                             return;
                     }
                 }
 
                 bool isAttackStarted = false;
                 bool isAttack1 = false;
-                if (UnityEngine.Random.Range(0, 100) < actualTweaks[16])
+                if (UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.ReactionIgnoreRestrictRatio])
                     isAttackIgnoreRestrict = true;
 
                 // This chooses the reaction attack type by the 19 to 20 weights. A2 needs a
                 // nonzero weight.
-                if (UnityEngine.Random.Range(0f, 1f) < (actualTweaks[19] / (actualTweaks[19] + actualTweaks[20])))
+                if (UnityEngine.Random.Range(0f, 1f) < (actualTweaks[(int)Tweaks.ReactionAttack1] / (actualTweaks[(int)Tweaks.ReactionAttack1] + actualTweaks[(int)Tweaks.ReactionAttack2])))
                 {
                     if (cont.actions[actionNum].useA1 && PlaySet(AnimTypes.A1))
                     {
@@ -1677,7 +1677,7 @@ public class GamePlayAI : MonoBehaviour
                     }
                 }
                 else
-                    if (actualTweaks[20] != 0 && cont.actions[actionNum].useA2 && PlaySet(AnimTypes.A2))
+                    if (actualTweaks[(int)Tweaks.ReactionAttack2] != 0 && cont.actions[actionNum].useA2 && PlaySet(AnimTypes.A2))
                 {
                     isAttackStarted = true;
                     isAttack1 = false;
@@ -1685,9 +1685,9 @@ public class GamePlayAI : MonoBehaviour
 
                 // The ignore flag covers only the play calls above.
                 isAttackIgnoreRestrict = false;
-                // Tweak 21 forces only an attack that started and whose action allows force for
+                // UseAIForce forces only an attack that started and whose action allows force for
                 // that type.
-                if (isAttackStarted && UnityEngine.Random.Range(0, 100) < actualTweaks[21])
+                if (isAttackStarted && UnityEngine.Random.Range(0, 100) < actualTweaks[(int)Tweaks.UseAIForce])
                 {
                     if ((isAttack1 && cont.actions[actionNum].useForceA1) || (!isAttack1 && cont.actions[actionNum].useForceA2))
                         fighter.isAIForced = true;
