@@ -715,7 +715,6 @@ public class PlayAnimSet : MonoBehaviour {
 			// Each DoEvent call with Finish normally removes the entry it was given from
 			// animStartedEvents, so the list shrinks. An entry that is not removed is stepped
 			// over and cleared below.
-			i--; i++;
 			if (animStartedEvents.Count >= count)
 				i++;
 		}
@@ -733,7 +732,6 @@ public class PlayAnimSet : MonoBehaviour {
 			DoEvent(setStartedEvents[i], EventTimeType.Finish);
 			// DoEvent with Finish normally removes the entry from setStartedEvents, which shrinks
 			// the list each pass. An entry that is not removed is stepped over and cleared below.
-			i--; i++;
 			if (setStartedEvents.Count >= count)
 				i++;
 		}
