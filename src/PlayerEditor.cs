@@ -531,8 +531,6 @@ public class PlayerEditor : MonoBehaviour
 		// from the names that remain.
 		List<BaseItem> foundItems = new List<BaseItem>();
 		List<string> foundNames = new List<string>();
-		List<int> foundTypes = new List<int>();
-		List<int> foundMults = new List<int>();
 		for (int i = 0; i < selected.itemsBoughtNames.Length; i++)
 		{
 			string _name = selected.itemsBoughtNames[i];
@@ -541,14 +539,10 @@ public class PlayerEditor : MonoBehaviour
 			{
 				foundItems.Add(baseItem);
 				foundNames.Add(_name);
-				foundTypes.Add(baseItem.type);
-				foundMults.Add(baseItem.itemMultiplyer);
 			}
 		}
 		selected.itemsBought = foundItems.ToArray();
 		selected.itemsBoughtNames = foundNames.ToArray();
-		selected.itemsBoughtTypes = foundTypes.ToArray();
-		selected.itemsBoughtMults = foundMults.ToArray();
 		selected.CheckWearedItems();
 		List<BaseItem> boughtItems = new List<BaseItem>();
 		boughtItems.AddRange(selected.itemsBought);
@@ -571,16 +565,13 @@ public class PlayerEditor : MonoBehaviour
 				if (isMissing)
 				{
 					boughtItems.Add(baseItem);
-					foundNames.Add(baseItem.itemName);
-					foundTypes.Add(baseItem.type);
-					foundMults.Add(baseItem.itemMultiplyer);
 				}
 			}
 		}
 		selected.itemsBought = boughtItems.ToArray();
-		selected.itemsBoughtNames = foundNames.ToArray();
-		selected.itemsBoughtTypes = foundTypes.ToArray();
-		selected.itemsBoughtMults = foundMults.ToArray();
+		selected.itemsBoughtNames = boughtItems.Select(a => a.itemName).ToArray();
+		selected.itemsBoughtTypes = boughtItems.Select(a => a.type).ToArray();
+		selected.itemsBoughtMults = boughtItems.Select(a => a.itemMultiplyer).ToArray();
 		// Shop and inventory rebuild their grids the next time they are shown.
 		shop.needToRefill = true;
 		inventory.needToRefill = true;
