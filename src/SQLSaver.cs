@@ -89,8 +89,7 @@ public class SQLSaver : MonoBehaviour
                         if (dbfilename.Contains("downloaded"))
                         {
                             // The bundled DB_config.bytes is written over the downloaded file.
-                            string bundledPath = Application.streamingAssetsPath + "/" + DBPath_config;
-                            WWW www = new WWW(bundledPath.Contains("://") ? bundledPath : "file://" + bundledPath);
+                            WWW www = new WWW(FileURL(Application.streamingAssetsPath + "/" + DBPath_config));
                             while (www.isDone == false) {}
                             if (www.bytes != null)
                                 File.WriteAllBytes(fullPath, www.bytes);
@@ -165,7 +164,7 @@ public class SQLSaver : MonoBehaviour
 		db = new SQLiteDB();	
 		byte[] bytes = null;
 		string filePath = Application.streamingAssetsPath + "/" + dbfilename;
-		WWW www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
+		WWW www = new WWW(FileURL(filePath));
         // This busy-waits until the bundled file is loaded. It blocks the calling thread for the
         // duration of the read.
         while (www.isDone == false) {}
@@ -197,7 +196,7 @@ public class SQLSaver : MonoBehaviour
 			{
 				db.Close();
 				filePath = Application.streamingAssetsPath + "/" + dbfilename;
-				www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
+				www = new WWW(FileURL(filePath));
     	        while (www.isDone == false) {}
 				bytes = www.bytes;
 				if(bytes != null)
@@ -217,13 +216,20 @@ public class SQLSaver : MonoBehaviour
 		}
 	}
 	
+	// WWW reads a local file by URL: a plain path (desktop, editor, iOS) gets file://, an Android
+	// jar:file:// path stays as it is.
+	private static string FileURL(string path)
+	{
+		return path.Contains("://") ? path : "file://" + path;
+	}
+
 	//copies DB from Streaming folder to Persistent (used by BaseMigration)	
 	private static void CopyToPersistentDataPath(string dbfilename)
 	{
 		db = new SQLiteDB();	
 		byte[] bytes = null;
 		string filePath = Application.streamingAssetsPath + "/" + dbfilename;
-		WWW www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
+		WWW www = new WWW(FileURL(filePath));
         while (www.isDone == false) {}
 		bytes = www.bytes;
 		if(bytes != null)
@@ -254,7 +260,7 @@ public class SQLSaver : MonoBehaviour
 			{
 				db.Close();
 				filePath = Application.streamingAssetsPath + "/" + dbfilename;
-				www = new WWW(filePath.Contains("://") ? filePath : "file://" + filePath);
+				www = new WWW(FileURL(filePath));
     	        while (www.isDone == false) {}
 				bytes = www.bytes;
 				if(bytes != null)
