@@ -154,10 +154,10 @@ public class GestureSystem : MonoBehaviour
 			// to tell left from right.
 			if (Input.mousePosition.x < m_LastMousePosition.x)
                 Angle = 360 - Angle;
-                    // Maps the angle to eight 45-degree sectors; e.g. 100 degrees gives
-                    // (100-22.5)/45 = 1.72, rounded to 2. Angles under 45 round to 0, and near 360
-                    // round to 7 or 8.
-                    GetDirection(Mathf.Abs(Mathf.RoundToInt((Angle - 22.5f) / 45f)));
+                    // Maps the angle to eight 45-degree sectors centred on the axes and diagonals;
+                    // e.g. 100 degrees gives 100/45 = 2.22, rounded to 2. Angles within 22.5 of
+                    // straight up give 0 from either side.
+                    GetDirection(Mathf.RoundToInt(Angle / 45f) % 8);
             m_LastMousePosition = Input.mousePosition; 
         }          
         

@@ -127,7 +127,7 @@ public class GestureSystemMultitouch : MonoBehaviour
             float angle = Vector3.Angle(Vector3.up, direction);
             if (position.x < m_LastPosition[f].x)
                 angle = 360 - angle;
-            int dir = Mathf.Abs(Mathf.RoundToInt((angle - 22.5f) / 45f));
+            int dir = Mathf.RoundToInt(angle / 45f) % 8;
             if (m_LastDirection[f] != dir)
             {
                 m_LastDirection[f] = dir;

@@ -24,7 +24,8 @@ public class FightTests
         var run = StartFight();
         Assert.Contains("FightCanvas/HealthBars/Enemy/Slider: slider 1", Host.Shell.Screen());
 
-        run.Do("swipe 300 300 900 300", "wait 1");
+        // A stroke to the right that rises a little is still the plain swipe right.
+        run.Do("swipe 300 300 900 310", "wait 1");
         Assert.DoesNotContain("FightCanvas/HealthBars/Enemy/Slider: slider 1", Host.Shell.Screen());
 
         for (int i = 0; i < 120 && !Host.Shell.Screen().Contains(Screen + "AfterFight/Win/Title: \"Victory\""); i++)
