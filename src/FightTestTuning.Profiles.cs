@@ -114,6 +114,7 @@ public partial class FightTestTuning : MonoBehaviour
 		}
 		else
 		{
+			select.profile.profile = profileChosen;
 			ProfileLoaded();
 		}
 
